@@ -1,0 +1,103 @@
+using System;
+using UnityEngine;
+using Box2D.Common;
+using Box2D.Dynamics;
+using Box2D.Collision;
+using Box2D.Collision.Shapes;
+
+namespace NinjaMission
+{
+	/// <summary>
+	/// Thrown knife: a gravity-free sensor moving sideways at constant speed that removes whatever
+	/// it touches.
+	/// </summary>
+	public class Knife : GameObjectVelrinor
+	{
+		private bool straightNotBack;
+		
+		public Knife(ref b2World world, b2Vec2 position, bool strDirection, float angle, Int32 type)
+		{		
+			m_body = null;
+			m_centre = new b2Vec2(position.x, position.y);
+			m_dimensions.x = 100.0f;
+			m_dimensions.y = 30.0f;
+			m_angle = angle;
+			straightNotBack = strDirection;
+			
+			// Type 0 flies to the front; any other value flies to the back.
+			if (type == 0)
+				m_type = (Int32)(ENEMY_TYPES.KNIFE_TO_FRONT);
+			else m_type = (Int32)(ENEMY_TYPES.KNIFE_TO_BACK);
+			
+			SetPhysicalBody(ref world);
+			destroyed = false;
+		}
+		
+		public void SetPhysicalBody(ref b2World world)
+		{
+			b2BodyDef bodyDef = new b2BodyDef();
+			bodyDef.type = b2BodyType.b2_dynamicBody;
+			bodyDef.position.Set(m_centre.x / Common.PTM_RATIO, m_centre.y / Common.PTM_RATIO);
+			bodyDef.fixedRotation = true;
+			bodyDef.userData = this;
+			bodyDef.bullet = false;
+			// Zero gravity keeps the knife on a straight horizontal line.
+			bodyDef.gravityScale = 0.0f;
+			m_body = world.CreateBody(bodyDef);
+			
+			b2PolygonShape boxShape = new b2PolygonShape();
+			boxShape.SetAsBox(m_dimensions.x / (Common.PTM_RATIO * 2.0f), m_dimensions.y / (Common.PTM_RATIO * 2.0f));
+			b2FixtureDef boxFixtureDef = new b2FixtureDef();
+			boxFixtureDef.shape = boxShape;
+			boxFixtureDef.density = 0.6f;
+			boxFixtureDef.friction = 0.0f;
+			boxFixtureDef.restitution = 0.0f;
+			if (m_type == (Int32)(ENEMY_TYPES.KNIFE_TO_FRONT)) boxFixtureDef.userData = (Int32)(OBJECT_FEATURES.knifeToFront_FEATURE);
+			else boxFixtureDef.userData = (Int32)(OBJECT_FEATURES.knifeToBack_FEATURE);
+			// As a sensor it reports contacts without pushing bodies.
+			boxFixtureDef.isSensor = true;
+
+			(m_body).CreateFixture(boxFixtureDef);
+			
+			m_body.SetTransform(m_body.Position, Common.DEGTORAD * m_angle);
+			// 2 m/s, which is 2*PTM_RATIO px/s, with the sign taken from strDirection.
+			m_body.m_linearVelocity.x = 2* (straightNotBack?1:-1);		// can also move in the opposite direction
+			m_body.m_linearVelocity.y = 0.0f;
+		}
+
+		~Knife()
+		{}
+
+		public override void Render()
+		{
+		}
+		
+		public override void AdjustPositions()
+		{
+			m_centre.x = m_body.Position.x*Common.PTM_RATIO;
+			m_centre.y = m_body.Position.y*Common.PTM_RATIO;
+			
+			// Kept alive from 200 px behind the hero to 960 px ahead of it.
+			if ((GameController.gameInstance.hero.m_centre.x-m_centre.x)>200.0f ) destroyed = true;
+			if ((GameController.gameInstance.hero.m_centre.x-m_centre.x)<-960.0f) destroyed = true;
+		}
+
+		/// <summary>
+		/// Only flags both objects; their bodies are destroyed elsewhere.
+		/// </summary>
+		public void startContact(ref GameObjectVelrinor gameObject)
+		{	
+			gameObject.destroyed = true;
+			destroyed = true;
+		}
+
+		public override void endContact()
+		{		}
+		
+		public override void destroyBody()
+		{
+			if (m_body != null) m_body.World.DestroyBody(m_body);
+			m_body = null;
+		}
+	}
+}
