@@ -114,7 +114,7 @@ namespace NinjaMission
                     break;
                 case 1:
                     {
-                        m_type = Common.RUNNING_ENEMY;
+                        m_type = Common.RUNNING_ENEMY_WITH_WEAPON;
                         state = ENEMY_NOT_LANDED;
                         if (bigNotSmall)
                         {

@@ -351,6 +351,7 @@ public class VelrinorBoard : MonoBehaviour
 								leaderboardScreen.globalEntries[i].playerRank.text = _responseDataClass.scores.top24hrsPlayers[i].rank.ToString() + ".";
 								if(PlayerName.Equals(_responseDataClass.scores.top24hrsPlayers[i].userName)){
 									leaderboardScreen.globalEntries[i].playerName.text = "Me";
+									index = i;
 								}else{
 									leaderboardScreen.globalEntries[i].playerName.text = _responseDataClass.scores.top24hrsPlayers[i].userName;
 								}					

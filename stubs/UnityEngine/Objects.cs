@@ -1,0 +1,238 @@
+// Stand-in for the Unity engine: Object, GameObject, Component, Transform, Behaviour, MonoBehaviour, AudioSource.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public enum HideFlags { None = 0, HideAndDontSave = 61 }
+
+	public class Object
+	{
+		string objectName = "";
+		internal bool destroyed;
+
+		public virtual string name
+		{
+			get => objectName;
+			set => objectName = value;
+		}
+
+		public HideFlags hideFlags { get; set; }
+
+		/// <summary>False for null and for destroyed objects.</summary>
+		public static implicit operator bool(Object o) => o is not null && !o.destroyed;
+
+		/// <summary>Destroys at once: a GameObject goes inactive with its components and children.</summary>
+		public static void Destroy(Object o)
+		{
+			if (o is null || o.destroyed) return;
+			o.destroyed = true;
+			if (o is GameObject g) {
+				g.active = false;
+				GameObject.live.Remove(g);
+				foreach (Component c in g.components) c.destroyed = true;
+				foreach (Transform child in g.transform.children) Destroy(child.gameObject);
+			} else if (o is Component c && c.gameObject != null) {
+				c.gameObject.components.Remove(c);
+			}
+		}
+
+		public static void DontDestroyOnLoad(Object o) { }
+	}
+
+	public sealed class GameObject : Object
+	{
+		internal static readonly List<GameObject> live = new List<GameObject>();
+		internal readonly List<Component> components = new List<Component>();
+		internal bool active = true;
+
+		/// <summary>Every GameObject not yet destroyed, in creation order (for the host).</summary>
+		public static IReadOnlyList<GameObject> all => live;
+
+		public GameObject() : this("New Game Object") { }
+
+		public GameObject(string name)
+		{
+			this.name = name;
+			transform = new Transform();
+			attach(transform);
+			live.Add(this);
+		}
+
+		public Transform transform { get; }
+		public bool activeSelf => active;
+		public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+
+		public void SetActive(bool value)
+		{
+			if (!destroyed) active = value;
+		}
+
+		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+
+		public Component AddComponent(Type type)
+		{
+			Component c = (Component)Activator.CreateInstance(type, true);
+			attach(c);
+			return c;
+		}
+
+		void attach(Component c)
+		{
+			c.gameObject = this;
+			c.transform = transform;
+			components.Add(c);
+		}
+
+		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+	}
+
+	public class Component : Object
+	{
+		public GameObject gameObject { get; internal set; }
+		public Transform transform { get; internal set; }
+
+		public override string name
+		{
+			get => gameObject?.name;
+			set => gameObject.name = value;
+		}
+	}
+
+	/// <summary>Holds the values written; position and localPosition are one value (no world-space hierarchy).</summary>
+	public class Transform : Component
+	{
+		internal readonly List<Transform> children = new List<Transform>();
+
+		public Vector3 position { get; set; }
+		public Vector3 localPosition { get => position; set => position = value; }
+		public Vector3 localScale { get; set; } = Vector3.one;
+		public Transform parent { get; private set; }
+		public Transform root => parent == null ? this : parent.root;
+		public int childCount => children.Count;
+
+		public Transform GetChild(int index) => children[index];
+
+		public void SetParent(Transform newParent)
+		{
+			parent?.children.Remove(this);
+			parent = newParent;
+			newParent?.children.Add(this);
+		}
+	}
+
+	public class Behaviour : Component
+	{
+		public bool enabled { get; set; } = true;
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		/// <summary>Runs the first step now; Coroutines.Step runs the rest, one step a frame.</summary>
+		public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.start(this, routine);
+	}
+
+	public sealed class Coroutine
+	{
+		internal readonly MonoBehaviour owner;
+		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal object waitFor;
+		internal int framesLeft;
+		internal bool done;
+
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+		{
+			this.owner = owner;
+			stack.Push(routine);
+		}
+	}
+
+	/// <summary>Counts frames at 60 per second.</summary>
+	public sealed class WaitForSeconds
+	{
+		internal readonly int frames;
+
+		public WaitForSeconds(float seconds) { frames = (int)Math.Round(seconds * 60); }
+	}
+
+	/// <summary>Coroutine runner; the host calls Step once a frame.</summary>
+	public static class Coroutines
+	{
+		static readonly List<Coroutine> running = new List<Coroutine>();
+
+		internal static Coroutine start(MonoBehaviour owner, IEnumerator routine)
+		{
+			Coroutine c = new Coroutine(owner, routine);
+			if (advance(c)) running.Add(c);
+			return c;
+		}
+
+		/// <summary>Advances every live coroutine by one step.</summary>
+		public static void Step()
+		{
+			foreach (Coroutine c in running.ToArray()) {
+				if (!advance(c)) running.Remove(c);
+			}
+		}
+
+		static bool waiting(Coroutine c)
+		{
+			switch (c.waitFor) {
+				case WWW www: return !www.isDone;
+				case Coroutine other: return !other.done;
+				case WaitForSeconds _: return --c.framesLeft > 0;
+				default: return false;
+			}
+		}
+
+		/// <summary>Runs until the next yield; false once finished, failed or its object destroyed.</summary>
+		static bool advance(Coroutine c)
+		{
+			if (!c.owner) c.stack.Clear();
+			else if (waiting(c)) return true;
+			c.waitFor = null;
+			try {
+				while (c.stack.Count > 0) {
+					IEnumerator top = c.stack.Peek();
+					if (!top.MoveNext()) {
+						c.stack.Pop();
+						continue;
+					}
+					if (top.Current is IEnumerator nested) {
+						c.stack.Push(nested);
+						continue;
+					}
+					c.waitFor = top.Current;
+					if (c.waitFor is WaitForSeconds w) c.framesLeft = w.frames;
+					return true;
+				}
+			} catch (Exception e) {
+				Console.Error.WriteLine("Coroutine stopped: " + e);
+			}
+			c.done = true;
+			return false;
+		}
+	}
+
+	public sealed class AudioSource : Behaviour
+	{
+		/// <summary>Plays by every AudioSource (for the host).</summary>
+		public static int played;
+		/// <summary>Plays by this source.</summary>
+		public int playCount;
+
+		public float pitch { get; set; } = 1;
+		public float volume { get; set; } = 1;
+		public bool mute { get; set; }
+
+		public void Play()
+		{
+			if (mute) return;
+			playCount++;
+			played++;
+		}
+	}
+}
