@@ -48,11 +48,13 @@ public class Scene
 	readonly Dictionary<string, Button> buttons = new Dictionary<string, Button>();
 	readonly Queue<Action> input = new Queue<Action>();
 	GameObject canvas;
+	readonly List<GameObject> ui = new List<GameObject>();
 
 	// Which parent each UI object of RenderingEngine hangs under; the rest go on the canvas.
 	static readonly string[][] parents = {
-		new[] { "menuScreen", "homeScreenStartButton", "storeTabButton", "missionTabButton", "powerUpsTabButton", "settingTabButton", "statsTabButton" },
+		new[] { "menuScreen", "storeTab", "missionTab", "powerUpsTab", "settingTab", "statsTab", "gameOverTab", "homeScreenCloseButton", "homeScreenStartButton", "storeTabButton", "missionTabButton", "powerUpsTabButton", "settingTabButton", "statsTabButton" },
 		new[] { "playScreen", "pauseButton", "accelButton", "hornButton" },
+		new[] { "pauseScreen", "pauseTab" },
 		new[] { "storeTab", "storeScreen", "removeAdsPanel", "kidsModePanel" },
 		new[] { "missionTab", "objectiveScreen" },
 		new[] { "powerUpsTab", "powerScreen", "powerUpsLevel" },
@@ -75,6 +77,7 @@ public class Scene
 		s.screens = s.Add<ScreenHandler>("ScreenHandler");
 		s.screens.leaderboardScreen.gameObject.SetActive(false);
 		s.Add<VelrinorBoard>("VelrinorBoard");
+		foreach (GameObject o in s.ui) s.Place(o);
 		s.BindButtons();
 		foreach (MonoBehaviour b in s.behaviours.ToList()) Send(b, "Awake");
 		foreach (MonoBehaviour b in s.behaviours.ToList()) Send(b, "Start");
@@ -106,10 +109,11 @@ public class Scene
 	object Make(string name, Type type, Component owner)
 	{
 		GameObject go = new GameObject(name);
-		if (owner is RenderingEngine || owner is ScreenHandler) Place(go);
+		if (owner is RenderingEngine || owner is ScreenHandler) ui.Add(go);
 		else go.transform.SetParent(owner.transform);
-		// Panels and buttons the game switches on itself start hidden, as in the scene.
-		if (owner is RenderingEngine && (type == typeof(GameObject) || type == typeof(Button))) go.SetActive(false);
+		// Panels and buttons the game switches on itself start hidden, as in the scene; the store's
+		// two offers are only ever hidden by the game.
+		if (owner is RenderingEngine && (type == typeof(GameObject) || type == typeof(Button)) && !name.EndsWith("Panel")) go.SetActive(false);
 		if (type == typeof(GameObject)) return go;
 		if (type == typeof(Transform)) return go.transform;
 		Component c = go.AddComponent(type);
@@ -123,9 +127,7 @@ public class Scene
 		foreach (string[] group in parents) {
 			if (group[0] == go.name) break;
 			if (group.Skip(1).Any(prefix => go.name.StartsWith(prefix))) {
-				GameObject p = GameObject.all.FirstOrDefault(o => o.name == group[0]);
-				if (p == null) return;
-				parent = p.transform;
+				parent = ui.First(o => o.name == group[0]).transform;
 				break;
 			}
 		}

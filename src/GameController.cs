@@ -2532,6 +2532,7 @@ namespace NinjaMission
                     if (locationY <= 300 && locationY >= 220)
                     {
                         headStartOn = true;
+                        headStart = 1;
                         // Pitch 0.90..0.99.
                         AudioManager.instance.super_run.pitch = 0.9f + Common.rand.Next() % 10 / 100f;
                         AudioManager.instance.super_run.Play();
@@ -3683,8 +3684,8 @@ namespace NinjaMission
                         {
                             {
                                 // Lifetime missions add this game's kills to
-                                // totalOverallEnemiesKilled.
-                                if ((KilledBig + KilledSmall + totalOverallEnemiesKilled) >= 100)
+                                // Game.totalOverallEnemiesKilled.
+                                if ((KilledBig + KilledSmall + Game.totalOverallEnemiesKilled) >= 100)
                                 {
                                     objectiveArray[i] = true;
                                     multiplierGame++;
@@ -3907,7 +3908,7 @@ namespace NinjaMission
                     case 21:
                         {
                             {
-                                if ((KilledBig + KilledSmall + totalOverallEnemiesKilled) >= 500)
+                                if ((KilledBig + KilledSmall + Game.totalOverallEnemiesKilled) >= 500)
                                 {
                                     objectiveArray[i] = true;
                                     multiplierGame++;
@@ -4110,7 +4111,7 @@ namespace NinjaMission
                     case 33:
                         {
                                 {
-                                    if ((KilledBig + KilledSmall + totalOverallEnemiesKilled) >= 5000)
+                                    if ((KilledBig + KilledSmall + Game.totalOverallEnemiesKilled) >= 5000)
                                     {
                                         objectiveArray[i] = true;
                                         multiplierGame++;
@@ -4287,7 +4288,7 @@ namespace NinjaMission
                     case 44:
                         {
                             {
-                                if ((KilledBig + KilledSmall + totalOverallEnemiesKilled) >= 25000)
+                                if ((KilledBig + KilledSmall + Game.totalOverallEnemiesKilled) >= 25000)
                                 {
                                     objectiveArray[i] = true;
                                     multiplierGame++;
