@@ -173,7 +173,10 @@ public class Scene
 	static void Send(MonoBehaviour b, string message)
 	{
 		MethodInfo m = b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-		if (m != null && b && b.gameObject.activeInHierarchy) m.Invoke(b, null);
+		if (m == null || !b || !b.gameObject.activeInHierarchy) return;
+		// As in Unity, an exception in one callback is logged and the frame goes on.
+		try { m.Invoke(b, null); }
+		catch (TargetInvocationException e) { Console.Error.WriteLine(e.InnerException); }
 	}
 
 	/// <summary>One frame: input, Update on every behaviour, coroutines, then the camera's OnPostRender.</summary>

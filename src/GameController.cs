@@ -3531,8 +3531,10 @@ namespace NinjaMission
             gameInstance.hero.counter = 0;
 
             // Box2D positions are in world units: pixels divided by PTM_RATIO. The hero is placed
-            // at y = 300 with angle 0.
+            // at y = 300 with angle 0, and m_centre follows at once, since a rope caught in the
+            // next step measures its hold from it.
             gameInstance.hero.m_body.SetTransform(new b2Vec2(gameInstance.hero.m_centre.x / (float)Common.PTM_RATIO, 300 / (float)Common.PTM_RATIO), 0);
+            gameInstance.hero.m_centre.y = 300;
             gameInstance.hero.sliding = false;
             gameInstance.hero.slidingCounter = 0;
         }

@@ -185,7 +185,7 @@ namespace NinjaMission
                                 && GameController.gameInstance.rampSetNum != 23
                                 && GameController.gameInstance.rampSetNum < 24))
                             {
-                                return;
+                                continue;
                             }
                         }
                         else if (GameController.gameInstance.enemyListBack[i].m_type == 7)
@@ -201,7 +201,7 @@ namespace NinjaMission
                                 && GameController.gameInstance.rampSetNum != 23
                                 && GameController.gameInstance.rampSetNum < 24))
                             {
-                                return;
+                                continue;
                             }
                         }
                         else if (GameController.gameInstance.enemyListBack[i].m_type == 8)
@@ -217,7 +217,7 @@ namespace NinjaMission
                                 && GameController.gameInstance.rampSetNum != 23
                                 && GameController.gameInstance.rampSetNum < 24))
                             {
-                                return;
+                                continue;
                             }
                         }
                         else if (GameController.gameInstance.enemyListBack[i].m_type == 9)
@@ -233,7 +233,7 @@ namespace NinjaMission
                                 && GameController.gameInstance.rampSetNum != 23
                                 && GameController.gameInstance.rampSetNum < 24))
                             {
-                                return;
+                                continue;
                             }
                         }
                         else
@@ -305,7 +305,7 @@ namespace NinjaMission
                                 && GameController.gameInstance.rampSetNum != 23
                                 && GameController.gameInstance.rampSetNum < 24))
                             {
-                                return;
+                                continue;
                             }
                         }
                         else if (GameController.gameInstance.enemyListFront[i].m_type == 7)
@@ -321,7 +321,7 @@ namespace NinjaMission
                                 && GameController.gameInstance.rampSetNum != 23
                                 && GameController.gameInstance.rampSetNum < 24))
                             {
-                                return;
+                                continue;
                             }
                         }
                         else if (GameController.gameInstance.enemyListFront[i].m_type == 8)
@@ -337,7 +337,7 @@ namespace NinjaMission
                                 && GameController.gameInstance.rampSetNum != 23
                                 && GameController.gameInstance.rampSetNum < 24))
                             {
-                                return;
+                                continue;
                             }
                         }
                         else if (GameController.gameInstance.enemyListFront[i].m_type == 9)
@@ -353,7 +353,7 @@ namespace NinjaMission
                                 && GameController.gameInstance.rampSetNum != 23
                                 && GameController.gameInstance.rampSetNum < 24))
                             {
-                                return;
+                                continue;
                             }
                         }
                         else

@@ -669,7 +669,7 @@ namespace NinjaMission
 			}
 			
 			//		Showing gun images
-			if(showGunCounter > 0 && state != 8){
+			if(showGunCounter > 0 && state != 6 && state != 8){
 				// Once a gun frame has replaced a base frame other than 1, 5, 9, 11 or 15, the
 				// flash is cancelled when the cycle comes back to one of those frames.
 				if(lastBulletImagePositionShown != 0) {
@@ -1484,10 +1484,10 @@ namespace NinjaMission
 					}
 					
 					prevValueCounter++;
-					// Every 5 steps the hero must have gained 20 px. If he has not, and he is not
-					// on a rope, falling or sliding, he is moved forward to that mark, so a
-					// blocking contact cannot stall the run.
-					if(prevValueCounter >= 5){
+					// Every 5 steps (10 at 60 fps) the hero must have gained 20 px. If he has not,
+					// and he is not on a rope, falling or sliding, he is moved forward to that
+					// mark, so a blocking contact cannot stall the run.
+					if(prevValueCounter >= (RenderingEngine.frameRate60 ? 10 : 5)){
 						prevValueCounter = 0;
 						if(m_centre.x < prevValue.x + 20 && state != 6 && state != 8 && state != 3){
 							m_centre.x = prevValue.x + 20;
