@@ -3,6 +3,7 @@ using System.Linq;
 using Box2D.Common;
 using NinjaMission;
 using Xunit;
+using static MenuTests;
 
 /// <summary>
 /// Shooting, kicking, the enemies and their knives, and losing lives, played through the scene.
@@ -52,11 +53,6 @@ public class CombatTests
 		return e;
 	}
 
-	static void Until(Scene s, Func<bool> done, int frames = 300)
-	{
-		for (int i = 0; i < frames && !done(); i++) s.Frames(1);
-		Assert.True(done());
-	}
 
 	[Fact]
 	public void ShotsLeftAndRightKillTheEnemiesTheyHit()

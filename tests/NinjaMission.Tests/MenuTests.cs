@@ -34,6 +34,13 @@ public class MenuTests
 		return s;
 	}
 
+	/// <summary>Runs frames until the condition holds, at most the given number, and asserts it.</summary>
+	internal static void Until(Scene s, Func<bool> done, int frames = 300)
+	{
+		for (int i = 0; i < frames && !done(); i++) s.Frames(1);
+		Assert.True(done());
+	}
+
 	[Fact]
 	public void HomeScreenShowsStartButtonTitleAndHeroOnItsRope()
 	{
@@ -95,7 +102,7 @@ public class MenuTests
 	{
 		// With no life to spare the run ends at the first barrier the hero does not clear.
 		Scene s = Run();
-		for (int i = 0; i < 6000 && Game.currentTab != 7; i++) s.Frames(1);
+		Until(s, () => Game.currentTab == 7, 6000);
 		s.Frames(1);
 		Assert.True(s.engine.gameOverTab.activeInHierarchy);
 		return s;

@@ -4,6 +4,7 @@ using System.Linq;
 using Box2D.Common;
 using NinjaMission;
 using Xunit;
+using static MenuTests;
 
 /// <summary>
 /// Coins, power-ups, the head start, the tutorial run and missions, played through the scene the
@@ -22,12 +23,6 @@ public class ProgressTests : IDisposable
 		Common.powerUpsStatus[1] = 0;
 	}
 
-	/// <summary>Runs frames until the condition holds, at most max of them.</summary>
-	static bool Until(Scene s, Func<bool> done, int max)
-	{
-		for (int i = 0; i < max && !done(); i++) s.Frames(1);
-		return done();
-	}
 
 	/// <summary>A power-up of spawn kind 0..6 dx ahead of the hero, at the height createPower uses.</summary>
 	static void PlacePower(GameController g, float dx, int kind)
@@ -80,18 +75,18 @@ public class ProgressTests : IDisposable
 		PlacePower(g, 100, 0);
 		PlacePower(g, 160, 1);
 		PlacePower(g, 220, 5);
-		Assert.True(Until(s, () => g.livesLeft == 1, 120));
+		Until(s, () => g.livesLeft == 1, 120);
 		Assert.Equal("1/1", s.engine.textCanvas[0].text);
 		int coins = g.jewelsTaken;
-		Assert.True(Until(s, () => g.powerBagOfCoinGot == 1, 120));
+		Until(s, () => g.powerBagOfCoinGot == 1, 120);
 		Assert.Equal(coins + 15, g.jewelsTaken);
 		// The bomb kills every enemy, puts off the next ones and runs out within a second.
-		Assert.True(Until(s, () => g.powerNumber % 13 == 0, 120));
+		Until(s, () => g.powerNumber % 13 == 0, 120);
 		List<Enemy> enemies = g.enemyListFront.Concat(g.enemyListBack).ToList();
 		Assert.NotEmpty(enemies);
 		Assert.All(enemies, e => Assert.Equal(8, e.state));
 		Assert.True(g.startingEnemyCreated > 500 && g.endingEnemyCreated > 500);
-		Assert.True(Until(s, () => g.powerNumber == 1, 60));
+		Until(s, () => g.powerNumber == 1, 60);
 	}
 
 	[Fact]
@@ -105,13 +100,13 @@ public class ProgressTests : IDisposable
 		g.lastPowerDistance = 1e6f;
 		int[] kinds = { 2, 3, 4, 6 };
 		for (int k = 0; k < kinds.Length; k++) PlacePower(g, 100 + 60 * k, kinds[k]);
-		Assert.True(Until(s, () => g.powerNumber == 5 * 7 * 11 * 17, 200));
+		Until(s, () => g.powerNumber == 5 * 7 * 11 * 17, 200);
 		// Super run: full power speed.
 		Assert.Equal(g.hero.powerSpeed, g.hero.m_body.m_linearVelocity.x);
 		// Magnet: a coin far above the hero flies to him; double points: it is worth twice as much.
 		Jewel high = new Jewel(ref g.m_world, new b2Vec2(g.hero.m_centre.x + 150, 300), false, 0, 3, new b2Vec2(0, 0));
 		g.jewelList.Add(high);
-		Assert.True(Until(s, () => high.isdestroying, 60));
+		Until(s, () => high.isdestroying, 60);
 		Assert.Equal((int)(100 * GameController.multiplierGame / 10f), high.pointsScored);
 		// Laser: a swipe fires a laser light instead of a bullet.
 		int shots = g.bulletsFired;
@@ -119,10 +114,10 @@ public class ProgressTests : IDisposable
 		Assert.Equal(shots + 1, g.bulletsFired);
 		Assert.NotEmpty(g.laserLightList);
 		Assert.Empty(g.bulletList);
-		Assert.True(Until(s, () => g.powerNumber % 5 != 0, 450));
+		Until(s, () => g.powerNumber % 5 != 0, 450);
 		s.Frames(1);
 		Assert.Equal(g.hero.currentSpeed, g.hero.m_body.m_linearVelocity.x);
-		Assert.True(Until(s, () => g.powerNumber == 1, 1100));
+		Until(s, () => g.powerNumber == 1, 1100);
 	}
 
 	[Fact]
@@ -139,7 +134,7 @@ public class ProgressTests : IDisposable
 		s.Tap(240, 260);
 		Assert.Equal(1, Common.powerUpsStatus[1]);
 		// It ends like a super run, and the icon goes with it.
-		Assert.True(Until(s, () => !g.headStartOn, 300));
+		Until(s, () => !g.headStartOn, 300);
 		s.Frames(2);
 		Assert.Equal(g.hero.currentSpeed, g.hero.m_body.m_linearVelocity.x);
 		Assert.DoesNotContain("#36=", s.Show());
@@ -154,19 +149,19 @@ public class ProgressTests : IDisposable
 		s.Frames(2);
 		s.Key("up");
 		GameController g = GameController.gameInstance;
-		Assert.True(Until(s, () => Shown(s, 6, "Swipe / Up Arrow To Jump / Kick"), 300));
+		Until(s, () => Shown(s, 6, "Swipe / Up Arrow To Jump / Kick"), 300);
 		Assert.Contains("#20=", s.Show());
 		Assert.Empty(g.jewelList);
 		Assert.Empty(g.enemyListFront.Concat(g.enemyListBack));
 		// All 25 sets take over 3000 frames; placed at the last one, the run greets the player and
 		// ends the tutorial, and enemies come from then on.
 		g.rampSetNum = 24;
-		Assert.True(Until(s, () => Shown(s, 6, "Awesome"), 300));
+		Until(s, () => Shown(s, 6, "Awesome"), 300);
 		Assert.True(Shown(s, 7, "You Are Ready") && Shown(s, 8, "Good Luck"));
-		Assert.True(Until(s, () => !Game.tutorialOn, 60));
+		Until(s, () => !Game.tutorialOn, 60);
 		s.Frames(1);
 		Assert.False(Shown(s, 6, "Awesome"));
-		Assert.True(Until(s, () => g.enemyListFront.Count + g.enemyListBack.Count > 0, 120));
+		Until(s, () => g.enemyListFront.Count + g.enemyListBack.Count > 0, 120);
 	}
 
 	[Fact]
@@ -179,20 +174,20 @@ public class ProgressTests : IDisposable
 		// The next coin completes "Collect 50 Coins"; a spare life lets the banner play out.
 		g.jewelsTaken = 49;
 		g.livesLeft = 1;
-		Assert.True(Until(s, () => GameController.multiplierGame == 54, 300));
+		Until(s, () => GameController.multiplierGame == 54, 300);
 		s.Frames(1);
 		Assert.True(Shown(s, 4, "Collected 50 Coins"));
-		Assert.True(Until(s, () => Shown(s, 4, "Multiplier reached 54X"), 200));
+		Until(s, () => Shown(s, 4, "Multiplier reached 54X"), 200);
 		// The game-over summary lists it; the next run advertises the next mission.
-		Assert.True(Until(s, () => Shown(s, 12, "Collected 50 Coins") && s.Show().Contains("#39="), 3000));
-		Assert.True(Until(s, () => Game.currentTab == 7, 400));
+		Until(s, () => Shown(s, 12, "Collected 50 Coins") && s.Show().Contains("#39="), 3000);
+		Until(s, () => Game.currentTab == 7, 400);
 		s.Frames(1);
 		Assert.True(s.Click("homeButton"));
 		s.Frames(2);
 		Assert.True(s.Click("homeScreenStartButton"));
 		s.Frames(2);
 		Assert.True(Shown(s, 2, "For 55X Multiplier"));
-		Assert.True(Until(s, () => Shown(s, 2, "Run 5K mtrs"), 200));
+		Until(s, () => Shown(s, 2, "Run 5K mtrs"), 200);
 	}
 
 	[Fact]
