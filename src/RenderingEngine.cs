@@ -266,7 +266,13 @@ namespace NinjaMission {
 			homeScreenSettingTutorialButtonOFF.gameObject.SetActive(!Game.tutorialOn);
 		}
 
+		/// <summary>
+		/// Kids mode is bought in the store (Game.kidsMode); until then the toggle stays off.
+		/// </summary>
 		public void toggleKidsMode() {
+			if (Game.kidsMode == 0) {
+				return;
+			}
 			Game.kidsModeEnabled = Game.kidsModeEnabled == 1 ? 0 : 1;
 			homeScreenSettingKidsButtonOn.gameObject.SetActive(Game.kidsModeEnabled == 1);
 			homeScreenSettingKidsButtonOFF.gameObject.SetActive(Game.kidsModeEnabled != 1);

@@ -28,11 +28,11 @@ public class CombatTests
 		GameController.gameInstance.startingEnemyCreated = 100000;
 	}
 
-	/// <summary>A run started in kids mode, switched on in the settings tab; the caller sets it back off.</summary>
+	/// <summary>A run started in kids mode, bought and switched on in the settings tab.</summary>
 	internal static Scene KidsRun()
 	{
 		Scene s = MenuTests.Home();
-		Game.kidsModeEnabled = 0;
+		Game.kidsMode = 1;
 		s.Click("settingTabButton");
 		s.Frames(1);
 		Assert.True(s.Click("homeScreenSettingKidsButtonOFF") && s.Click("homeScreenCloseButton"));

@@ -17,6 +17,7 @@ public class MenuTests
 		Game.currentTab = 0;
 		Game.currentScreen = GameScreens.Menu;
 		Game.tutorialOn = false;
+		Game.kidsMode = 0;
 		Common.rand = new System.Random(7);
 		Scene s = Scene.Build();
 		s.Frames(2);
@@ -151,6 +152,10 @@ public class MenuTests
 		Assert.Equal(0, AudioManager.instance.kick.playCount);
 		Assert.True(s.Click("homeScreenSettingTutorialButtonOFF"));
 		Assert.True(Game.tutorialOn && s.engine.homeScreenSettingTutorialButtonOn.gameObject.activeInHierarchy);
+		// Kids mode switches on only once bought.
+		Assert.True(s.Click("homeScreenSettingKidsButtonOFF"));
+		Assert.Equal(0, Game.kidsModeEnabled);
+		Game.kidsMode = 1;
 		Assert.True(s.Click("homeScreenSettingKidsButtonOFF"));
 		Assert.True(Game.kidsModeEnabled == 1 && s.engine.homeScreenSettingKidsButtonOn.gameObject.activeInHierarchy);
 		s.Click("homeScreenSettingSoundButtonOn");
