@@ -5,7 +5,6 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0, Return = 13, Escape = 27, Space = 32,
 		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276
 	}
 
@@ -17,7 +16,6 @@ namespace UnityEngine
 
 		/// <summary>Screen pixels, y up.</summary>
 		public static Vector3 mousePosition { get; private set; }
-		public static int touchCount => 0;
 
 		public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
 		public static bool GetMouseButton(int button) => button == 0 && (mouseDown || mouseHeld);

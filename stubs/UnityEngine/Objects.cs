@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Object, GameObject, Component, Transform, Behaviour, MonoBehaviour, AudioSource.
+// Stand-in for the Unity engine: Object, GameObject, Component, Transform, MonoBehaviour, AudioSource.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -87,7 +87,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 	}
 
 	public class Component : Object
@@ -102,20 +101,15 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Holds the values written; position and localPosition are one value (no world-space hierarchy).</summary>
+	/// <summary>Holds the values written; no world-space hierarchy.</summary>
 	public class Transform : Component
 	{
 		internal readonly List<Transform> children = new List<Transform>();
 
 		public Vector3 position { get; set; }
-		public Vector3 localPosition { get => position; set => position = value; }
 		public Vector3 localScale { get; set; } = Vector3.one;
 		public Transform parent { get; private set; }
 		public Transform root => parent == null ? this : parent.root;
-		public int childCount => children.Count;
-
-		public Transform GetChild(int index) => children[index];
-
 		public void SetParent(Transform newParent)
 		{
 			parent?.children.Remove(this);
@@ -124,12 +118,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Behaviour : Component
-	{
-		public bool enabled { get; set; } = true;
-	}
-
-	public class MonoBehaviour : Behaviour
+	public class MonoBehaviour : Component
 	{
 		/// <summary>Runs the first step now; Coroutines.Step runs the rest, one step a frame.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.start(this, routine);
@@ -140,7 +129,6 @@ namespace UnityEngine
 		internal readonly MonoBehaviour owner;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object waitFor;
-		internal int framesLeft;
 		internal bool done;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
@@ -148,14 +136,6 @@ namespace UnityEngine
 			this.owner = owner;
 			stack.Push(routine);
 		}
-	}
-
-	/// <summary>Counts frames at 60 per second.</summary>
-	public sealed class WaitForSeconds
-	{
-		internal readonly int frames;
-
-		public WaitForSeconds(float seconds) { frames = (int)Math.Round(seconds * 60); }
 	}
 
 	/// <summary>Coroutine runner; the host calls Step once a frame.</summary>
@@ -183,7 +163,6 @@ namespace UnityEngine
 			switch (c.waitFor) {
 				case WWW www: return !www.isDone;
 				case Coroutine other: return !other.done;
-				case WaitForSeconds _: return --c.framesLeft > 0;
 				default: return false;
 			}
 		}
@@ -206,7 +185,6 @@ namespace UnityEngine
 						continue;
 					}
 					c.waitFor = top.Current;
-					if (c.waitFor is WaitForSeconds w) c.framesLeft = w.frames;
 					return true;
 				}
 			} catch (Exception e) {
@@ -217,10 +195,8 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class AudioSource : Behaviour
+	public sealed class AudioSource : Component
 	{
-		/// <summary>Plays by every AudioSource (for the host).</summary>
-		public static int played;
 		/// <summary>Plays by this source.</summary>
 		public int playCount;
 
@@ -232,7 +208,6 @@ namespace UnityEngine
 		{
 			if (mute) return;
 			playCount++;
-			played++;
 		}
 	}
 }

@@ -10,13 +10,6 @@ namespace UnityEngine
 
 	public class Texture : Object { }
 
-	public class Texture2D : Texture
-	{
-		public int width { get; }
-		public int height { get; }
-
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
 
 	public class Mesh : Object { }
 
@@ -25,14 +18,9 @@ namespace UnityEngine
 	{
 		public Material(Shader shader) { name = shader?.name ?? ""; }
 
-		public Texture mainTexture { get; set; }
-
 		public void SetInt(string property, int value) { }
 
-		public void SetTexture(string property, Texture value)
-		{
-			if (property == "_MainTex") mainTexture = value;
-		}
+		public void SetTexture(string property, Texture value) { }
 
 		public bool SetPass(int pass)
 		{
@@ -46,17 +34,14 @@ namespace UnityEngine
 		/// <summary>A blank texture named by the path for texture types, null for anything else.</summary>
 		public static T Load<T>(string path) where T : Object
 		{
-			return typeof(T).IsAssignableFrom(typeof(Texture2D)) ? (T)(Object)new Texture2D(1, 1) { name = path } : null;
+			return typeof(T) == typeof(Texture) ? (T)(Object)new Texture { name = path } : null;
 		}
 	}
 
 	/// <summary>Immediate-mode drawing: each primitive is recorded as quads with its material pass and transformed corners.</summary>
 	public static class GL
 	{
-		public const int LINES = 1;
-		public const int TRIANGLES = 4;
 		public const int TRIANGLE_STRIP = 5;
-		public const int QUADS = 7;
 
 		/// <summary>One drawn quad (or a lone triangle: three corners).</summary>
 		public sealed class DrawnQuad
@@ -83,8 +68,6 @@ namespace UnityEngine
 			if (saved.Count > 0) model = saved.Pop();
 		}
 
-		public static void LoadIdentity() => model = Matrix4x4.identity;
-
 		/// <summary>Replaces the model matrix, as Unity does.</summary>
 		public static void MultMatrix(Matrix4x4 m) => model = m;
 
@@ -103,11 +86,7 @@ namespace UnityEngine
 		public static void End()
 		{
 			int n = vertices.Count;
-			if (mode == QUADS) {
-				for (int i = 0; i + 3 < n; i += 4) record(i, 4);
-			} else if (mode == TRIANGLES) {
-				for (int i = 0; i + 2 < n; i += 3) record(i, 3);
-			} else if (mode == TRIANGLE_STRIP) {
+			if (mode == TRIANGLE_STRIP) {
 				for (int i = 0; i + 3 < n; i += 2) record(i, 4);
 				if (n >= 3 && n % 2 == 1) record(n - 3, 3);
 			}
@@ -136,11 +115,6 @@ namespace UnityEngine
 		public static int height { get; set; } = 640;
 	}
 
-	public static class Time
-	{
-		public static float deltaTime { get; set; } = 1f / 60;
-		public static int frameCount { get; set; }
-	}
 }
 
 namespace UnityEngine.Rendering

@@ -10,7 +10,6 @@ namespace UnityEngine.Events
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) => listeners.Add(call);
-		public void RemoveAllListeners() => listeners.Clear();
 
 		public void Invoke()
 		{
@@ -21,12 +20,12 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.UI
 {
-	public class Text : Behaviour
+	public class Text : Component
 	{
 		public string text { get; set; } = "";
 	}
 
-	public class Button : Behaviour
+	public class Button : Component
 	{
 		public class ButtonClickedEvent : Events.UnityEvent { }
 
@@ -36,7 +35,7 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.EventSystems
 {
-	public class EventSystem : Behaviour { }
+	public class EventSystem : Component { }
 }
 
 namespace UnityEngine.SceneManagement
