@@ -128,17 +128,12 @@ namespace NinjaMission {
 		}
 
 		/// <summary>
-		/// Frees the rope, the rope's bar (which the rope itself leaves behind) and the box. Safe
-		/// to call twice.
+		/// Frees the rope and the box. Safe to call twice.
 		/// </summary>
 		public override void destroyBody()
 		{
 			if (gmRope != null) {
 				gmRope.destroyBody();
-				if (gmRope.m_body3 != null) {
-					gmRope.m_body3.World.DestroyBody(gmRope.m_body3);
-					gmRope.m_body3 = null;
-				}
 				gmRope = null;
 			}
 			if (m_body != null) {

@@ -263,6 +263,8 @@ namespace NinjaMission
             m_body = null;
             if (m_body2 != null) { m_body2.World.DestroyBody(m_body2); }
             m_body2 = null;
+            if (m_body3 != null) { m_body3.World.DestroyBody(m_body3); }
+            m_body3 = null;
         }
     }
 }
