@@ -13,7 +13,7 @@ using NinjaMission;
 /// </summary>
 public static class Program
 {
-	const string Usage = "commands: frames N | swipe up|down|left|right | key up|down|left|right | tap X Y | click NAME | show | quit";
+	internal const string Usage = "commands: frames N | swipe up|down|left|right | key up|down|left|right | tap X Y | click NAME | show | quit";
 
 	public static int Main(string[] args)
 	{
@@ -31,8 +31,6 @@ public static class Program
 		}
 		return 0;
 	}
-
-	public static string Help { get { return Usage; } }
 }
 
 /// <summary>
@@ -42,8 +40,10 @@ public static class Program
 public class Scene
 {
 	public RenderingEngine engine;
-	public CustomGLRender camera;
-	public ScreenHandler screens;
+	/// <summary>Exceptions the game threw in its callbacks, logged as Unity would.</summary>
+	public int errors;
+	CustomGLRender camera;
+	ScreenHandler screens;
 	readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 	readonly Dictionary<string, Button> buttons = new Dictionary<string, Button>();
 	readonly Queue<Action> input = new Queue<Action>();
@@ -79,8 +79,8 @@ public class Scene
 		s.Add<VelrinorBoard>("VelrinorBoard");
 		foreach (GameObject o in s.ui) s.Place(o);
 		s.BindButtons();
-		foreach (MonoBehaviour b in s.behaviours.ToList()) Send(b, "Awake");
-		foreach (MonoBehaviour b in s.behaviours.ToList()) Send(b, "Start");
+		foreach (MonoBehaviour b in s.behaviours.ToList()) s.Send(b, "Awake");
+		foreach (MonoBehaviour b in s.behaviours.ToList()) s.Send(b, "Start");
 		return s;
 	}
 
@@ -170,20 +170,20 @@ public class Scene
 		Button("closeLeaderboardButton", "leaderboardScreen", screens.closeLeaderboard);
 	}
 
-	static void Send(MonoBehaviour b, string message)
+	void Send(MonoBehaviour b, string message)
 	{
 		MethodInfo m = b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 		if (m == null || !b || !b.gameObject.activeInHierarchy) return;
 		// As in Unity, an exception in one callback is logged and the frame goes on.
 		try { m.Invoke(b, null); }
-		catch (TargetInvocationException e) { Console.Error.WriteLine(e.InnerException); }
+		catch (TargetInvocationException e) { errors++; Console.Error.WriteLine(e.InnerException); }
 	}
 
 	/// <summary>One frame: input, Update on every behaviour, coroutines, then the camera's OnPostRender.</summary>
 	public void Frame()
 	{
 		if (input.Count > 0) input.Dequeue()();
-		else { Input.SetMouse(Input.mousePosition, false, false, false); Input.SetKeys(new KeyCode[0], new KeyCode[0]); }
+		else { Input.SetMouse(Input.mousePosition, false, false, false); Input.SetKeys(); }
 		GL.BeginFrame();
 		foreach (MonoBehaviour b in behaviours.ToList()) Send(b, "Update");
 		Coroutines.Step();
@@ -200,21 +200,34 @@ public class Scene
 		return new Vector3(x * Screen.width / 480f, y * Screen.height / 320f, 0);
 	}
 
-	/// <summary>Queues and plays a drag of 60 layout units from the left of the screen, as a finger would.</summary>
+	/// <summary>A drag of 60 layout units from the left of the screen, as a finger would swipe.</summary>
 	public void Swipe(string dir)
 	{
-		float dx = dir == "left" ? -1 : dir == "right" ? 1 : 0, dy = dir == "up" ? 1 : dir == "down" ? -1 : 0;
-		float x0 = 100, y0 = 160;
-		input.Enqueue(() => Input.SetMouse(ToScreen(x0, y0), true, true, false));
-		for (int i = 1; i <= 3; i++) { int k = i; input.Enqueue(() => Input.SetMouse(ToScreen(x0 + dx * 20 * k, y0 + dy * 20 * k), false, true, false)); }
-		input.Enqueue(() => Input.SetMouse(ToScreen(x0 + dx * 60, y0 + dy * 60), false, false, true));
-		Frames(5);
+		float dx = dir == "left" ? -20 : dir == "right" ? 20 : 0, dy = dir == "up" ? 20 : dir == "down" ? -20 : 0;
+		Drag((dx, dy), (dx, dy), (dx, dy));
+	}
+
+	/// <summary>A touch at (100, 160) moved by each (dx, dy) in turn, one a frame, then lifted; layout units, y up.</summary>
+	public void Drag(params (float x, float y)[] moves)
+	{
+		float x = 100, y = 160;
+		Vector3 start = ToScreen(x, y);
+		input.Enqueue(() => Input.SetMouse(start, true, true, false));
+		foreach ((float x, float y) move in moves) {
+			x += move.x;
+			y += move.y;
+			Vector3 at = ToScreen(x, y);
+			input.Enqueue(() => Input.SetMouse(at, false, true, false));
+		}
+		Vector3 end = ToScreen(x, y);
+		input.Enqueue(() => Input.SetMouse(end, false, false, true));
+		Frames(moves.Length + 2);
 	}
 
 	public void Key(string dir)
 	{
 		KeyCode k = dir == "up" ? KeyCode.UpArrow : dir == "down" ? KeyCode.DownArrow : dir == "left" ? KeyCode.LeftArrow : KeyCode.RightArrow;
-		input.Enqueue(() => Input.SetKeys(new[] { k }, new[] { k }));
+		input.Enqueue(() => Input.SetKeys(k));
 		Frames(1);
 	}
 
@@ -261,7 +274,7 @@ public class Scene
 		else if (w[0] == "tap" && w.Length == 3 && float.TryParse(w[1], out x) && float.TryParse(w[2], out y)) Tap(x, y);
 		else if (w[0] == "click" && w.Length == 2) return Click(w[1]) ? "" : "no visible button " + w[1];
 		else if (w[0] == "show" && w.Length == 1) return Show();
-		else return Program.Help;
+		else return Program.Usage;
 		return "";
 	}
 }

@@ -55,10 +55,10 @@ namespace NinjaMission {
 			AudioSource[] all = { barrier_blast, bell, bomb, bullet, coins_bag, enemy_die_bullet, female_jump, man_jump, hero_hit,
 				kick, slide_kick, slide, laser, powerup_laser, life, life_taken, magnet, multiplier, power_taken, rope_swing, super_run };
 			foreach (AudioSource a in all) {
-				if (a != null) a.mute = Game.musicMuted == 1;
+				a.mute = Game.musicMuted == 1;
 			}
 			foreach (AudioSource a in coin) {
-				if (a != null) a.mute = Game.musicMuted == 1;
+				a.mute = Game.musicMuted == 1;
 			}
 		}
 	}

@@ -88,24 +88,27 @@ namespace NinjaMission {
 			GL.End();
 		}
 
+		/// <summary>
+		/// Sheet rect of a hanging barrier texture (116..118).
+		/// </summary>
+		internal static int[] upRect(int textureType)
+		{
+			switch (textureType) {
+			case 117:
+				return GameController.layer1BarrierUp2Rect;
+			case 118:
+				return GameController.layer1BarrierUp3Rect;
+			default:
+				return GameController.layer1BarrierUp1Rect;
+			}
+		}
+
 		public override void Render()
 		{
 			if (gmRope != null) {
 				gmRope.Render();
 			}
-			int[] rect;
-			switch (texture_type) {
-			case 117:
-				rect = GameController.layer1BarrierUp2Rect;
-				break;
-			case 118:
-				rect = GameController.layer1BarrierUp3Rect;
-				break;
-			default:
-				rect = GameController.layer1BarrierUp1Rect;
-				break;
-			}
-			drawQuad(this, rect, texture_num);
+			drawQuad(this, upRect(texture_type), texture_num);
 		}
 
 		/// <summary>

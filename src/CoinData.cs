@@ -4,7 +4,7 @@ namespace NinjaMission {
 	/// <summary>
 	/// The 36 coin formations. Shape s holds coinShapeArrayNumber[s] points; point i is
 	/// (coinShapeArray[s, 2i], coinShapeArray[s, 2i + 1]) in grid units, 9 px across and 12 px up
-	/// from y 201. Coins sit 3 units apart, rows 2 units apart, so 29 px coins do not overlap.
+	/// from y 201. Coins sit 3 units (27 px) apart and rows 2 units (24 px) apart.
 	/// </summary>
 	public static class CoinData
 	{

@@ -38,7 +38,13 @@ public static class Game
 	public static int lifetimeJewels = 0;
 	public static int totalOverallEnemiesKilled = 0;
 	public static int gamesPlayed = 0;
-	public static int bestScore = 0;
+	/// <summary>
+	/// The best score is the leaderboard's, so the one a player makes is the one sent.
+	/// </summary>
+	public static int bestScore {
+		get { return (int)VelrinorBoard.bestScore; }
+		set { VelrinorBoard.bestScore = value; }
+	}
 	public static int bestRopeSwings = 0;
 	public static int bestJewelGame = 0;
 	public static int bestDistanceGame = 0;
@@ -74,7 +80,6 @@ public static class Game
 		bestJewelGame = Math.Max(bestJewelGame, s[11]);
 		if (s[0] > bestScore) {
 			bestScore = s[0];
-			VelrinorBoard.bestScore = bestScore;
 			if (VelrinorBoard.instance != null) VelrinorBoard.instance.SubmitScore(null, bestScore, 0);
 		}
 	}

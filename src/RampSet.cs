@@ -138,7 +138,7 @@ namespace NinjaMission {
 		/// </summary>
 		void addHangingBarrier(ref b2World world, float x, int textureType)
 		{
-			int[] rect = textureType == 117 ? GameController.layer1BarrierUp2Rect : textureType == 118 ? GameController.layer1BarrierUp3Rect : GameController.layer1BarrierUp1Rect;
+			int[] rect = Barrier.upRect(textureType);
 			b2Vec2 size = new b2Vec2(rect[2] / 2, rect[3] / 2);
 			int ropeLength = 90;
 			objList.Add(new Barrier(ref world, new b2Vec2(x - 15, GROUND + 30 + size.y + 1.1f * ropeLength), size, textureType, LAYER1_TEXTURE, ropeLength));
@@ -165,16 +165,17 @@ namespace NinjaMission {
 		/// <summary>
 		/// Drops objects that were destroyed (blown barriers, passed clues and ropes), freeing their
 		/// bodies, and advances the rest. Once the set's right end has passed the left edge of the
-		/// screen, the set is destroyed and everything in it is freed.
+		/// screen, the set is flagged destroyed; GameController then frees it with destroyBody.
 		/// </summary>
 		public void AdjustPositions()
 		{
 			Hero hero = GameController.gameInstance.hero;
 			if (hero.m_centre.x - hero.m_dimensions.x / 6 - hero.initialX > startPos.x + width) {
 				destroyed = true;
+				return;
 			}
 			for (int i = 0; i < objList.Count; i++) {
-				if (objList[i].destroyed || destroyed) {
+				if (objList[i].destroyed) {
 					objList[i].destroyBody();
 					objList.RemoveAt(i);
 					i--;

@@ -1,6 +1,4 @@
 namespace NinjaMission {
-	using System;
-
 	using UnityEngine;
 	using UnityEngine.UI;
 
@@ -61,15 +59,11 @@ namespace NinjaMission {
 			rdrEngine = this;
 			colourPass = new Material(Shader.Find("Hidden/Internal-Colored"));
 			colourPass.name = "pass -1";
-			if (texture == null || texture.Length < materialCount) {
-				Array.Resize(ref texture, materialCount);
-			}
+			texture = new Material[materialCount];
 			for (int i = 0; i < materialCount; i++) {
-				if (texture[i] == null) {
-					texture[i] = new Material(Shader.Find("Unlit/Transparent"));
-					texture[i].name = "pass " + i;
-					texture[i].SetTexture("_MainTex", Resources.Load<Texture>("herotex/sheet" + i));
-				}
+				texture[i] = new Material(Shader.Find("Unlit/Transparent"));
+				texture[i].name = "pass " + i;
+				texture[i].SetTexture("_MainTex", Resources.Load<Texture>("herotex/sheet" + i));
 			}
 		}
 
@@ -209,31 +203,19 @@ namespace NinjaMission {
 		/// Tabs 1 to 5: store, missions, power-ups, settings, stats.
 		/// </summary>
 		public void openTab(int tab) {
-			if (tab < 1 || tab > 5 || Game.currentScreen != GameScreens.Menu) {
-				return;
-			}
 			setScreen(true, tab, GameScreens.Menu);
 		}
 
 		public void closeTab() {
-			if (Game.currentTab < 1 || Game.currentTab > 5) {
-				return;
-			}
 			setScreen(true, 0, GameScreens.Menu);
 		}
 
 		public void pauseGame() {
-			if (Game.isHomeScreenVisible || GameController.gamePaused) {
-				return;
-			}
 			GameController.pause();
 			setScreen(true, 6, GameScreens.Pause);
 		}
 
 		public void resumeGame() {
-			if (!GameController.gamePaused) {
-				return;
-			}
 			GameController.pause();
 			setScreen(false, 0, GameScreens.Play);
 		}
@@ -242,9 +224,6 @@ namespace NinjaMission {
 		/// Revives the hero from the game-over tab and returns to the run.
 		/// </summary>
 		public void saveMe() {
-			if (Game.currentTab != 7 || !GameController.gameOver) {
-				return;
-			}
 			GameController.gameInstance.saveMeFn();
 			setScreen(false, 0, GameScreens.Play);
 		}
@@ -279,20 +258,11 @@ namespace NinjaMission {
 		}
 
 		/// <summary>
-		/// Characters 1 to 3; the chosen one shows its tick, the others their select buttons.
+		/// Characters 1 to 3; the store moves its tick to the chosen one.
 		/// </summary>
 		public void selectCharacter(int n) {
-			if (n < 1 || n > 3) {
-				return;
-			}
 			Game.characterType = n - 1;
 			Game.changeHeroTexture = true;
-			storeScreentick1.SetActive(n == 1);
-			storeScreenSelect1.SetActive(n != 1);
-			storeScreentick2.SetActive(n == 2);
-			storeScreenSelect2.SetActive(n != 2);
-			storeScreentick3.SetActive(n == 3);
-			storeScreenSelect3.SetActive(n != 3);
 		}
 
 		/// <summary>
@@ -300,9 +270,6 @@ namespace NinjaMission {
 		/// start. An upgrade the wallet cannot pay changes nothing.
 		/// </summary>
 		public void upgradePowerUp(int slot) {
-			if (slot < 1 || slot > 8) {
-				return;
-			}
 			int level = Common.powerUpsStatus[slot - 1];
 			if (level >= maxPowerUpLevel || Game.totalJewelsLeft < upgradePrice(level)) {
 				return;

@@ -21,9 +21,7 @@ public class ScreenHandler : MonoBehaviour
 	public void openLeaderboard () {
 		leaderboardScreen.gameObject.SetActive(true);
 		leaderboardScreen.ResetUpdateRanksGlobal();
-		if(VelrinorBoard.instance != null) {
-			VelrinorBoard.instance.fetchScore(leaderboardScreen, 0);
-		}
+		VelrinorBoard.instance.fetchScore(leaderboardScreen, 0);
 	}
 
 	public void closeLeaderboard () {
@@ -31,14 +29,10 @@ public class ScreenHandler : MonoBehaviour
 	}
 
 	public void nextLeaderboardPage () {
-		if(VelrinorBoard.instance != null) {
-			VelrinorBoard.instance.fetchNextScore(leaderboardScreen, 0, true);
-		}
+		VelrinorBoard.instance.fetchNextScore(leaderboardScreen, 0, true);
 	}
 
 	public void previousLeaderboardPage () {
-		if(VelrinorBoard.instance != null) {
-			VelrinorBoard.instance.fetchNextScore(leaderboardScreen, 0, false);
-		}
+		VelrinorBoard.instance.fetchNextScore(leaderboardScreen, 0, false);
 	}
 }

@@ -12,13 +12,21 @@ namespace NinjaMission {
 		public static float[] objectsDataTree = new float[35 * 300];
 
 		/// <summary>
-		/// Double-scale sizes of the far and near objects, matching their sheet rects.
+		/// Sheet rects of the far (301..306) and near (201..221) objects; their width and height
+		/// are the objects' double-scale size.
 		/// </summary>
-		static readonly int[,] farSize = { { 218, 252 }, { 132, 251 }, { 154, 251 }, { 131, 254 }, { 131, 254 }, { 197, 254 } };
-		static readonly int[,] nearSize = {
-			{ 163, 58 }, { 163, 88 }, { 76, 49 }, { 76, 49 }, { 76, 49 }, { 246, 80 }, { 246, 67 },
-			{ 36, 184 }, { 31, 184 }, { 66, 184 }, { 66, 184 }, { 20, 183 }, { 147, 153 }, { 106, 152 },
-			{ 255, 82 }, { 256, 38 }, { 256, 35 }, { 80, 79 }, { 80, 82 }, { 80, 82 }, { 80, 82 }
+		static readonly int[][] farRects = {
+			GameController.layer3Obj1Rect, GameController.layer3Obj2Rect, GameController.layer3Obj3Rect,
+			GameController.layer3Obj4Rect, GameController.layer3Obj5Rect, GameController.layer3Obj6Rect
+		};
+		static readonly int[][] nearRects = {
+			GameController.layer2Obj1Rect, GameController.layer2Obj2Rect, GameController.layer2Obj3Rect,
+			GameController.layer2Obj4Rect, GameController.layer2Obj5Rect, GameController.layer2Obj6Rect,
+			GameController.layer2Obj7Rect, GameController.layer2Obj8Rect, GameController.layer2Obj9Rect,
+			GameController.layer2Obj10Rect, GameController.layer2Obj11Rect, GameController.layer2Obj12Rect,
+			GameController.layer2Obj13Rect, GameController.layer2Obj14Rect, GameController.layer2Obj15Rect,
+			GameController.layer2Obj16Rect, GameController.layer2Obj17Rect, GameController.layer2Obj18Rect,
+			GameController.layer2Obj19Rect, GameController.layer2Obj20Rect, GameController.layer2Obj21Rect
 		};
 
 		/// <summary>
@@ -41,21 +49,21 @@ namespace NinjaMission {
 				}
 			}
 			// Near layer: the variant v shifts which objects appear and where. Everything stands
-			// on the ground line at y 134, just under the top of the ground.
+			// on the ground line at y 122, just under the top of the ground.
 			for (int s = 5; s < 35; s++) {
 				int v = (s - 5) % 10;
 				for (int i = 0; i < 4; i++) {
-					add(s, hills[(v + i) % 5], 60 + 120 * i, 134);
+					add(s, hills[(v + i) % 5], 60 + 120 * i, 122);
 				}
 				for (int i = 0; i < 3; i++) {
-					add(s, trees[(v + 3 * i) % 7], 40 + 160 * i + (v * 29) % 80, 134);
+					add(s, trees[(v + 3 * i) % 7], 40 + 160 * i + (v * 29) % 80, 122);
 				}
 				for (int i = 0; i < 3; i++) {
-					add(s, bushes[(2 * v + i) % 7], 100 + 150 * i + (v * 17) % 50, 136);
+					add(s, bushes[(2 * v + i) % 7], 100 + 150 * i + (v * 17) % 50, 124);
 				}
 				if (v % 3 == 0) {
-					add(s, 216 + v % 2, 120, 136);
-					add(s, 217 - v % 2, 360, 136);
+					add(s, 216 + v % 2, 120, 124);
+					add(s, 217 - v % 2, 360, 124);
 				}
 			}
 		}
@@ -66,8 +74,9 @@ namespace NinjaMission {
 		/// </summary>
 		static void add(int set, int type, float centreX, float bottomY)
 		{
-			int w = type > 300 ? farSize[type - 301, 0] : nearSize[type - 201, 0];
-			int h = type > 300 ? farSize[type - 301, 1] : nearSize[type - 201, 1];
+			int[] rect = type > 300 ? farRects[type - 301] : nearRects[type - 201];
+			int w = rect[2];
+			int h = rect[3];
 			int k = set * 300 + numObjectsTree[set]++ * 6;
 			objectsDataTree[k] = type;
 			objectsDataTree[k + 1] = 2 * centreX - w / 2f;

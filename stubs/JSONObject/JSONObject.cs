@@ -13,7 +13,6 @@ public class JSONObject
 	/// <summary>Text that is not JSON gives an empty value with no fields.</summary>
 	public JSONObject(string json)
 	{
-		if (json == null) return;
 		try {
 			using JsonDocument doc = JsonDocument.Parse(json);
 			read(doc.RootElement);

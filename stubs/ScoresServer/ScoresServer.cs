@@ -22,7 +22,7 @@ public class ScoresServer
 
 	class Player
 	{
-		public string deviceId, userName, email = "";
+		public string userName, email = "";
 		public Dictionary<int, (int score, DateTime sent)> boards = new Dictionary<int, (int, DateTime)>();
 	}
 
@@ -106,7 +106,7 @@ public class ScoresServer
 			Player me;
 			if (type == "check device Id") {
 				if (!players.TryGetValue(deviceId, out me)) {
-					me = new Player { deviceId = deviceId, userName = "Ninja" + (1001 + players.Count) };
+					me = new Player { userName = "Ninja" + (1001 + players.Count) };
 					players[deviceId] = me;
 				}
 				return Profile(Reply(deviceId, requestId, "0000", "success"), me);
@@ -134,8 +134,7 @@ public class ScoresServer
 				if (from < 1 || to < from) {
 					throw new FormatException();
 				}
-				bool daily = args["scope"]?.GetValue<string>() != "global";
-				reply["rankedPlayers"] = Rows(Ranked(board, daily), board, from, Math.Min(to - from + 1, 5));
+				reply["rankedPlayers"] = Rows(Ranked(board, true), board, from, Math.Min(to - from + 1, 5));
 				break;
 			default:
 				string name = args["userName"].GetValue<string>().Trim();

@@ -12,7 +12,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		static bool mouseDown, mouseHeld, mouseUp;
-		static KeyCode[] keysDown = new KeyCode[0], keysHeld = new KeyCode[0];
+		static KeyCode[] keysDown = new KeyCode[0];
 
 		/// <summary>Screen pixels, y up.</summary>
 		public static Vector3 mousePosition { get; private set; }
@@ -21,7 +21,6 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) => button == 0 && (mouseDown || mouseHeld);
 		public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
 		public static bool GetKeyDown(KeyCode key) => Array.IndexOf(keysDown, key) >= 0;
-		public static bool GetKey(KeyCode key) => GetKeyDown(key) || Array.IndexOf(keysHeld, key) >= 0;
 
 		/// <summary>Replaces the previous frame's mouse state.</summary>
 		public static void SetMouse(Vector3 position, bool down, bool held, bool up)
@@ -32,11 +31,10 @@ namespace UnityEngine
 			mouseUp = up;
 		}
 
-		/// <summary>Replaces the previous frame's keys; null means none.</summary>
-		public static void SetKeys(KeyCode[] down, KeyCode[] held)
+		/// <summary>Replaces the previous frame's pressed keys.</summary>
+		public static void SetKeys(params KeyCode[] down)
 		{
-			keysDown = down ?? new KeyCode[0];
-			keysHeld = held ?? new KeyCode[0];
+			keysDown = down;
 		}
 	}
 }

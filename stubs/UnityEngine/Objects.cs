@@ -34,8 +34,6 @@ namespace UnityEngine
 				GameObject.live.Remove(g);
 				foreach (Component c in g.components) c.destroyed = true;
 				foreach (Transform child in g.transform.children) Destroy(child.gameObject);
-			} else if (o is Component c && c.gameObject != null) {
-				c.gameObject.components.Remove(c);
 			}
 		}
 
@@ -50,8 +48,6 @@ namespace UnityEngine
 
 		/// <summary>Every GameObject not yet destroyed, in creation order (for the host).</summary>
 		public static IReadOnlyList<GameObject> all => live;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
@@ -127,14 +123,12 @@ namespace UnityEngine
 	public sealed class Coroutine
 	{
 		internal readonly MonoBehaviour owner;
-		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal object waitFor;
-		internal bool done;
+		internal readonly IEnumerator routine;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
-			stack.Push(routine);
+			this.routine = routine;
 		}
 	}
 
@@ -158,40 +152,20 @@ namespace UnityEngine
 			}
 		}
 
-		static bool waiting(Coroutine c)
-		{
-			switch (c.waitFor) {
-				case WWW www: return !www.isDone;
-				case Coroutine other: return !other.done;
-				default: return false;
-			}
-		}
-
-		/// <summary>Runs until the next yield; false once finished, failed or its object destroyed.</summary>
+		/// <summary>
+		/// Runs until the next yield, a yielded WWW holding it until done; false once finished,
+		/// failed or its object destroyed.
+		/// </summary>
 		static bool advance(Coroutine c)
 		{
-			if (!c.owner) c.stack.Clear();
-			else if (waiting(c)) return true;
-			c.waitFor = null;
+			if (!c.owner) return false;
+			if (c.routine.Current is WWW www && !www.isDone) return true;
 			try {
-				while (c.stack.Count > 0) {
-					IEnumerator top = c.stack.Peek();
-					if (!top.MoveNext()) {
-						c.stack.Pop();
-						continue;
-					}
-					if (top.Current is IEnumerator nested) {
-						c.stack.Push(nested);
-						continue;
-					}
-					c.waitFor = top.Current;
-					return true;
-				}
+				return c.routine.MoveNext();
 			} catch (Exception e) {
 				Console.Error.WriteLine("Coroutine stopped: " + e);
+				return false;
 			}
-			c.done = true;
-			return false;
 		}
 	}
 

@@ -14,12 +14,12 @@ namespace UnityEngine
 		public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
 	}
 
-	/// <summary>POSTs the form in the background; a coroutine yielding it waits for isDone. Failures set error, never throw.</summary>
+	/// <summary>POSTs the form in the background; a coroutine yielding it waits for isDone. A failure leaves text null, never throws.</summary>
 	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient();
 		volatile bool done;
-		string body, failure;
+		string body;
 
 		public WWW(string url, WWWForm form)
 		{
@@ -27,9 +27,7 @@ namespace UnityEngine
 				try {
 					using HttpResponseMessage response = await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
 					body = await response.Content.ReadAsStringAsync();
-					if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
-				} catch (Exception e) {
-					failure = e.Message;
+				} catch (Exception) {
 				}
 				done = true;
 			});
@@ -38,7 +36,6 @@ namespace UnityEngine
 		public bool isDone => done;
 		/// <summary>The response body once done; null before that and when no answer came.</summary>
 		public string text => done ? body : null;
-		public string error => done ? failure : null;
 
 		public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
 	}

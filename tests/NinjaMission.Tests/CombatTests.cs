@@ -10,18 +10,6 @@ using static MenuTests;
 /// </summary>
 public class CombatTests
 {
-	/// <summary>A run with the road cleared of enemies and no more spawning, so each test places its own.</summary>
-	internal static Scene Road()
-	{
-		Game.kidsModeEnabled = 0;
-		Scene s = MenuTests.Run();
-		StopFrontEnemies();
-		foreach (Enemy e in GameController.gameInstance.enemyListBack) e.destroyed = true;
-		GameController.gameInstance.endingEnemyCreated = 100000;
-		s.Frames(1);
-		return s;
-	}
-
 	static void StopFrontEnemies()
 	{
 		foreach (Enemy e in GameController.gameInstance.enemyListFront) e.destroyed = true;
@@ -37,10 +25,7 @@ public class CombatTests
 		s.Frames(1);
 		Assert.True(s.Click("homeScreenSettingKidsButtonOFF") && s.Click("homeScreenCloseButton"));
 		s.Frames(1);
-		Assert.True(s.Click("homeScreenStartButton"));
-		s.Frames(2);
-		s.Key("up");
-		s.Frames(30);
+		Run(s);
 		StopFrontEnemies();
 		return s;
 	}
@@ -57,7 +42,7 @@ public class CombatTests
 	[Fact]
 	public void ShotsLeftAndRightKillTheEnemiesTheyHit()
 	{
-		Scene s = Road();
+		Scene s = Clear();
 		GameController g = GameController.gameInstance;
 		Enemy ahead = Place(250, 0), behind = Place(-100, 0, true);
 		Until(s, () => ahead.state == Common.ENEMY_WAITING && behind.state == Common.ENEMY_WAITING);
@@ -74,7 +59,7 @@ public class CombatTests
 	[Fact]
 	public void LaserShotKillsEveryEnemyInItsPath()
 	{
-		Scene s = Road();
+		Scene s = Clear();
 		GameController g = GameController.gameInstance;
 		g.powerList.Add(new Power(ref g.m_world, new b2Vec2(g.hero.m_centre.x + 100, 200), true, 0, 4));
 		Until(s, () => g.powerNumber % 11 == 0, 60);
@@ -92,7 +77,7 @@ public class CombatTests
 	[Fact]
 	public void SlideAndJumpKickEnemies()
 	{
-		Scene s = Road();
+		Scene s = Clear();
 		GameController g = GameController.gameInstance;
 		Enemy e = Place(150, 0);
 		Until(s, () => e.m_centre.x - g.hero.m_centre.x <= 50);
@@ -112,7 +97,7 @@ public class CombatTests
 	[Fact]
 	public void BikesJumpLowBarriersAtTheirCluesAndSlideUnderHangingOnes()
 	{
-		Scene s = Road();
+		Scene s = Clear();
 		GameController g = GameController.gameInstance;
 		// Ramp 15: a low barrier at 80 with its jump clues at 20 and 120, a hanging one at 260.
 		float start = RampSet.rampDistance;
@@ -160,7 +145,7 @@ public class CombatTests
 	[Fact]
 	public void KnifeThrowerHitsTheHeroAndEndsTheRun()
 	{
-		Scene s = Road();
+		Scene s = Clear();
 		GameController g = GameController.gameInstance;
 		Enemy thrower = Place(500, 1);
 		Assert.Equal(Common.RUNNING_ENEMY_WITH_WEAPON, thrower.m_type);
@@ -200,7 +185,7 @@ public class CombatTests
 	[Fact]
 	public void KickCreditsTheCounterOfTheHeroState()
 	{
-		Road();
+		Clear();
 		GameController g = GameController.gameInstance;
 		Hero h = g.hero;
 		// Hero state, powerNumber, enemy big, enemy height under the hero; the counter raised and
@@ -236,7 +221,7 @@ public class CombatTests
 	[Fact]
 	public void BulletsBreakBarriersOnlyInKidsModeAndKnivesMissSlidingOrPoweredHeroes()
 	{
-		Road();
+		Clear();
 		GameController g = GameController.gameInstance;
 		Hero h = g.hero;
 		try {

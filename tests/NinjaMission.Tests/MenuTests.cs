@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using NinjaMission;
 using UnityEngine;
 using Xunit;
@@ -27,7 +28,11 @@ public class MenuTests
 	/// <summary>A run started from the home screen, the hero let off the starting rope.</summary>
 	internal static Scene Run()
 	{
-		Scene s = Home();
+		return Run(Home());
+	}
+
+	internal static Scene Run(Scene s)
+	{
 		Assert.True(s.Click("homeScreenStartButton"));
 		s.Frames(2);
 		s.Key("up");
@@ -35,11 +40,24 @@ public class MenuTests
 		return s;
 	}
 
-	/// <summary>Runs frames until the condition holds, at most the given number, and asserts it.</summary>
+	/// <summary>A run with only the level in the hero's way: no enemies and no power-ups.</summary>
+	internal static Scene Clear()
+	{
+		Scene s = Run();
+		GameController g = GameController.gameInstance;
+		foreach (Enemy e in g.enemyListFront.Concat(g.enemyListBack)) e.destroyed = true;
+		g.startingEnemyCreated = g.endingEnemyCreated = 1 << 28;
+		g.lastPowerDistance = 1e9f;
+		s.Frames(1);
+		return s;
+	}
+
+	/// <summary>Runs frames until the condition holds, at most the given number, and asserts it and that the game threw nothing.</summary>
 	internal static void Until(Scene s, Func<bool> done, int frames = 300)
 	{
 		for (int i = 0; i < frames && !done(); i++) s.Frames(1);
 		Assert.True(done());
+		Assert.Equal(0, s.errors);
 	}
 
 	[Fact]
@@ -148,8 +166,7 @@ public class MenuTests
 		Assert.True(s.Click("homeScreenSettingSoundButtonOff"));
 		Assert.True(s.engine.homeScreenSettingSoundButtonOn.gameObject.activeInHierarchy);
 		Assert.Equal(1, Game.musicMuted);
-		AudioManager.instance.kick.Play();
-		Assert.Equal(0, AudioManager.instance.kick.playCount);
+		Assert.True(AudioManager.instance.kick.mute);
 		Assert.True(s.Click("homeScreenSettingTutorialButtonOFF"));
 		Assert.True(Game.tutorialOn && s.engine.homeScreenSettingTutorialButtonOn.gameObject.activeInHierarchy);
 		// Kids mode switches on only once bought.
@@ -171,9 +188,9 @@ public class MenuTests
 		s.Click("storeTabButton");
 		s.Frames(1);
 		Assert.True(s.Click("storeScreenSelect3"));
+		s.Frames(1);
 		Assert.Equal(2, Game.characterType);
 		Assert.True(s.engine.storeScreentick3.activeSelf && !s.engine.storeScreentick1.activeSelf);
-		s.Frames(1);
 		Assert.False(Game.changeHeroTexture);
 	}
 

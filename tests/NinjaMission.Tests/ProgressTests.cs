@@ -145,9 +145,7 @@ public class ProgressTests : IDisposable
 	{
 		Scene s = MenuTests.Home();
 		Game.tutorialOn = true;
-		Assert.True(s.Click("homeScreenStartButton"));
-		s.Frames(2);
-		s.Key("up");
+		Run(s);
 		GameController g = GameController.gameInstance;
 		Until(s, () => Shown(s, 6, "Swipe / Up Arrow To Jump / Kick"), 300);
 		Assert.Contains("#20=", s.Show());
