@@ -24,7 +24,7 @@ public class LeaderboardTests : IDisposable
 		server = new ScoresServer(((IPEndPoint)probe.LocalEndpoint).Port);
 		probe.Stop();
 		server.Start();
-		VelrinorBoard.baseUrl = server.Url + "/velrinor";
+		scoresUrl = server.Url + "/velrinor";
 		VelrinorBoard.initializedLeaderboard = VelrinorBoard.sentHighScoreToServer = false;
 		VelrinorBoard.PlayerName = VelrinorBoard.prevRankChase = VelrinorBoard.globalLeaderBoard1Rank = VelrinorBoard.globalLeaderBoard2Rank = string.Empty;
 		Game.bestScore = 0;
@@ -32,6 +32,7 @@ public class LeaderboardTests : IDisposable
 
 	public void Dispose()
 	{
+		scoresUrl = "http://127.0.0.1:9";
 		server.Stop();
 	}
 

@@ -11,9 +11,15 @@ using Xunit;
 /// </summary>
 public class MenuTests
 {
+	/// <summary>
+	/// Where the game's scores requests go: a closed loopback port unless a test starts a server.
+	/// </summary>
+	internal static string scoresUrl = "http://127.0.0.1:9";
+
 	/// <summary>A new scene on the home screen, past the tutorial, as the host starts it.</summary>
 	internal static Scene Home()
 	{
+		VelrinorBoard.baseUrl = scoresUrl;
 		Game.isHomeScreenVisible = true;
 		Game.currentTab = 0;
 		Game.currentScreen = GameScreens.Menu;
