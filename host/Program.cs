@@ -13,7 +13,7 @@ using NinjaMission;
 /// </summary>
 public static class Program
 {
-	internal const string Usage = "commands: frames N | swipe up|down|left|right | key up|down|left|right | tap X Y | click NAME | show | quit";
+	internal const string Usage = "commands: frames N | swipe up|down|left|right | key up|down|left|right | tap X Y | click NAME | name NAME | show | quit";
 
 	public static int Main(string[] args)
 	{
@@ -273,6 +273,7 @@ public class Scene
 		}
 		else if (w[0] == "tap" && w.Length == 3 && float.TryParse(w[1], out x) && float.TryParse(w[2], out y)) Tap(x, y);
 		else if (w[0] == "click" && w.Length == 2) return Click(w[1]) ? "" : "no visible button " + w[1];
+		else if (w[0] == "name" && w.Length >= 2) VelrinorBoard.instance.updateNameEmailId(line.Trim().Substring(4).Trim(), VelrinorBoard.EmailId);
 		else if (w[0] == "show" && w.Length == 1) return Show();
 		else return Program.Usage;
 		return "";

@@ -430,6 +430,9 @@ namespace NinjaMission
             gamePaused = false;
             // Lives start at the value of Game.kidsModeEnabled.
             livesLeft = Game.kidsModeEnabled;
+            // Lifetime kills before this game, for the lifetime missions. Save me keeps this
+            // controller, so a revived game keeps the value its game started with.
+            totalOverallEnemiesKilled = Game.totalOverallEnemiesKilled;
             // -1 means no mission has been completed in this game.
             objectiveNumberComplete = -1;
                 objectiveShowCounter = 0;
@@ -3686,8 +3689,8 @@ namespace NinjaMission
                         {
                             {
                                 // Lifetime missions add this game's kills to
-                                // Game.totalOverallEnemiesKilled.
-                                if ((KilledBig + KilledSmall + Game.totalOverallEnemiesKilled) >= 100)
+                                // totalOverallEnemiesKilled, the lifetime total before this game.
+                                if ((KilledBig + KilledSmall + totalOverallEnemiesKilled) >= 100)
                                 {
                                     objectiveArray[i] = true;
                                     multiplierGame++;
@@ -3910,7 +3913,7 @@ namespace NinjaMission
                     case 21:
                         {
                             {
-                                if ((KilledBig + KilledSmall + Game.totalOverallEnemiesKilled) >= 500)
+                                if ((KilledBig + KilledSmall + totalOverallEnemiesKilled) >= 500)
                                 {
                                     objectiveArray[i] = true;
                                     multiplierGame++;
@@ -4113,7 +4116,7 @@ namespace NinjaMission
                     case 33:
                         {
                                 {
-                                    if ((KilledBig + KilledSmall + Game.totalOverallEnemiesKilled) >= 5000)
+                                    if ((KilledBig + KilledSmall + totalOverallEnemiesKilled) >= 5000)
                                     {
                                         objectiveArray[i] = true;
                                         multiplierGame++;
@@ -4290,7 +4293,7 @@ namespace NinjaMission
                     case 44:
                         {
                             {
-                                if ((KilledBig + KilledSmall + Game.totalOverallEnemiesKilled) >= 25000)
+                                if ((KilledBig + KilledSmall + totalOverallEnemiesKilled) >= 25000)
                                 {
                                     objectiveArray[i] = true;
                                     multiplierGame++;

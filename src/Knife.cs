@@ -68,8 +68,23 @@ namespace NinjaMission
 		~Knife()
 		{}
 
+		/// <summary>
+		/// One quad on the sheet the running knife thrower is drawn from, at the knife's centre and
+		/// angle, scrolled with the hero. No cell of that sheet is known for the knife, so the quad
+		/// takes the full 0..1 texture rect as a placeholder.
+		/// </summary>
 		public override void Render()
 		{
+			RenderingEngine.rdrEngine.setMaterialPass(11);
+			GameController.setVerticess(-m_dimensions.x / 2, -m_dimensions.y / 2, -0.5f, m_dimensions.x / 2, -m_dimensions.y / 2, -0.5f, -m_dimensions.x / 2, m_dimensions.y / 2, -0.5f, m_dimensions.x / 2, m_dimensions.y / 2, -0.5f);
+			GameController.setTexCoords(0.0f, 0.0f, 1.0f, 0.0f, 0.0f, 1.0f, 1.0f, 1.0f);
+			GameController.rotation.eulerAngles = new Vector3(0, 0, m_angle);
+			Matrix4x4 matrix = Matrix4x4.TRS(new Vector3(m_centre.x - (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.m_dimensions.x / 6 - GameController.gameInstance.hero.initialX), m_centre.y + GameController.gameInstance.yDisturbance, 0), GameController.rotation, new Vector3(1, 1, 1));
+			GL.MultMatrix(matrix);
+			GL.Begin(GL.TRIANGLE_STRIP);
+			GL.Color(Color.white);
+			GameController.globalGLDraw();
+			GL.End();
 		}
 		
 		public override void AdjustPositions()

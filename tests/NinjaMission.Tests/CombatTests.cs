@@ -161,6 +161,22 @@ public class CombatTests
 	}
 
 	[Fact]
+	public void ThrownKnifeIsDrawnOnTheThrowersSheetAsItFlies()
+	{
+		Scene s = Clear();
+		GameController g = GameController.gameInstance;
+		Place(500, 1);
+		Until(s, () => g.knifeList.Count == 1);
+		// Beside the thrower's quad, one of the knife's 100 x 30 px, moving left on the screen.
+		Func<float> knifeX = () => UnityEngine.GL.frameQuads.Single(q => q.material == "pass 11" &&
+			Math.Round(q.corners[1].x - q.corners[0].x) == 100 && Math.Round(q.corners[2].y - q.corners[0].y) == 30).corners[0].x;
+		s.Frames(1);
+		float x = knifeX();
+		s.Frames(10);
+		Assert.True(knifeX() < x - 5);
+	}
+
+	[Fact]
 	public void KidsModeLifeIsLostToAnEnemyThenTheRunEnds()
 	{
 		try {

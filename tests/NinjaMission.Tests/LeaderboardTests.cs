@@ -36,18 +36,21 @@ public class LeaderboardTests : IDisposable
 		server.Stop();
 	}
 
+	/// <summary>A device checks in, as a copy of the game does when it starts; the reply holds its profile.</summary>
+	string CheckIn(string id) => Post("/api/parse", "\"device_info\":{\"deviceId\":\"" + id + "\"}, \"request\":{\"type\":\"check device Id\"}");
+
 	/// <summary>Another device checks in and sends a score, as another copy of the game would.</summary>
 	void OtherDevice(string id, int score)
 	{
-		Post("/api/parse", "\"device_info\":{\"deviceId\":\"" + id + "\"}, \"request\":{\"type\":\"check device Id\"}");
+		CheckIn(id);
 		Post("/sendscoreapi/parse", "\"deviceId\":\"" + id + "\", \"request\":{\"type\":\"update and send score\", \"data\":{\"score\":\"" + score + "\"}}");
 	}
 
-	void Post(string path, string data)
+	string Post(string path, string data)
 	{
 		string request = "{\"timestamp\":\"\", \"gameid\":\"YOUR_GAME_ID\", \"data\":{\"request_id\":\"YOUR_GAME_ID1\", " + data + "}}";
 		FormUrlEncodedContent form = new FormUrlEncodedContent(new Dictionary<string, string> { ["request"] = request });
-		http.PostAsync(server.Url + "/velrinor" + path, form).Result.Content.ReadAsStringAsync().Wait();
+		return http.PostAsync(server.Url + "/velrinor" + path, form).Result.Content.ReadAsStringAsync().Result;
 	}
 
 	/// <summary>Runs frames while the server answers, until the condition holds or 5 s pass.</summary>
@@ -107,6 +110,16 @@ public class LeaderboardTests : IDisposable
 		Wait(s, () => Row(0) == "1. Ninja1007 700");
 		Assert.Equal("4. Ninja1004 400", Row(3));
 		Assert.Equal("Me", Screen.globalEntries[4].playerName.text);
+	}
+
+	[Fact]
+	public void NameCommandChangesTheNameTheServerHoldsForTheDevice()
+	{
+		Scene s = Home();
+		Wait(s, () => VelrinorBoard.initializedLeaderboard);
+		Assert.Contains("\"userName\":\"Ninja1001\"", CheckIn(gamePrefOldAndroid.getDeviceId()));
+		s.Command("name Kage Ninja");
+		Wait(s, () => CheckIn(gamePrefOldAndroid.getDeviceId()).Contains("\"userName\":\"Kage Ninja\""));
 	}
 
 	[Fact]

@@ -12,14 +12,15 @@ using static MenuTests;
 /// </summary>
 public class ProgressTests : IDisposable
 {
-	// Mission state and stored head starts outlive a scene; each test puts them back.
+	// Mission state, lifetime kills and stored head starts outlive a scene; each test puts them back.
 	readonly bool[] missions = (bool[])GameController.objectiveArray.Clone();
-	readonly int multiplier = GameController.multiplierGame;
+	readonly int multiplier = GameController.multiplierGame, kills = Game.totalOverallEnemiesKilled;
 
 	public void Dispose()
 	{
 		missions.CopyTo(GameController.objectiveArray, 0);
 		GameController.multiplierGame = multiplier;
+		Game.totalOverallEnemiesKilled = kills;
 		Common.powerUpsStatus[1] = 0;
 	}
 
@@ -186,6 +187,24 @@ public class ProgressTests : IDisposable
 		s.Frames(2);
 		Assert.True(Shown(s, 2, "For 55X Multiplier"));
 		Until(s, () => Shown(s, 2, "Run 5K mtrs"), 200);
+	}
+
+	[Fact]
+	public void LifetimeKillMissionAddsThisGamesKillsOnceToTheEarlierGames()
+	{
+		OpenMissions(0, 8);
+		Game.totalOverallEnemiesKilled = 53;
+		Scene s = MenuTests.Run();
+		GameController.gameInstance.enemiesKilledGunBig = 40;
+		// "Kill 5 enemies" is done, so the game runs on through its summary after the game over,
+		// with 93 lifetime kills, this game's counted once.
+		Until(s, () => Game.currentTab == 7, 3000);
+		s.Frames(1);
+		Assert.False(GameController.objectiveArray[8]);
+		Assert.True(s.Click("playAgainButton"));
+		s.Frames(2);
+		GameController.gameInstance.enemiesKilledGunBig = 100 - Game.totalOverallEnemiesKilled;
+		Until(s, () => GameController.objectiveArray[8], 2);
 	}
 
 	[Fact]
