@@ -33,20 +33,20 @@ namespace NinjaMission {
 		const int LAYER1_TEXTURE = 35;
 
 		// Item kinds of rampTable: each item is {kind, x from the set's start, value}.
-		const int LOW = 1, HANG = 2, ROPE = 3, DECO = 4;
+		const int LOW = 1, HANG = 2, ROPE = 3, DECO = 4, GAP = 5;
 
 		/// <summary>
 		/// Ramp layouts by ramp number: the width, then the items. LOW is a barrier to jump (value:
 		/// texture 111..115), HANG a bell barrier to slide under (116..118), ROPE a rope to catch
-		/// with a jump, DECO a decoration (value: slot in decorations). 0..4 are the basic ramps,
-		/// plain ground (0 is the start, under the first rope); 5..9 teach jumping, with 5 and 6 the
-		/// tutorial's jump lessons; 10..14 teach sliding, with 10 and 11 its slide lessons; 15..18
-		/// are the hard ramps and 19 the calm end of a group. Every obstacle is at least 160 px from
-		/// the next, across set boundaries too, so a jump or slide can end before the next one, and
-		/// 260 px after a rope, so a hero who drops from it lands with room to spare.
-		/// The tutorial only uses rows 440 wide, so its sets start at multiples of 440 and its
-		/// scripted enemies (x 3560, 6060, 7500) land on the plain ground of basic sets 8, 13
-		/// and 17.
+		/// with a jump, DECO a decoration (value: slot in decorations), GAP a gap in the ground
+		/// (value: its width; at 50 px a hero who runs on drops in and a jump taken in the last 20
+		/// px before it clears it). 0..4 are the basic ramps, plain ground (0 is the start, under
+		/// the first rope); 5..9 teach jumping and 10..14 sliding (the tutorial lays 5, 6, 10 and
+		/// 11 out as its lessons, below); 15..18 are the hard ramps and 19 the calm end of a group.
+		/// The first three sets of a run are basic, so no gap comes before the fourth. Every
+		/// obstacle is at least 160 px from the next, across set boundaries too, so a jump or slide
+		/// can end before the next one, and 260 px after a rope, so a hero who drops from it lands
+		/// with room to spare.
 		/// </summary>
 		static readonly int[][] rampTable = {
 			new int[] { 440, DECO, 330, 0 },
@@ -58,7 +58,7 @@ namespace NinjaMission {
 			new int[] { 440, LOW, 100, 113, DECO, 320, 2 },
 			new int[] { 440, LOW, 80, 112, ROPE, 240, 0 },
 			new int[] { 440, ROPE, 80, 0, LOW, 340, 114 },
-			new int[] { 440, LOW, 80, 115, DECO, 190, 3, LOW, 300, 111 },
+			new int[] { 440, LOW, 80, 115, DECO, 190, 3, GAP, 275, 50 },
 			new int[] { 440, HANG, 80, 116, DECO, 280, 4 },
 			new int[] { 440, HANG, 60, 117, DECO, 240, 5 },
 			new int[] { 440, HANG, 80, 118, ROPE, 240, 0 },
@@ -66,9 +66,24 @@ namespace NinjaMission {
 			new int[] { 440, HANG, 80, 117, DECO, 200, 0, HANG, 320, 118 },
 			new int[] { 560, LOW, 80, 111, HANG, 260, 116, LOW, 440, 113 },
 			new int[] { 560, HANG, 80, 117, ROPE, 200, 0, LOW, 460, 112 },
-			new int[] { 600, LOW, 60, 114, LOW, 240, 115, HANG, 420, 118 },
+			new int[] { 600, LOW, 60, 114, GAP, 215, 50, HANG, 420, 118 },
 			new int[] { 600, ROPE, 40, 0, HANG, 300, 116, LOW, 460, 111 },
 			new int[] { 400, DECO, 60, 3, ROPE, 140, 0, DECO, 330, 4 },
+		};
+
+		/// <summary>
+		/// The tutorial's lessons, laid out in place of ramps 5 and 6 (jump) and 10 and 11 (slide)
+		/// while it runs. RenderTutorial shows a lesson's arrow while the hero is still on the plain
+		/// basic set before the lesson's set, so the obstacle stands there, before its own set
+		/// starts, where the arrow points. The widths place the sets after them so that the arrows
+		/// for the scripted enemies (x 3560, 6060, 7500) come as the hero reaches them, with ground
+		/// under each enemy when it is placed.
+		/// </summary>
+		static readonly Dictionary<int, int[]> tutorialLessons = new Dictionary<int, int[]> {
+			{ 5, new int[] { 575, LOW, -210, 111, DECO, 260, 1 } },
+			{ 6, new int[] { 575, LOW, -210, 113, DECO, 320, 2 } },
+			{ 10, new int[] { 370, HANG, -75, 116, DECO, 200, 4 } },
+			{ 11, new int[] { 370, HANG, -75, 117, DECO, 160, 5 } },
 		};
 
 		/// <summary>
@@ -87,15 +102,24 @@ namespace NinjaMission {
 		/// </summary>
 		public RampSet(ref b2World world, int rampNo, int rampDataNum)
 		{
-			int[] ramp = rampTable[rampDataNum % 20];
+			int[] ramp;
+			if (!Game.tutorialOn || !tutorialLessons.TryGetValue(rampDataNum, out ramp)) ramp = rampTable[rampDataNum % 20];
 			int layerType = rampDataNum / 20;
 			startPos = new b2Vec2(rampDistance, 0);
 			width = ramp[0];
 			rampDistance += width;
 			destroyed = false;
 
-			// One ground block per set, so neighbouring sets meet edge to edge with no gap.
-			objList.Add(new Path(ref world, new b2Vec2(width / 2, GROUND / 2), new b2Vec2(width, GROUND), 0, startPos, 101 + layerType, LAYER1_TEXTURE));
+			// The ground is laid in blocks between the row's gaps; neighbouring sets meet edge to
+			// edge.
+			float from = 0;
+			for (int k = 1; k + 2 < ramp.Length; k += 3) {
+				if (ramp[k] == GAP) {
+					addGround(ref world, from, ramp[k + 1], layerType);
+					from = ramp[k + 1] + ramp[k + 2];
+				}
+			}
+			addGround(ref world, from, width, layerType);
 
 			for (int k = 1; k + 2 < ramp.Length; k += 3) {
 				float x = startPos.x + ramp[k + 1];
@@ -114,8 +138,19 @@ namespace NinjaMission {
 				case DECO:
 					addDecoration(ref world, x, decorations[layerType, ramp[k + 2]]);
 					break;
+				case GAP:
+					addJumpClues(ref world, x + ramp[k + 2] / 2);
+					break;
 				}
 			}
+		}
+
+		/// <summary>
+		/// A ground block from x a to x b of the set, its top edge at GROUND.
+		/// </summary>
+		void addGround(ref b2World world, float a, float b, int layerType)
+		{
+			objList.Add(new Path(ref world, new b2Vec2((a + b) / 2, GROUND / 2), new b2Vec2(b - a, GROUND), 0, startPos, 101 + layerType, LAYER1_TEXTURE));
 		}
 
 		/// <summary>
@@ -126,8 +161,17 @@ namespace NinjaMission {
 		void addLowBarrier(ref b2World world, float x, int textureType)
 		{
 			b2Vec2 size = RenderingEngine.frameRate60 ? new b2Vec2(12, 4) : new b2Vec2(26, 14);
-			objList.Add(new EnemyJumpSensorClue(ref world, new b2Vec2(x - 60, GROUND + 20), new b2Vec2(10, 40), 0, 0));
+			addJumpClues(ref world, x);
 			objList.Add(new BarrierLower(ref world, new b2Vec2(x, GROUND), size, textureType, LAYER1_TEXTURE));
+		}
+
+		/// <summary>
+		/// A pair of jump clues around an obstacle centred at x, joined by their bridge: bikes and
+		/// a powered hero jump it there.
+		/// </summary>
+		void addJumpClues(ref b2World world, float x)
+		{
+			objList.Add(new EnemyJumpSensorClue(ref world, new b2Vec2(x - 60, GROUND + 20), new b2Vec2(10, 40), 0, 0));
 			objList.Add(new EnemyJumpSensorClue(ref world, new b2Vec2(x + 40, GROUND + 20), new b2Vec2(10, 40), 0, 1));
 		}
 

@@ -142,21 +142,31 @@ public class ProgressTests : IDisposable
 	}
 
 	[Fact]
-	public void TutorialPromptsThenSwitchesItselfOff()
+	public void FollowingOnlyTheTutorialsArrowsClearsEveryLessonThenItSwitchesItselfOff()
 	{
 		Scene s = MenuTests.Home();
 		Game.tutorialOn = true;
-		Run(s);
+		Assert.True(s.Click("homeScreenStartButton"));
+		s.Frames(60);
+		s.Swipe("up");
 		GameController g = GameController.gameInstance;
-		Until(s, () => Shown(s, 6, "Swipe / Up Arrow To Jump / Kick"), 300);
-		Assert.Contains("#20=", s.Show());
+		// On the frame an arrow appears the player swipes the way it points, and does nothing else.
+		bool shown = false, prompted = false;
+		for (int i = 0; i < 4000 && !Shown(s, 6, "Awesome"); i++) {
+			s.Frames(1);
+			prompted |= Shown(s, 6, "Swipe / Up Arrow To Jump / Kick");
+			UnityEngine.GL.DrawnQuad arrow = UnityEngine.GL.frameQuads.FirstOrDefault(q => q.material == "pass 20");
+			if (arrow != null && !shown) {
+				float x = arrow.corners[2].x - arrow.corners[0].x, y = arrow.corners[2].y - arrow.corners[0].y;
+				s.Swipe(Math.Abs(y) > Math.Abs(x) ? (y > 0 ? "up" : "down") : (x > 0 ? "right" : "left"));
+			}
+			shown = arrow != null;
+			Assert.NotEqual(8, g.hero.state);
+		}
+		Assert.True(prompted && Shown(s, 7, "You Are Ready") && Shown(s, 8, "Good Luck"));
 		Assert.Empty(g.jewelList);
-		Assert.Empty(g.enemyListFront.Concat(g.enemyListBack));
-		// All 25 sets take over 3000 frames; placed at the last one, the run greets the player and
-		// ends the tutorial, and enemies come from then on.
-		g.rampSetNum = 24;
-		Until(s, () => Shown(s, 6, "Awesome"), 300);
-		Assert.True(Shown(s, 7, "You Are Ready") && Shown(s, 8, "Good Luck"));
+		// The lessons' enemies fell to a jump kick, a slide kick and three shots.
+		Assert.Equal((1, 1, 3), (g.enemiesKilledJumpingBig + g.enemiesKilledJumpingSmall, g.enemiesKilledSlidingBig + g.enemiesKilledSlidingSmall, g.enemiesKilledGunBig + g.enemiesKilledGunSmall));
 		Until(s, () => !Game.tutorialOn, 60);
 		s.Frames(1);
 		Assert.False(Shown(s, 6, "Awesome"));
