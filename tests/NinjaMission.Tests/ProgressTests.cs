@@ -151,6 +151,8 @@ public class ProgressTests : IDisposable
 		s.Swipe("up");
 		GameController g = GameController.gameInstance;
 		// On the frame an arrow appears the player swipes the way it points, and does nothing else.
+		// With this seed the jump lessons come as ramps 6 then 5 and the slide lessons as 11 then
+		// 10, so both variants of each are played.
 		bool shown = false, prompted = false;
 		for (int i = 0; i < 4000 && !Shown(s, 6, "Awesome"); i++) {
 			s.Frames(1);
