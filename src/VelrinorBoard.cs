@@ -8,7 +8,7 @@ public class VelrinorBoard : MonoBehaviour
 	
 	public static string deviceId = string.Empty;
 	public static string Gameid = "YOUR_GAME_ID";
-	public static string baseUrl ="http://scores.velrinor.example/velrinor";
+	public static string baseUrl ="https://scores.velrinor.example/velrinor";
 	public static int maxPlayerIndex = -1;
 	public static bool initializedLeaderboard = false;
 	public static int minPlayerIndex = 0;
@@ -55,7 +55,7 @@ public class VelrinorBoard : MonoBehaviour
 
 		calledInitStart = true;
 		
-		string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString ("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid 
+		string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString ("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid 
 			+"\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard+1) + "\", \"device_info\":{ \"os\":\"wp\", \"osversion\": \""+ System.Environment.OSVersion.Version.ToString()  + "\",\"model\":\"GT-I9300\", \"isemulator\": false, \"gameversion\": \"1.0\", \"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" }, \"request\": { \"type\": \"check device Id\" } }}";
 		
 		WWWForm form = new WWWForm ();
@@ -89,9 +89,9 @@ public class VelrinorBoard : MonoBehaviour
 							
 						}
 
-						if(!sentHighScoreToServer){
+						if(!sentHighScoreToServer && initializedLeaderboard){
 							currentScore = bestScore;
-							SubmitScore(null,currentScore+1, 0);
+							SubmitScore(null,currentScore, 0);
 							sentHighScoreToServer = true;
 						}
 						
@@ -130,7 +130,7 @@ public class VelrinorBoard : MonoBehaviour
 
 	private IEnumerator startSubmitScore(string myUri){
 
-		string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString ("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid 
+		string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString ("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid 
 			+"\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard+1) + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"update and send score\", \"data\":{ \"score\":\""+(int)currentScore+"\" } } }}";
 		
 		WWWForm form = new WWWForm ();
@@ -307,7 +307,7 @@ public class VelrinorBoard : MonoBehaviour
 
 	private IEnumerator startFetchScore(string myUri){
 		
-		string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString ("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid 
+		string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString ("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid 
 			+"\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard+1) + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"fetch Scores And Ranks\" } }}";
 		
 		WWWForm form = new WWWForm ();
@@ -410,7 +410,7 @@ public class VelrinorBoard : MonoBehaviour
 
 	private IEnumerator startFetchNextScore(string myUri){
 		
-		string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString ("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid 
+		string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString ("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid 
 			+"\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard+1) + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"fetch scores\", \"data\":{ \"scope\":\"24hrs\" , \"startingrank\":\""+minrank+"\",\"endingrank\":\""+maxrank+"\"} } }}";
 		
 		WWWForm form = new WWWForm ();
@@ -501,10 +501,10 @@ public class VelrinorBoard : MonoBehaviour
 		string postData = string.Empty;
 		if(EmailId.Contains("@")){
 			
-			 postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString ("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid 
+			 postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString ("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid 
 			+"\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + 1 + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"update userProfile\", \"data\":{ \"userName\":\""+EscapeJsonString(PlayerName)+"\",\"email\":[\"" + EscapeJsonString(EmailId) + "\"] } } }}";			
 		}else{
-			 postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString ("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid 
+			 postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString ("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid 
 				+"\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + 1 + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"update userProfile\", \"data\":{ \"userName\":\""+EscapeJsonString(PlayerName)+"\" } } }}";
 		}
 		

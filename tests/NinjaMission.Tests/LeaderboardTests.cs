@@ -94,7 +94,8 @@ public class LeaderboardTests : IDisposable
 	public void PagingMovesTheRows()
 	{
 		for (int i = 1; i <= 7; i++) OtherDevice("device" + i, i * 100);
-		Game.bestScore = 149;
+		// The check-in sends the stored best as it is.
+		Game.bestScore = 150;
 		Scene s = Home();
 		Wait(s, () => Screen.rankText.text == "7/8");
 		s.Click("leaderboardButton");
@@ -135,7 +136,7 @@ public class LeaderboardTests : IDisposable
 		s.Frames(60);
 		Thread.Sleep(300);
 		s.Frames(2);
-		Assert.Equal(1, server.BestScore(gamePrefOldAndroid.getDeviceId(), 0));
+		Assert.Equal(0, server.BestScore(gamePrefOldAndroid.getDeviceId(), 0));
 		Assert.Equal(string.Empty, VelrinorBoard.globalLeaderBoard2Rank);
 		Assert.Equal(before, Panel());
 
