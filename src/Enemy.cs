@@ -927,6 +927,7 @@ namespace NinjaMission
                                 linearVelocityB2Vec2.y = m_centre.y + m_dimensions.y / 2;
                                 bullet currentBullet = new bullet(ref GameController.gameInstance.m_world, linearVelocityB2Vec2, false, 0, 1);
                                 GameController.gameInstance.bulletList.Add(currentBullet);
+                                lastShoot = shootInterval;
 
                             }
                         }

@@ -31,10 +31,10 @@ namespace NinjaMission{
 			}else{
 				m_type=14;
 			}
-			SetPhysicalBody(ref world);
-			destroyed=false;
 			pairTaken=false;
 			m_body2=null;
+			SetPhysicalBody(ref world);
+			destroyed=false;
 		}
 
 		public void SetPhysicalBody(ref b2World world){

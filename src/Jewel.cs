@@ -217,8 +217,8 @@ namespace NinjaMission
 				
 				GameController.setVerticess(-halfWidth,-halfHeight,-0.5f, halfWidth,-halfHeight,-0.5f,-halfWidth, halfHeight,-0.5f, halfWidth, halfHeight,-0.5f);				
 				
-				m[0,3] = this.m_centre.x - (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.initialX);
-				m[1,3] = this.m_centre.y;
+				m[0,3] = this.m_centre.x - (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.m_dimensions.x/6.0f - GameController.gameInstance.hero.initialX);
+				m[1,3] = this.m_centre.y + GameController.gameInstance.yDisturbance;
 				GL.MultMatrix(m);
 				GL.Begin (GL.TRIANGLE_STRIP);	
 				GL.Color (UnityEngine.Color.white);

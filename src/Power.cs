@@ -424,6 +424,7 @@ namespace NinjaMission
                         RenderingEngine.rdrEngine.setMaterialPass(9);//HUD - powerups
                         GameController.rotation.eulerAngles = new Vector3(0f, 0f, 0f);
                         mtx = Matrix4x4.TRS(new Vector3(26 + arrangePowerNumber * 40 + fromXCorrection, 16f, 0), GameController.rotation, new Vector3(0.8f, 0.8f, 1f));
+                        GL.MultMatrix(mtx);
                         ++arrangePowerNumber;
                         GL.Begin(GL.TRIANGLE_STRIP);
                         GL.Color(GameController.renderColorObject);
@@ -543,6 +544,9 @@ namespace NinjaMission
             {
                 phaseNumber = 2;
                 powerCounter = 0;
+                // It was never taken, so its prime was never multiplied in: it goes at once,
+                // leaving powerNumber alone.
+                destroyed = true;
                 // Objects of types 6–9 must be Enemy instances. The explicit casts below throw for
                 // any other class that uses these type values.
                 if (gameObject.m_type == 6 ||//castle
@@ -759,7 +763,6 @@ namespace NinjaMission
                                         if (GameController.gameInstance.rampSetList[d].objList.ElementAt(e).m_type == 2 && testAABBAABB(GameController.gameInstance.rampSetList[d].objList.ElementAt(e)))
                                         {
                                             phaseNumber = 2;
-                                            powerCounter = 0;
                                             if (GameController.gameInstance.rampSetList[d].objList.ElementAt(e).m_type == 2)
                                             {
                                                 GameController.gameInstance.rampSetList[d].objList.ElementAt(e).destroyed = true;

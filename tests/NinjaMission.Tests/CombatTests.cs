@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Box2D.Common;
 using NinjaMission;
@@ -158,6 +159,21 @@ public class CombatTests
 		Assert.True(knife.destroyed);
 		Assert.False(thrower.heroDeadByThisEnemy);
 		Until(s, () => s.engine.gameOverTab.activeInHierarchy, 300);
+	}
+
+	[Fact]
+	public void ShooterBikeBehindTheHeroFiresOncePerInterval()
+	{
+		Scene s = Clear();
+		GameController g = GameController.gameInstance;
+		Enemy bike = new Enemy(ref g.m_world, new b2Vec2(g.hero.m_centre.x - 150, 200), true, 0, 3, 0, true);
+		g.enemyListBack.Add(bike);
+		HashSet<bullet> shots = new HashSet<bullet>();
+		for (int i = 0; i < 30 && !bike.destroyed; i++) {
+			s.Frames(1);
+			shots.UnionWith(g.bulletList);
+		}
+		Assert.Single(shots);
 	}
 
 	[Fact]
