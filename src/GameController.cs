@@ -1842,6 +1842,7 @@ namespace NinjaMission
                         backgroundObjectSetLayer2List.RemoveAt(i);
                         BackgroundObjectSet bObSet = new BackgroundObjectSet(ref this.m_world, ++this.backgroundObjectSetLayer2Num, getBackgroundObjectSet2Num());
                         backgroundObjectSetLayer2List.Add(bObSet);
+                        i--;
                     }
                     else
                     {
@@ -1859,6 +1860,7 @@ namespace NinjaMission
                             backgroundObjectSetLayer3List.RemoveAt(i);
                             BackgroundObjectSet bObSet = new BackgroundObjectSet(ref this.m_world, ++this.backgroundObjectSetLayer3Num, (Common.rand.Next() % 5));
                             backgroundObjectSetLayer3List.Add(bObSet);
+                            i--;
                         }
                         else
                         {
@@ -3213,7 +3215,7 @@ namespace NinjaMission
             // Frame a advances every 3 calls (6 at 60 fps) and picks a 64 × 64 cell from a 256 ×
             // 128 sheet, four cells per row. v is flipped so row 0 is the top row. The counter
             // wraps to 0 once it reaches 21.
-            int a = (int)((fireAnimCounter++) / (3*(RenderingEngine.frameRate60 ? 2 : 1)));
+            int a = (int)((fireAnimCounter++) / (3*(RenderingEngine.frameRate60 ? 2 : 1))) + 1;
             int ax = (a - 1) % 4;
             int ay = (a - 1) / 4;
             float tx = 64;
@@ -3271,7 +3273,7 @@ namespace NinjaMission
                 {
                     enemyParameters[0, 4] = 300 - (Common.rand.Next() % ((int)(hero.m_centre.x / 80) + 1));
                 }
-                else if (hero.m_centre.x < 12000)
+                else if (hero.m_centre.x < 24000)
                 {
                     enemyParameters[0, 4] = 300 - (Common.rand.Next() % ((int)(hero.m_centre.x / 160) + 1));
                 }

@@ -814,8 +814,9 @@ namespace NinjaMission
 				if(state == 6)
 					ytl += 15;
 				//creating transformation matrix 
-				GameController.rotation.eulerAngles = new Vector3(0, 0, -magnetPosition[avatar, imgIdx - 1, 2]);
+				GameController.rotation.eulerAngles = new Vector3(0, 0, -magnetPosition[avatar, imgIdxInMagnetPosition - 1, 2]);
 				Matrix4x4 transformation = Matrix4x4.TRS (new Vector3(xtl, ytl, 0), GameController.rotation, new Vector3(1, 1, 1));
+				GL.MultMatrix (transformation);
 				
 				GL.Begin (GL.TRIANGLE_STRIP);
 				GL.Color(GameController.renderColorObject);
@@ -825,7 +826,7 @@ namespace NinjaMission
 				RenderingEngine.rdrEngine.setMaterialPass(30);
 
 				GameController.setVerticess(-inttl /4, -intw /4, -0.5f, inttl/4, -intw /4, -0.5f, -inttl /4, intw /4, -0.5f, inttl /4, intw /4, -0.5f);
-				GameController.rotation.eulerAngles = new Vector3(0, 0, -magnetPosition[avatar, imgIdx-1,2] + 30);
+				GameController.rotation.eulerAngles = new Vector3(0, 0, -magnetPosition[avatar, imgIdxInMagnetPosition-1,2] + 30);
 				
 				
 				transformation = Matrix4x4.TRS (new Vector3(xtl , ytl, 0), GameController.rotation, new Vector3(1, 1, 1));

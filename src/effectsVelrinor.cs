@@ -91,14 +91,15 @@ namespace NinjaMission
                         );
 
                         // Alpha fades linearly from 0.5 at textInd 0 to about 0.28 at textInd 8 at
-                        // 30 fps. At 60 fps the divisor is 216, giving 0.25 down to about 0.014.
-                        GameController.setColor(1, 1, 1, (54 - (textInd * 3)) / (108.0f*(!RenderingEngine.frameRate60 ? 1 : 2)));
+                        // 30 fps. At 60 fps it fades half as much a step over twice the steps.
+                        GameController.setColor(1, 1, 1, (54 - (textInd * 3.0f / (!RenderingEngine.frameRate60 ? 1 : 2))) / 108.0f);
                         GameController.rotation.eulerAngles = new Vector3(0, 0, m_angle);
                         // Subtracting the hero's travel from initialX places the effect relative
                         // to that scroll offset. The quad also drifts by currentSpeed/2 and rises
-                        // 3 units per step. Its scale grows from 0.2 x 0.5 by textInd/9 per axis,
-                        // for example 1.09 x 1.39 at textInd 8 at 30 fps.
-                        Matrix4x4 m = Matrix4x4.TRS(new Vector3(m_centre.x - (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.initialX) + GameController.gameInstance.hero.currentSpeed * textInd / 2.0f, m_centre.y + textInd * 3.0f, 0), GameController.rotation, new Vector3(0.2f + (textInd / (9.0f*(!RenderingEngine.frameRate60 ? 1 : 2))), 0.5f + (textInd / (9.0f*(!RenderingEngine.frameRate60 ? 1 : 2))), 1));
+                        // 3 units per step at 30 fps, each halved at 60 fps. Its scale grows from
+                        // 0.2 x 0.5 by textInd/9 per axis, for example 1.09 x 1.39 at textInd 8 at
+                        // 30 fps.
+                        Matrix4x4 m = Matrix4x4.TRS(new Vector3(m_centre.x - (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.initialX) + GameController.gameInstance.hero.currentSpeed * textInd / (2.0f*(!RenderingEngine.frameRate60 ? 1 : 2)), m_centre.y + textInd * 3.0f / (!RenderingEngine.frameRate60 ? 1 : 2), 0), GameController.rotation, new Vector3(0.2f + (textInd / (9.0f*(!RenderingEngine.frameRate60 ? 1 : 2))), 0.5f + (textInd / (9.0f*(!RenderingEngine.frameRate60 ? 1 : 2))), 1));
 
                         GL.MultMatrix(m);
                         GL.Begin(GL.TRIANGLE_STRIP);
@@ -155,7 +156,7 @@ namespace NinjaMission
 
                         GameController.setColor(1, 1, 1, 1);
                         GameController.rotation.eulerAngles = new Vector3(0, 0, m_angle);
-                        Matrix4x4 m = Matrix4x4.TRS(new Vector3(m_centre.x - (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.initialX) + GameController.gameInstance.hero.currentSpeed * 3.0f, m_centre.y + textInd * (3*(!RenderingEngine.frameRate60 ? 1 : 2)), 0), GameController.rotation, new Vector3(1.0f + (textInd / (6.0f*(!RenderingEngine.frameRate60 ? 1 : 2))), 1.0f + (textInd / (6.0f*(!RenderingEngine.frameRate60 ? 1 : 2))), 1));
+                        Matrix4x4 m = Matrix4x4.TRS(new Vector3(m_centre.x - (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.initialX) + GameController.gameInstance.hero.currentSpeed * 3.0f, m_centre.y + textInd * 3.0f / (!RenderingEngine.frameRate60 ? 1 : 2), 0), GameController.rotation, new Vector3(1.0f + (textInd / (6.0f*(!RenderingEngine.frameRate60 ? 1 : 2))), 1.0f + (textInd / (6.0f*(!RenderingEngine.frameRate60 ? 1 : 2))), 1));
 
                         GL.MultMatrix(m);
                         GL.Begin(GL.TRIANGLE_STRIP);
@@ -197,9 +198,9 @@ namespace NinjaMission
 
                         float ll = 1.0f;
                         // The first two steps grow in from a third of full size: 0.33, then 0.66,
-                        // then 1.0 from textInd 2 at 30 fps. At 60 fps the factor is halved
-                        // (0.165, 0.33) before it jumps to 1.0.
-                        if (textInd + 1 < 3) ll *= 0.33f * (textInd + 1) / (!RenderingEngine.frameRate60 ? 1 : 2);
+                        // then 1.0 from textInd 2 at 30 fps. At 60 fps the first five steps grow by
+                        // half as much (0.165 to 0.825).
+                        if (textInd + 1 < 3*(!RenderingEngine.frameRate60 ? 1 : 2)) ll *= 0.33f * (textInd + 1) / (!RenderingEngine.frameRate60 ? 1 : 2);
 
                         // The front layer keeps growing. At textInd 0 its scale is 0.33 * 2.75 ≈
                         // 0.91, and at textInd 4 it is 3.75 (30 fps).
@@ -230,18 +231,18 @@ namespace NinjaMission
                         );
 
                         float l2 = 1.0f;
-                        if (textInd + 1 < 3) l2 *= 0.33f * (textInd + 1) / (!RenderingEngine.frameRate60 ? 1 : 2);
+                        if (textInd + 1 < 3*(!RenderingEngine.frameRate60 ? 1 : 2)) l2 *= 0.33f * (textInd + 1) / (!RenderingEngine.frameRate60 ? 1 : 2);
 
                         // Alpha drops slowly over the first three steps (1.0, 0.9, 0.8 at 30 fps)
                         // and then fast. It is 0.6 at textInd 3 and 0.2 at textInd 4, the last
-                        // step before the effect ends.
-                        if (textInd + 1 <= 3)
+                        // step before the effect ends; at 60 fps each stage takes twice the steps.
+                        if (textInd + 1 <= 3*(!RenderingEngine.frameRate60 ? 1 : 2))
                         {
                             GameController.setColor(1, 1, 1, 1 - (((textInd + 1) - 1) / (10.0f*(!RenderingEngine.frameRate60 ? 1 : 2))));
                         }
                         else
                         {
-                            GameController.setColor(1, 1, 1, 1 - ((textInd + 1 - 3) / (2.5f*(!RenderingEngine.frameRate60 ? 1 : 2))));
+                            GameController.setColor(1, 1, 1, 1 - ((textInd + 1 - 3*(!RenderingEngine.frameRate60 ? 1 : 2)) / (2.5f*(!RenderingEngine.frameRate60 ? 1 : 2))));
                         }
 
                         l2 *= 1.0f + ((textInd + 1) / (4.0f*(!RenderingEngine.frameRate60 ? 1 : 2)));
@@ -270,15 +271,15 @@ namespace NinjaMission
                         );
 
                         float lll = 1.0f;
-                        if (textInd + 1 < 3) lll *= 0.33f * (textInd + 1) / (!RenderingEngine.frameRate60 ? 1 : 2);
+                        if (textInd + 1 < 3*(!RenderingEngine.frameRate60 ? 1 : 2)) lll *= 0.33f * (textInd + 1) / (!RenderingEngine.frameRate60 ? 1 : 2);
 
-                        if (textInd + 1 <= 3)
+                        if (textInd + 1 <= 3*(!RenderingEngine.frameRate60 ? 1 : 2))
                         {
                             GameController.setColor(1, 1, 1, 1 - (((textInd + 1) - 1) / (10.0f*(!RenderingEngine.frameRate60 ? 1 : 2))));
                         }
                         else
                         {
-                            GameController.setColor(1, 1, 1, 1 - ((textInd + 1 - 3) / (2.5f*(!RenderingEngine.frameRate60 ? 1 : 2))));
+                            GameController.setColor(1, 1, 1, 1 - ((textInd + 1 - 3*(!RenderingEngine.frameRate60 ? 1 : 2)) / (2.5f*(!RenderingEngine.frameRate60 ? 1 : 2))));
                         }
                         // This layer shrinks instead of growing. The factor 2 - (textInd+1)/4 is
                         // 1.75 at textInd 0 (then times 0.33) and 0.75 at textInd 4.
@@ -359,9 +360,9 @@ namespace NinjaMission
                 case 4: //Save
                 case 5:
                     {
-                        // Type 4 runs this block and then the flash below, so textInd advances
-                        // twice per render. The flash's end check of 8 is then reached after four
-                        // renders at 30 fps, before this block's own check of 20.
+                        // Type 4 runs this block and then the flash below. Its textInd advances
+                        // and ends here, after 20 renders at 30 fps; the flash's own step and end
+                        // check are type 5's.
                         if (effectType == 4)
                         {
                             RenderingEngine.rdrEngine.setMaterialPass((int)EMinjah.EP_TAKE_EM);
@@ -436,9 +437,8 @@ namespace NinjaMission
                         );
 
                         GameController.rotation.eulerAngles = new Vector3(0, 0, 0);
-                        // Type 5 is shifted 50 units right. The scale is 3 at 30 fps and 6 at 60
-                        // fps, so the flash is drawn twice as large when frameRate60 is set.
-                        Matrix4x4 m2 = Matrix4x4.TRS(new Vector3((effectType==5?50:0) + (m_centre.x - (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.m_dimensions.x / 6.0f - GameController.gameInstance.hero.initialX)), m_centre.y + GameController.gameInstance.yDisturbance, 0), GameController.rotation, new Vector3(3.0f*(!RenderingEngine.frameRate60 ? 1 : 2), 3.0f*(!RenderingEngine.frameRate60 ? 1 : 2), 1));
+                        // Type 5 is shifted 50 units right. The scale is 3 at either frame rate.
+                        Matrix4x4 m2 = Matrix4x4.TRS(new Vector3((effectType==5?50:0) + (m_centre.x - (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.m_dimensions.x / 6.0f - GameController.gameInstance.hero.initialX)), m_centre.y + GameController.gameInstance.yDisturbance, 0), GameController.rotation, new Vector3(3.0f, 3.0f, 1));
 
                         GL.MultMatrix(m2);
                         GL.Begin(GL.TRIANGLE_STRIP);
@@ -446,12 +446,12 @@ namespace NinjaMission
                         GameController.globalGLDraw();
                         GL.End();
 
-                        if (!GameController.gamePaused && !GameController.gameOver)
+                        if (effectType == 5 && !GameController.gamePaused && !GameController.gameOver)
                         {
                             textInd++;
                         }
 
-                        if (textInd >= 8*(!RenderingEngine.frameRate60 ? 1 : 2))
+                        if (effectType == 5 && textInd >= 8*(!RenderingEngine.frameRate60 ? 1 : 2))
                         {
                             destroyed = true;
                         }

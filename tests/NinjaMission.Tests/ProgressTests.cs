@@ -102,6 +102,13 @@ public class ProgressTests : IDisposable
 		int[] kinds = { 2, 3, 4, 6 };
 		for (int k = 0; k < kinds.Length; k++) PlacePower(g, 100 + 60 * k, kinds[k]);
 		Until(s, () => g.powerNumber == 5 * 7 * 11 * 17, 200);
+		// The magnet is drawn at the point its glow turns about, 12 px from the glow's centre.
+		Func<string, float[]> centre = pass => {
+			UnityEngine.Vector3[] c = UnityEngine.GL.frameQuads.Single(q => q.material == pass).corners;
+			return new[] { c.Average(v => v.x), c.Average(v => v.y) };
+		};
+		float[] magnet = centre("pass 26"), glow = centre("pass 30");
+		Assert.Equal(12, Math.Sqrt(Math.Pow(glow[0] - magnet[0], 2) + Math.Pow(glow[1] - magnet[1], 2)), 2);
 		// Super run: full power speed.
 		Assert.Equal(g.hero.powerSpeed, g.hero.m_body.m_linearVelocity.x);
 		// Magnet: a coin far above the hero flies to him; double points: it is worth twice as much.
