@@ -77,7 +77,7 @@ public class LeaderboardTests : IDisposable
 		Scene s = Home();
 		Wait(s, () => Screen.rankText.text == "2/2");
 		Run(s);
-		Until(s, () => Game.currentTab == 7, 6000);
+		Until(s, () => s.engine.gameOverTab.activeInHierarchy, 6000);
 		Assert.True(Game.bestScore > 200);
 		Wait(s, () => Screen.rankText.text == "1/2");
 		Assert.Equal(Game.bestScore, server.BestScore(gamePrefOldAndroid.getDeviceId(), 0));
