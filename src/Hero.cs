@@ -373,9 +373,10 @@ namespace NinjaMission
 				}
 				else{
 					// The run cycle has 8 frames. counter 0..23 at 30 fps (3 ticks per frame) or
-					// 0..47 at 60 fps maps to frames 1..8, then wraps to -1. Frames 1 and 2 are
-					// each swapped half the time for the variants 35 and 36.
-					imgIdx = (int)(counter / heroFrameSpeedRunning + 1.0f);
+					// 0..47 at 60 fps maps to frames 1..8, then wraps to -1, which stays while
+					// paused and still shows frame 1. Frames 1 and 2 are each swapped half the
+					// time for the variants 35 and 36.
+					imgIdx = (int)(Math.Max(counter, 0) / heroFrameSpeedRunning + 1.0f);
 					if(counter >= jumpFrames * heroFrameSpeedRunning - 1){
 						counter = -1;
 					}

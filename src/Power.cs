@@ -702,11 +702,13 @@ namespace NinjaMission
                                 GameController.gameInstance.blastShakeIt = 20 * (RenderingEngine.frameRate60 == false ? 1 : 2);
                                 AudioManager.instance.bomb.pitch = 0.9f + (float)Common.rand.Next(10) / 100.0f;
                                 AudioManager.instance.bomb.Play();
-                                // Every enemy in both lists is killed whatever its distance. Only
-                                // ramp objects and knives use the range test. Each small enemy
-                                // scores 100 and then another 100.
+                                // Every enemy in both lists is killed whatever its distance, but
+                                // one already dying (state 8) is not paid for again. Only ramp
+                                // objects and knives use the range test. Each small enemy scores
+                                // 100 and then another 100.
                                 for (int d = 0; d < GameController.gameInstance.enemyListBack.Count; d++)
                                 {
+                                    if (GameController.gameInstance.enemyListBack[d].state == 8) continue;
                                     GameController.gameInstance.enemyListBack[d].state = 8;
                                     GameController.gameInstance.enemyListBack[d].counter = 0;
                                     if (GameController.gameInstance.enemyListBack[d].m_centre.x >= GameController.gameInstance.hero.m_centre.x)
@@ -731,6 +733,7 @@ namespace NinjaMission
                                 }
                                 for (int d = 0; d < GameController.gameInstance.enemyListFront.Count; d++)
                                 {
+                                    if (GameController.gameInstance.enemyListFront[d].state == 8) continue;
                                     GameController.gameInstance.enemyListFront[d].state = 8;
                                     GameController.gameInstance.enemyListFront[d].counter = 0;
                                     if (GameController.gameInstance.enemyListFront[d].m_centre.x >= GameController.gameInstance.hero.m_centre.x)

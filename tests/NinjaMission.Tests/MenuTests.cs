@@ -110,6 +110,10 @@ public class MenuTests
 	public void PauseShowsTheRunAndResumeGoesOn()
 	{
 		Scene s = Run();
+		GameController g = GameController.gameInstance;
+		// Paused with the magnet on, on the frame the run cycle wraps.
+		g.powerList.Add(new Power(ref g.m_world, new Box2D.Common.b2Vec2(g.hero.m_centre.x + 100, 200), true, 0, 3));
+		Until(s, () => g.powerNumber % 7 == 0 && g.hero.state == 1 && g.hero.counter == 47, 200);
 		Assert.True(s.Click("pauseButton"));
 		s.Frames(1);
 		float x = GameController.gameInstance.hero.m_centre.x;
@@ -121,6 +125,7 @@ public class MenuTests
 		s.Frames(30);
 		Assert.True(GameController.gameInstance.hero.m_centre.x > x);
 		Assert.False(s.engine.pauseTab.activeInHierarchy);
+		Assert.Equal(0, s.errors);
 	}
 
 	static Scene GameOver()

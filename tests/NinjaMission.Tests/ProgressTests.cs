@@ -87,7 +87,13 @@ public class ProgressTests : IDisposable
 		Assert.NotEmpty(enemies);
 		Assert.All(enemies, e => Assert.Equal(8, e.state));
 		Assert.True(g.startingEnemyCreated > 500 && g.endingEnemyCreated > 500);
-		Until(s, () => g.powerNumber == 1, 60);
+		// A second bomb pays nothing for the enemies the first is still knocking down.
+		int killed = g.restOfEnemiesBig + g.restOfEnemiesSmall;
+		PlacePower(g, 60, 5);
+		Until(s, () => g.powerNumber % (13 * 13) == 0, 60);
+		Assert.NotEmpty(g.enemyListFront.Concat(g.enemyListBack));
+		Assert.Equal(killed, g.restOfEnemiesBig + g.restOfEnemiesSmall);
+		Until(s, () => g.powerNumber == 1, 120);
 	}
 
 	[Fact]
