@@ -455,8 +455,8 @@ namespace NinjaMission
             for (int i = 0; i < 5; i++)
             {
 
-                Cracker gmBrd = new Cracker(ref this.m_world, new b2Vec2((hero.m_centre.x - gameInstance.hero.m_dimensions.x / 6 - gameInstance.hero.initialX) * (float)(1 / Common.PTM_RATIO) + 10 + Common.rand.Next() % 460, 260 + Common.rand.Next() % 50));
-                crackerListPool.Add(gmBrd);
+                Cracker cracker = new Cracker(ref this.m_world, new b2Vec2((hero.m_centre.x - gameInstance.hero.m_dimensions.x / 6 - gameInstance.hero.initialX) * (1 / Common.PTM_RATIO) + 10 + Common.rand.Next() % 460, 260 + Common.rand.Next() % 50));
+                crackerListPool.Add(cracker);
             }
             for (int i = 0; i < 5; i++)
             {
@@ -815,7 +815,7 @@ namespace NinjaMission
                 // with one, and none once five are active or the pool is empty.
                 if ((Common.rand.Next() % (100 * (crackerList.Count + 1))) == 0 && crackerList.Count < 5 && (crackerListPool.Count > 0))
                 {
-                    createB2Vec2.x = (gameInstance.hero.m_centre.x - gameInstance.hero.m_dimensions.x / 6 - gameInstance.hero.initialX) * (float)(1 / Common.PTM_RATIO) + 10 + Common.rand.Next() % 460;
+                    createB2Vec2.x = (gameInstance.hero.m_centre.x - gameInstance.hero.m_dimensions.x / 6 - gameInstance.hero.initialX) * (1 / Common.PTM_RATIO) + 10 + Common.rand.Next() % 460;
                     createB2Vec2.y = 260 + Common.rand.Next() % 50;
                     crackerListPool.ElementAt(0).init(ref this.m_world, createB2Vec2);
                     crackerList.Add(crackerListPool.ElementAt(0));
@@ -887,9 +887,9 @@ namespace NinjaMission
                     if (powerNumber % 11 == 0)
                     {
 
-                        LaserLight lsrlg = new LaserLight(ref this.m_world, bulletPosition, bulletdirection, 0, 0);
+                        LaserLight laserLight = new LaserLight(ref this.m_world, bulletPosition, bulletdirection, 0, 0);
 
-                        laserLightList.Add(lsrlg);
+                        laserLightList.Add(laserLight);
 
                     }
                     else
@@ -1219,14 +1219,13 @@ namespace NinjaMission
                 float v0 = 152f / 512;
                 float v1 = 1;
                 
-                int numOne = 2;
-                int a = numOne;
+                int a = 2;
                 float wid = 50;
                 float wid1 = 512;
                 // Lives icon: the third 50-pixel cell of the 512-wide sheet, u from 100/512 to
                 // 150/512, v from 152/512 to the top.
-                GameController.setTexCoords(((float)a) * ((float)wid) / wid1, v0, ((float)a + 1.0f) * ((float)wid) / wid1, v0,
-                    ((float)a) * ((float)wid) / wid1, v1, ((float)a + 1.0f) * ((float)wid) / wid1, v1);
+                GameController.setTexCoords(((float)a) * wid / wid1, v0, ((float)a + 1.0f) * wid / wid1, v0,
+                    ((float)a) * wid / wid1, v1, ((float)a + 1.0f) * wid / wid1, v1);
                 RenderingEngine.rdrEngine.setMaterialPass(9);
                 rotation = UnityEngine.Quaternion.Euler(0, 0, 0);
                 UnityEngine.Matrix4x4 matrix1 = UnityEngine.Matrix4x4.TRS(new UnityEngine.Vector3(13f, 16, 0),
@@ -1667,7 +1666,7 @@ namespace NinjaMission
                         // Ramp type = layer type × 20 + ramp number, so ramp numbers 0..19 stay
                         // inside one layer's block. Layer 1 with ramp 7 gives 27.
                         RampSet rmSet1 = new RampSet(ref this.m_world, ++this.rampSetNum,
-                            (int)(this.currentTypeLayer1 * 20 + rampNo));
+                            this.currentTypeLayer1 * 20 + rampNo);
                         rampSetList.Add(rmSet1);
                         // Enemy tuning is refreshed from the hero's distance every fourth ramp
                         // set.
@@ -1797,7 +1796,7 @@ namespace NinjaMission
                 }
                 if ((Common.rand.Next() % (100*(crackerList.Count+1)) )== 0 && crackerList.Count < 5 && (crackerListPool.Count > 0))
                 {
-                    createB2Vec2.x = (gameInstance.hero.m_centre.x - gameInstance.hero.m_dimensions.x / 6 - gameInstance.hero.initialX) * (float)(1 / Common.PTM_RATIO) + 10 + Common.rand.Next() % 460;
+                    createB2Vec2.x = (gameInstance.hero.m_centre.x - gameInstance.hero.m_dimensions.x / 6 - gameInstance.hero.initialX) * (1 / Common.PTM_RATIO) + 10 + Common.rand.Next() % 460;
                     createB2Vec2.y = 260 + Common.rand.Next() % 50;
                     crackerListPool.ElementAt(0).init(ref this.m_world, createB2Vec2);
                     crackerList.Add(crackerListPool.ElementAt(0));
@@ -1934,11 +1933,11 @@ namespace NinjaMission
             // running at originalSpeed + 0.8.
             if (this.endingEnemyCreated <= 0 && Game.kidsModeEnabled==0 )
             {
-                bool destTrue = (enemyParameters[0, 3] == 1 || (enemyParameters[0, 3] == 3 && ((Common.rand.Next() % 3) < 2)));
+                bool bigNotSmall = (enemyParameters[0, 3] == 1 || (enemyParameters[0, 3] == 3 && ((Common.rand.Next() % 3) < 2)));
                 createB2Vec2.x = hero.m_centre.x - hero.initialX - 20;
                 createB2Vec2.y = 360;
                 Enemy enemy1 = new Enemy(ref this.m_world, createB2Vec2,
-                true, 0, enemyParameters[0, 0],hero.originalSpeed + 0.8f,destTrue);
+                true, 0, enemyParameters[0, 0],hero.originalSpeed + 0.8f,bigNotSmall);
                 this.enemyListBack.Add(enemy1);
 
                 // Next back enemy after (enemyParameters[0, 4] + 0..599) × 2 timer units. Example:
@@ -1947,66 +1946,65 @@ namespace NinjaMission
             }
             if (this.startingEnemyCreated <= 0)
             {
-                int val2 = 2;
-                int num1 = enemyParameters[1, 0];
+                int enemyType = 2;
                 // enemyParameters[1, 0] picks the enemy kind 0..2. Values 4 to 7 mix kinds at
                 // random. Case 7 draws 0..4 capped at 2, so kind 2 comes up three times in five.
-                switch (num1)
+                switch (enemyParameters[1, 0])
                 {
                     case 1:
-                        val2 = 0;
+                        enemyType = 0;
                         break;
                     case 2:
-                        val2 = 1;
+                        enemyType = 1;
                         break;
                     case 3:
-                        val2 = 2;
+                        enemyType = 2;
                         break;
                     case 4:
                         {
-                            val2 = Common.rand.Next() % 2;
+                            enemyType = Common.rand.Next() % 2;
                             break;
                         }
                     case 5:
                         {
-                            val2 = Common.rand.Next() % 2 + 1;
+                            enemyType = Common.rand.Next() % 2 + 1;
                             break;
                         }
                     case 6:
                         {
-                            val2 = (Common.rand.Next() % 2 == 0) ? 0 : 2;
+                            enemyType = (Common.rand.Next() % 2 == 0) ? 0 : 2;
                             break;
                         }
                     case 7:
                         {
-                            val2 = Common.rand.Next() % 5;
+                            enemyType = Common.rand.Next() % 5;
                             break;
                         }
                 }
-                if (val2 > 2)
-                    val2 = 2;
-                bool val3 = ((enemyParameters[1, 2] == 1) || ((enemyParameters[1, 2] == 3) && ((Common.rand.Next() % 4) < 2)) ? true : false);
-                float num2 = 0;
+                if (enemyType > 2)
+                    enemyType = 2;
+                bool straightNotBack = ((enemyParameters[1, 2] == 1) || ((enemyParameters[1, 2] == 3) && ((Common.rand.Next() % 4) < 2)) ? true : false);
+                float speed = 0;
                 // Front-enemy speed: a random value bounded by the hero's speed, then raised to a
-                // floor of 4 (6 when val3) plus half of enemyParameters[1, 1]. With
+                // floor of 4 (6 when straightNotBack) plus half of enemyParameters[1, 1]. With
                 // enemyParameters[1, 1] = 3 the floors are 5.5 and 7.5.
-                num2 = !val3 ? Common.rand.Next((int)(hero.currentSpeed < 1 ? 1 : hero.currentSpeed) - 4) + 1 :
+                speed = !straightNotBack ? Common.rand.Next((int)(hero.currentSpeed < 1 ? 1 : hero.currentSpeed) - 4) + 1 :
                     (Common.rand.Next() % ((int)(hero.currentSpeed - 1) > 0 ? (int)hero.currentSpeed  - 1 : 1) + 1);
-                if (!val3 && num2 < 4 + enemyParameters[1, 1] * 0.5)
+                if (!straightNotBack && speed < 4 + enemyParameters[1, 1] * 0.5)
                 {
-                    num2 = 4 +(float)( enemyParameters[1, 1] * 0.5);
+                    speed = 4 +(float)( enemyParameters[1, 1] * 0.5);
                 }
-                if (val3 && num2 < 6 + enemyParameters[1, 1] * 0.5)
+                if (straightNotBack && speed < 6 + enemyParameters[1, 1] * 0.5)
                 {
-                    num2 = 6 + (float)(enemyParameters[1, 1] * 0.5);
+                    speed = 6 + (float)(enemyParameters[1, 1] * 0.5);
                 }
-                bool destTrue = (enemyParameters[1, 3] == 1 || ((enemyParameters[1, 3] == 3) && ((Common.rand.Next() % 3) < 2)) ? true : false);
-                // val3 enemies appear enemyParameters[1, 5] ahead of the hero; the others appear
-                // 200 further out.
-                createB2Vec2.x = hero.m_centre.x + (val3 ? (enemyParameters[1, 5]) : (200 + enemyParameters[1, 5]));
+                bool bigNotSmall = (enemyParameters[1, 3] == 1 || ((enemyParameters[1, 3] == 3) && ((Common.rand.Next() % 3) < 2)) ? true : false);
+                // straightNotBack enemies appear enemyParameters[1, 5] ahead of the hero; the
+                // others appear 200 further out.
+                createB2Vec2.x = hero.m_centre.x + (straightNotBack ? (enemyParameters[1, 5]) : (200 + enemyParameters[1, 5]));
                 createB2Vec2.y = 360;
                 Enemy enemy1 = new Enemy(ref this.m_world, createB2Vec2,
-                val3, 0, val2, num2, destTrue);
+                straightNotBack, 0, enemyType, speed, bigNotSmall);
                 this.enemyListFront.Add(enemy1);
 
                 // Next front enemy after (enemyParameters[1, 4] + 0..19) × 2 timer units.
@@ -2024,13 +2022,13 @@ namespace NinjaMission
             float size = 512;
             float size1 = 512;
             layer3TextureIndices[index * 8] = (float)(p[0]) / size;
-            layer3TextureIndices[index * 8 + 1] = (float)(size1 - (p[1] + p[3])) / size1;
+            layer3TextureIndices[index * 8 + 1] = (size1 - (p[1] + p[3])) / size1;
             layer3TextureIndices[index * 8 + 2] = (float)(p[0] + p[2]) / size;
-            layer3TextureIndices[index * 8 + 3] = (float)(size1 - (p[1] + p[3])) / size1;
+            layer3TextureIndices[index * 8 + 3] = (size1 - (p[1] + p[3])) / size1;
             layer3TextureIndices[index * 8 + 4] = (float)(p[0]) / size;
-            layer3TextureIndices[index * 8 + 5] = (float)(size1 - (p[1])) / size1;
+            layer3TextureIndices[index * 8 + 5] = (size1 - (p[1])) / size1;
             layer3TextureIndices[index * 8 + 6] = (float)(p[0] + p[2]) / size;
-            layer3TextureIndices[index * 8 + 7] = (float)(size1 - (p[1])) / size1;
+            layer3TextureIndices[index * 8 + 7] = (size1 - (p[1])) / size1;
             return index;
         }
         /// <summary>
@@ -2134,7 +2132,7 @@ namespace NinjaMission
                         createB2Vec2.x = (float)3560;
                         createB2Vec2.y = (float)200;
                         Enemy enemy1 = new Enemy(ref this.m_world, createB2Vec2,
-                           true, 0, (int)0, 0,
+                           true, 0, 0, 0,
                             true);
                         this.enemyListFront.Add(enemy1);
                         return (Common.rand.Next() % 5);
@@ -2161,7 +2159,7 @@ namespace NinjaMission
                         createB2Vec2.x = (float)6060;
                         createB2Vec2.y = (float)360;
                         Enemy enemy2 = new Enemy(ref this.m_world, createB2Vec2,
-                           true, 0, (int)0, 0,
+                           true, 0, 0, 0,
                             true);
                         this.enemyListFront.Add(enemy2);
                         return (Common.rand.Next() % 5);
@@ -2176,7 +2174,7 @@ namespace NinjaMission
                         createB2Vec2.x = (float)7500;
                         createB2Vec2.y = (float)360;
                         Enemy enemy3 = new Enemy(ref this.m_world, createB2Vec2,
-                           true, 0, (int)0, 0,
+                           true, 0, 0, 0,
                             true);
                         this.enemyListFront.Add(enemy3);
                         return (Common.rand.Next() % 5);
@@ -3222,9 +3220,9 @@ namespace NinjaMission
             float ty = 64;
             float wid = 256;
             float hgt = 128;
-            GameController.setTexCoords((((float)ax) * (float)tx) / wid, (hgt - (ay + 1) * ty) / hgt, (((float)ax + 1) * (float)tx) / wid,
-                (hgt - (ay + 1) * ty) / hgt, (((float)ax) * (float)tx) / wid, (hgt - ay * ty) / hgt,
-                (((float)ax + 1) * (float)tx) / wid, (hgt - ay * ty) / hgt);
+            GameController.setTexCoords((((float)ax) * tx) / wid, (hgt - (ay + 1) * ty) / hgt, (((float)ax + 1) * tx) / wid,
+                (hgt - (ay + 1) * ty) / hgt, (((float)ax) * tx) / wid, (hgt - ay * ty) / hgt,
+                (((float)ax + 1) * tx) / wid, (hgt - ay * ty) / hgt);
             rotation = UnityEngine.Quaternion.Euler(0, 0, 0);
             UnityEngine.Matrix4x4 matrix = UnityEngine.Matrix4x4.TRS(new UnityEngine.Vector3(30-(hero.m_centre.x - hero.initialX), 30, 0),
             rotation,
@@ -3240,9 +3238,9 @@ namespace NinjaMission
         
         /// <summary>
         /// Difficulty table driven by hero.m_centre.x. Row 0 configures the enemy from behind, row
-        /// 1 the enemy ahead. Column 3 sets the destTrue flag: 1 always, 3 two times in three, 2
-        /// never. [1, 2] sets val3: 1 always, 3 one time in two, 2 never. Column 4 is the
-        /// spawn-delay base, [1, 1] the speed floor and [1, 5] the spawn lead.
+        /// 1 the enemy ahead. Column 3 sets the bigNotSmall flag: 1 always, 3 two times in three,
+        /// 2 never. [1, 2] sets straightNotBack: 1 always, 3 one time in two, 2 never. Column 4 is
+        /// the spawn-delay base, [1, 1] the speed floor and [1, 5] the spawn lead.
         /// </summary>
         public void setEnemyParameters()
         {
@@ -3336,7 +3334,7 @@ namespace NinjaMission
             }
             else
             {
-                enemyParameters[1, 1] = (int)(4);
+                enemyParameters[1, 1] = 4;
             }
 
             if (hero.m_centre.x < 3000)
@@ -3436,7 +3434,7 @@ namespace NinjaMission
             }
             else
             {
-                enemyParameters[1, 6] = (int)(4);
+                enemyParameters[1, 6] = 4;
             }
         }
         /// <summary>
@@ -3538,7 +3536,7 @@ namespace NinjaMission
             // Box2D positions are in world units: pixels divided by PTM_RATIO. The hero is placed
             // at y = 300 with angle 0, and m_centre follows at once, since a rope caught in the
             // next step measures its hold from it.
-            gameInstance.hero.m_body.SetTransform(new b2Vec2(gameInstance.hero.m_centre.x / (float)Common.PTM_RATIO, 300 / (float)Common.PTM_RATIO), 0);
+            gameInstance.hero.m_body.SetTransform(new b2Vec2(gameInstance.hero.m_centre.x / Common.PTM_RATIO, 300 / Common.PTM_RATIO), 0);
             gameInstance.hero.m_centre.y = 300;
             gameInstance.hero.sliding = false;
             gameInstance.hero.slidingCounter = 0;
@@ -4541,16 +4539,16 @@ namespace NinjaMission
                 float xx = 64;
                 // The bar grows 2 units per frame from the start of the resting phase and stops at
                 // 20. Slot frame 34 gives 4, 33 gives 6, and frame 26 reaches 20. The u coordinate
-                // follows xxx/20, so the texture is revealed from the left rather than stretched.
-                // In the final 40 frames the bar is full.
-                float xxx = ((35 - (showObjectiveScreenCounter / (RenderingEngine.frameRate60 ? 2 : 1)) % 40 + 1 ) * 2);
-                if (xxx >= 20 || showObjectiveScreenCounter <= (40 * (RenderingEngine.frameRate60 ? 2 : 1)))
-                    xxx = 20;
-                GameController.setTexCoords((0 / xx), 0, (xxx / 20), 0, (0 / xx), 1, (xxx / 20), 1);
+                // follows barWidth/20, so the texture is revealed from the left rather than
+                // stretched. In the final 40 frames the bar is full.
+                float barWidth = ((35 - (showObjectiveScreenCounter / (RenderingEngine.frameRate60 ? 2 : 1)) % 40 + 1 ) * 2);
+                if (barWidth >= 20 || showObjectiveScreenCounter <= (40 * (RenderingEngine.frameRate60 ? 2 : 1)))
+                    barWidth = 20;
+                GameController.setTexCoords((0 / xx), 0, (barWidth / 20), 0, (0 / xx), 1, (barWidth / 20), 1);
                 rotation = UnityEngine.Quaternion.Euler(0, 0, 0);
                 UnityEngine.Matrix4x4 matrix = UnityEngine.Matrix4x4.TRS(new UnityEngine.Vector3(85, 135, 0),
                 rotation,
-                new UnityEngine.Vector3(xxx*2, 2, 1));
+                new UnityEngine.Vector3(barWidth*2, 2, 1));
                 GL.MultMatrix(matrix);
                 GL.Begin(GL.TRIANGLE_STRIP);
                 GL.Color(UnityEngine.Color.white);
