@@ -445,7 +445,7 @@ namespace NinjaMission
                     break;
                 case Common.ENEMY_SLIDING:
                     {
-                        startPosX = (int)(15 + (counter * 8) / (interval * frameSpeed * 1));
+                        startPosX = 15 + (counter * 8) / (interval * frameSpeed * 1);
 
                         if (counter <= interval * frameSpeed / 2)
                         {

@@ -131,23 +131,23 @@ namespace NinjaMission
         {
             if (powerNotCoins == false)
             {
-                b2BodyDef pm = new b2BodyDef();
-                pm.type = b2BodyType.b2_dynamicBody;
-                pm.position.Set(m_centre.x / Common.PTM_RATIO, m_centre.y / Common.PTM_RATIO);
-                pm.fixedRotation = true;
-                pm.userData = this;
-                m_body = world.CreateBody(pm);
+                b2BodyDef bodyDef = new b2BodyDef();
+                bodyDef.type = b2BodyType.b2_dynamicBody;
+                bodyDef.position.Set(m_centre.x / Common.PTM_RATIO, m_centre.y / Common.PTM_RATIO);
+                bodyDef.fixedRotation = true;
+                bodyDef.userData = this;
+                m_body = world.CreateBody(bodyDef);
                 b2PolygonShape polygonParameters = new b2PolygonShape();
                 // Half-extents are dimension/5, so the box is two fifths of the drawn size. A
                 // 50x60 sprite gets a 20x24 box before the PTM_RATIO conversion.
                 polygonParameters.SetAsBox((m_dimensions.x) / (Common.PTM_RATIO * 5f), (m_dimensions.y) / (Common.PTM_RATIO * 5f));
-                b2FixtureDef SensorFixture = new b2FixtureDef();
-                SensorFixture.shape = polygonParameters;
-                SensorFixture.density = 2f;
-                SensorFixture.friction = 1f;
-                SensorFixture.restitution = 0.3f;
-                SensorFixture.userData = 13;
-                m_body.CreateFixture(SensorFixture);
+                b2FixtureDef fixtureDef = new b2FixtureDef();
+                fixtureDef.shape = polygonParameters;
+                fixtureDef.density = 2f;
+                fixtureDef.friction = 1f;
+                fixtureDef.restitution = 0.3f;
+                fixtureDef.userData = 13;
+                m_body.CreateFixture(fixtureDef);
                 // The start angle is set by hand because fixedRotation stops the solver from
                 // turning the body.
                 m_body.SetTransform(m_body.Position, Common.DEGTORAD * m_angle);
@@ -168,14 +168,14 @@ namespace NinjaMission
             }
             else
             {
-                b2BodyDef pm = new b2BodyDef();
-                pm.type = b2BodyType.b2_staticBody;//will not be affected by gravity
-                pm.position.Set(m_centre.x / Common.PTM_RATIO, m_centre.y / Common.PTM_RATIO);
-                pm.fixedRotation = true;
-                pm.userData = this;
-                pm.allowSleep = true;
-                pm.gravityScale = 0;
-                m_body = world.CreateBody(pm);
+                b2BodyDef bodyDef = new b2BodyDef();
+                bodyDef.type = b2BodyType.b2_staticBody;//will not be affected by gravity
+                bodyDef.position.Set(m_centre.x / Common.PTM_RATIO, m_centre.y / Common.PTM_RATIO);
+                bodyDef.fixedRotation = true;
+                bodyDef.userData = this;
+                bodyDef.allowSleep = true;
+                bodyDef.gravityScale = 0;
+                m_body = world.CreateBody(bodyDef);
                 b2PolygonShape polygonParameters = new b2PolygonShape();
                 // Half-extents are dimension/2, so the sensor covers the whole drawn 30x30 square.
                 // As a sensor it reports overlaps without pushing anything.
@@ -272,9 +272,9 @@ namespace NinjaMission
                     GameController.setTexCoords(0f, 0f, 1f, 0f, 0f, 1f, 1f, 1f);
                     // The coin's scale pulses with powerCounter over a 10-step cycle. For width 30
                     // it grows from 72 to 102 and then drops back.
-                    float fn = 2.4f * m_dimensions.x + (powerCounter % 10) * (m_dimensions.x / 9f);
+                    float coinScale = 2.4f * m_dimensions.x + (powerCounter % 10) * (m_dimensions.x / 9f);
                     GameController.rotation.eulerAngles = new Vector3(0f, 0f, 0f);
-                    Matrix4x4 mtx = Matrix4x4.TRS(new Vector3(m_centre.x - (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.m_dimensions.x / 6f - GameController.gameInstance.hero.initialX), m_centre.y, 0), GameController.rotation, new Vector3(fn, fn, 1));
+                    Matrix4x4 mtx = Matrix4x4.TRS(new Vector3(m_centre.x - (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.m_dimensions.x / 6f - GameController.gameInstance.hero.initialX), m_centre.y, 0), GameController.rotation, new Vector3(coinScale, coinScale, 1));
                     GL.MultMatrix(mtx);
                     GL.Begin(GL.TRIANGLE_STRIP);
                     GL.Color(Color.white);
@@ -549,13 +549,13 @@ namespace NinjaMission
                 destroyed = true;
                 // Objects of types 6–9 must be Enemy instances. The explicit casts below throw for
                 // any other class that uses these type values.
-                if (gameObject.m_type == 6 ||//castle
-                gameObject.m_type == 7 ||//castle
-                gameObject.m_type == 8 ||//bat
-                gameObject.m_type == 9)//bat
+                if (gameObject.m_type == Common.RUNNING_ENEMY ||//castle
+                gameObject.m_type == Common.RUNNING_ENEMY_WITH_WEAPON ||//castle
+                gameObject.m_type == Common.MOTORBIKE_ENEMY ||//bat
+                gameObject.m_type == Common.MOTORBIKE_SHOOTER_ENEMY)//bat
                 {
                     GameController.gameInstance.coinCounter = 3;
-                    ((Enemy)gameObject).state = 8;
+                    ((Enemy)gameObject).state = Common.ENEMY_DEAD_FALLING;
                     ((Enemy)gameObject).counter = 0;
                     if (((Enemy)gameObject).m_centre.x >= GameController.gameInstance.hero.m_centre.x)
                     {
@@ -708,8 +708,8 @@ namespace NinjaMission
                                 // 100 and then another 100.
                                 for (int d = 0; d < GameController.gameInstance.enemyListBack.Count; d++)
                                 {
-                                    if (GameController.gameInstance.enemyListBack[d].state == 8) continue;
-                                    GameController.gameInstance.enemyListBack[d].state = 8;
+                                    if (GameController.gameInstance.enemyListBack[d].state == Common.ENEMY_DEAD_FALLING) continue;
+                                    GameController.gameInstance.enemyListBack[d].state = Common.ENEMY_DEAD_FALLING;
                                     GameController.gameInstance.enemyListBack[d].counter = 0;
                                     if (GameController.gameInstance.enemyListBack[d].m_centre.x >= GameController.gameInstance.hero.m_centre.x)
                                     {
@@ -733,8 +733,8 @@ namespace NinjaMission
                                 }
                                 for (int d = 0; d < GameController.gameInstance.enemyListFront.Count; d++)
                                 {
-                                    if (GameController.gameInstance.enemyListFront[d].state == 8) continue;
-                                    GameController.gameInstance.enemyListFront[d].state = 8;
+                                    if (GameController.gameInstance.enemyListFront[d].state == Common.ENEMY_DEAD_FALLING) continue;
+                                    GameController.gameInstance.enemyListFront[d].state = Common.ENEMY_DEAD_FALLING;
                                     GameController.gameInstance.enemyListFront[d].counter = 0;
                                     if (GameController.gameInstance.enemyListFront[d].m_centre.x >= GameController.gameInstance.hero.m_centre.x)
                                     {
@@ -871,10 +871,8 @@ namespace NinjaMission
         /// </summary>
         public bool testAABBAABB(GameObjectVelrinor e)
         {
-            float num1 = e.m_centre.x - m_centre.x;
-            float num2 = e.m_centre.y - m_centre.y;
-            float fAbsX = System.Math.Abs(num1);
-            float fAbsY = System.Math.Abs(num2);
+            float fAbsX = System.Math.Abs(e.m_centre.x - m_centre.x);
+            float fAbsY = System.Math.Abs(e.m_centre.y - m_centre.y);
             if (fAbsX > e.m_dimensions.x / 2 + 300)
             {
                 return false;
