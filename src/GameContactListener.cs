@@ -27,29 +27,29 @@ namespace NinjaMission{
 			int a = (int)contact.GetFixtureA().UserData;
 			int b = (int)contact.GetFixtureB().UserData;
 			// Box2D does not fix which fixture is A, so every rule is written for both orders.
-			if((a==2 || a==0) && b==4){//hero sensor hits enemy
+			if((a==2 || a==0) && b==Common.GROUNDFIXTURE){//hero sensor hits enemy
 				Hero temp=(Hero)contact.GetFixtureA().Body.UserData;
 				temp.startContact(b);
-			}else if((b==2 || b==0) && a==4){//hero sensors hit enemy
+			}else if((b==2 || b==0) && a==Common.GROUNDFIXTURE){//hero sensors hit enemy
 				Hero temp=(Hero)contact.GetFixtureB().Body.UserData;
 				temp.startContact(a);
-			}else if(a==7 && ((b==6) || (b==11) || (b==12))){//bullet vs barrier or vs enemy or enemy
+			}else if(a==7 && ((b==6) || (b==Common.ENEMYFIXTURE) || (b==Common.ENEMYHEADFIXTURE))){//bullet vs barrier or vs enemy or enemy
 				bullet temp=(bullet)contact.GetFixtureA().Body.UserData;
 				GameObjectVelrinor temp2=(GameObjectVelrinor)contact.GetFixtureB().Body.UserData;
 				temp.startContact(ref temp2);
-			}else if(b==7 && ((a==6) || (a==11) || (a==12))){//bullet vs barrier or vs enemy or enemy
+			}else if(b==7 && ((a==6) || (a==Common.ENEMYFIXTURE) || (a==Common.ENEMYHEADFIXTURE))){//bullet vs barrier or vs enemy or enemy
 				bullet temp=(bullet)contact.GetFixtureB().Body.UserData;
 				GameObjectVelrinor temp2=(GameObjectVelrinor)contact.GetFixtureA().Body.UserData;
 				temp.startContact(ref temp2);
 			}else if(
 				(a==2 ||a==0 || a==1) &&//hero or race dummy
-				(b==8)){//rope
+				(b==(int)EHash.EH_rope_static)){//rope
 				Hero temp=(Hero)contact.GetFixtureA().Body.UserData;
 				gameRope temp2=(gameRope)contact.GetFixtureB().Body.UserData;
 				temp.startContactRope(ref temp2);
 			}else if(
 				(b==2 ||b==0 || b==1) &&//hero,race
-				(a==8)){//rope
+				(a==(int)EHash.EH_rope_static)){//rope
 				Hero temp=(Hero)contact.GetFixtureB().Body.UserData;
 				gameRope temp2=(gameRope)contact.GetFixtureA().Body.UserData;
 				temp.startContactRope(ref temp2);
@@ -82,58 +82,58 @@ namespace NinjaMission{
 				}
 			}else if(
 				(a==2 ||a==0 || a==1) &&//hero or race dummy
-				(b==11 || b==12)){//enemy
+				(b==Common.ENEMYFIXTURE || b==Common.ENEMYHEADFIXTURE)){//enemy
 				Hero temp=(Hero)contact.GetFixtureA().Body.UserData;
 				Enemy temp2=(Enemy)contact.GetFixtureB().Body.UserData;
 				contact.GetWorldManifold(ref worldManifold);
 				temp.startContactEnemy(ref temp2,b,a,worldManifold.normal,worldManifold.points[0]);
 			}else if(
 				(b==2 ||b==0 || b==1) &&//hero
-				(a==11 || a==12)){//enemy
+				(a==Common.ENEMYFIXTURE || a==Common.ENEMYHEADFIXTURE)){//enemy
 				Hero temp=(Hero)contact.GetFixtureB().Body.UserData;
 				Enemy temp2=(Enemy)contact.GetFixtureA().Body.UserData;
 				contact.GetWorldManifold(ref worldManifold);
 				temp.startContactEnemy(ref temp2,a,b,worldManifold.normal,worldManifold.points[0]);
 			}else if(
 				(a==0 || a==1) &&//hero,race
-				(b==18)){//tri knife
+				(b==(int)OBJECT_FEATURES.knifeToBack_FEATURE)){//tri knife
 				Hero temp=(Hero)contact.GetFixtureA().Body.UserData;
 				Knife temp2=(Knife)contact.GetFixtureB().Body.UserData;
 				temp.startContactBullet(ref temp2,a);
 			}else if(
 				(b==0 || b==1) &&//hero,race
-				(a==18)){//tri knife
+				(a==(int)OBJECT_FEATURES.knifeToBack_FEATURE)){//tri knife
 				Hero temp=(Hero)contact.GetFixtureB().Body.UserData;
 				Knife temp2=(Knife)contact.GetFixtureA().Body.UserData;
 				temp.startContactBullet(ref temp2,b);
 			}else if(
-				(a==15 || a==19) &&//enemy can jump, enemy can slide 
+				(a==Common.ENEMYSENSORHEADFIXTURE || a==Common.ENEMYSENSORSIDEFIXTURE) &&//enemy can jump, enemy can slide 
 				(b==20 || b ==21)){//enemy jumo sensor left right
 				Enemy temp=(Enemy)contact.GetFixtureA().Body.UserData;
 				temp.startContact(b,a);
 			}else if(
-				(b==15 || b==19) &&//enemy can jump ,enemy can slide
+				(b==Common.ENEMYSENSORHEADFIXTURE || b==Common.ENEMYSENSORSIDEFIXTURE) &&//enemy can jump ,enemy can slide
 				(a==20 || a ==21)){//enemy jump sensor left right
 				Enemy temp=(Enemy)contact.GetFixtureB().Body.UserData;
 				temp.startContact(a,b);
 			}else if(
-				(a==12 || a==11) &&//enemy 11 big enemy small enemy
-				(b==4)){//sensor
+				(a==Common.ENEMYHEADFIXTURE || a==Common.ENEMYFIXTURE) &&//enemy 11 big enemy small enemy
+				(b==Common.GROUNDFIXTURE)){//sensor
 				Enemy temp=(Enemy)contact.GetFixtureA().Body.UserData;
 				// Tag 4 contacts count for an enemy only in states 9 and 2. Other states ignore
 				// them.
-				if(temp.state==9 || temp.state==2){
-					temp.startContact(4);
+				if(temp.state==9 || temp.state==Common.ENEMY_JUMPING){
+					temp.startContact(Common.GROUNDFIXTURE);
 				}
 			}else if(
-				(b==11 || b==12) &&//big enemy small enemy
-				(a==4)){//sensor
+				(b==Common.ENEMYFIXTURE || b==Common.ENEMYHEADFIXTURE) &&//big enemy small enemy
+				(a==Common.GROUNDFIXTURE)){//sensor
 				Enemy temp=(Enemy)contact.GetFixtureB().Body.UserData;
-				if(temp.state==9 || temp.state==2){
-					temp.startContact(4);
+				if(temp.state==9 || temp.state==Common.ENEMY_JUMPING){
+					temp.startContact(Common.GROUNDFIXTURE);
 				}
 			}else if(
-				(a==15 || a==19) &&//enemy can jump, enemy can slide
+				(a==Common.ENEMYSENSORHEADFIXTURE || a==Common.ENEMYSENSORSIDEFIXTURE) &&//enemy can jump, enemy can slide
 				(b==6)){//barrier
 				Enemy temp=(Enemy)contact.GetFixtureA().Body.UserData;
 				if(contact.GetFixtureB().Body.UserData is Barrier){
@@ -144,7 +144,7 @@ namespace NinjaMission{
 					temp.startContact(ref temp2,a);
 				}
 			}else if(
-				(b==15 || b==19) &&//enemy can jump, enemy can slide
+				(b==Common.ENEMYSENSORHEADFIXTURE || b==Common.ENEMYSENSORSIDEFIXTURE) &&//enemy can jump, enemy can slide
 				(a==6)){//barrier
 				Enemy temp=(Enemy)contact.GetFixtureB().Body.UserData;
 				if(contact.GetFixtureA().Body.UserData is Barrier){
@@ -191,36 +191,36 @@ namespace NinjaMission{
 				temp.startContact(a,b);
 			}else if(
 				(a==2 ||a==0 || a==1) &&//hero or race dummy
-				(b==10)){//jewel
+				(b==(int)OBJECT_FEATURES.jewel_FEATURE)){//jewel
 				Hero temp=(Hero)contact.GetFixtureA().Body.UserData;
 				Jewel temp2=(Jewel)contact.GetFixtureB().Body.UserData;
 				temp.startContactJewel(ref temp2);
 			}else if(
 				(b==2 ||b==0 || b==1) &&//hero
-				(a==10)){//jewel
+				(a==(int)OBJECT_FEATURES.jewel_FEATURE)){//jewel
 				Hero temp=(Hero)contact.GetFixtureB().Body.UserData;
 				Jewel temp2=(Jewel)contact.GetFixtureA().Body.UserData;
 				temp.startContactJewel(ref temp2);
 			}else if(
 				(a==13) &&//can power
-				(b==4)){//power path
+				(b==Common.GROUNDFIXTURE)){//power path
 				Power temp=(Power)contact.GetFixtureA().Body.UserData;
 				temp.startContactPath();
 			}else if(
 				(b==13) &&//can power
-				(a==4)){//power path
+				(a==Common.GROUNDFIXTURE)){//power path
 				Power temp=(Power)contact.GetFixtureB().Body.UserData;
 				temp.startContactPath();
 			}else if(
-				(a==10) &&//jewel
-				(b==4)){//power path
+				(a==(int)OBJECT_FEATURES.jewel_FEATURE) &&//jewel
+				(b==Common.GROUNDFIXTURE)){//power path
 				Jewel temp=(Jewel)contact.GetFixtureA().Body.UserData;
-				temp.startContact (4);
+				temp.startContact (Common.GROUNDFIXTURE);
 			}else if(
-				(b==10) &&//jewel
-				(a==4)){//power path
+				(b==(int)OBJECT_FEATURES.jewel_FEATURE) &&//jewel
+				(a==Common.GROUNDFIXTURE)){//power path
 				Jewel temp=(Jewel)contact.GetFixtureB().Body.UserData;
-				temp.startContact (4);
+				temp.startContact (Common.GROUNDFIXTURE);
 			}else if(
 				(a==13) &&//speed power
 				(b==2 || b==0 || b==1)){//hero race
@@ -246,7 +246,7 @@ namespace NinjaMission{
 			}
 			//now check for enemy can jumping, and can sliding
 			if(
-				(a==11 || a==12) &&
+				(a==Common.ENEMYFIXTURE || a==Common.ENEMYHEADFIXTURE) &&
 				(b==6)){//barrier
 				Enemy temp=(Enemy)contact.GetFixtureA().Body.UserData;
 				if(contact.GetFixtureB().Body.UserData is Barrier){
@@ -257,7 +257,7 @@ namespace NinjaMission{
 					temp.startContact(ref temp2,a);
 				}
 			}else if(
-				(b==11 || b==12) &&
+				(b==Common.ENEMYFIXTURE || b==Common.ENEMYHEADFIXTURE) &&
 				(a==6)){//barrier
 				Enemy temp=(Enemy)contact.GetFixtureB().Body.UserData;
 				if(contact.GetFixtureA().Body.UserData is Barrier){
@@ -268,28 +268,28 @@ namespace NinjaMission{
 					temp.startContact(ref temp2,b);
 				}
 			}else if(
-				(a==11 || a==12) &&
+				(a==Common.ENEMYFIXTURE || a==Common.ENEMYHEADFIXTURE) &&
 				(b==20 || b==21)){//sensor
 				((Enemy)contact.GetFixtureA().Body.UserData).startContact(b,a);
 			}else if(
-				(b==11 || b==12) &&
+				(b==Common.ENEMYFIXTURE || b==Common.ENEMYHEADFIXTURE) &&
 				(a==20 || a==21)){//sensor
 				((Enemy)contact.GetFixtureB().Body.UserData).startContact(a,b);
 			}else if(
-				(a==18 && b==7)){
+				(a==(int)OBJECT_FEATURES.knifeToBack_FEATURE && b==7)){
 				((GameObjectVelrinor)contact.GetFixtureA().Body.UserData).destroyed=true;
 				((GameObjectVelrinor)contact.GetFixtureB().Body.UserData).destroyed=true;
 			}else if(
-				(a==7 && b==18)){
+				(a==7 && b==(int)OBJECT_FEATURES.knifeToBack_FEATURE)){
 				((GameObjectVelrinor)contact.GetFixtureA().Body.UserData).destroyed=true;
 				((GameObjectVelrinor)contact.GetFixtureB().Body.UserData).destroyed=true;
 			}else if(
 				(a==5 ||a==6) &&
-				(b==18)){
+				(b==(int)OBJECT_FEATURES.knifeToBack_FEATURE)){
 				((GameObjectVelrinor)contact.GetFixtureB().Body.UserData).destroyed=true;
 			}else if(
 				(b==5 ||b==6) &&
-				(a==18)){
+				(a==(int)OBJECT_FEATURES.knifeToBack_FEATURE)){
 				((GameObjectVelrinor)contact.GetFixtureA().Body.UserData).destroyed=true;
 			}
 		}
@@ -309,12 +309,12 @@ namespace NinjaMission{
 			int a = (int)contact.GetFixtureA().UserData;
 			int b = (int)contact.GetFixtureB().UserData;
 			if(a==2 || a==0){
-				if(b==4){
+				if(b==Common.GROUNDFIXTURE){
 					Hero temp=(Hero)contact.GetFixtureA().Body.UserData;
 					temp.endContact();
 				}
 			}else if(b==2 || b==0){
-				if(a==4){
+				if(a==Common.GROUNDFIXTURE){
 					Hero temp=(Hero)contact.GetFixtureB().Body.UserData;
 					temp.endContact();
 				}
@@ -334,7 +334,7 @@ namespace NinjaMission{
 					contact.SetEnabled(false);
 				}else if(b==7){
 					contact.SetEnabled(false);
-				}else if((b==3) || (b==5) || (b==4) || (b==6)){
+				}else if((b==3) || (b==5) || (b==Common.GROUNDFIXTURE) || (b==6)){
 					// Holding a rope lets the hero pass tags 3 to 6. Tag 3 is always passed
 					// through.
 					if(temp.holdingRope || b==3){
@@ -362,16 +362,16 @@ namespace NinjaMission{
 						}
 					}
 				}else{
-					if(b==11){
+					if(b==Common.ENEMYFIXTURE){
 						Enemy temp2=(Enemy)contact.GetFixtureB().Body.UserData;
 						// A tag 11 enemy in state 3 is passed through by a hero that is not also
 						// in state 3.
-						if(temp2.state==3 && temp.state!=3){
+						if(temp2.state==Common.ENEMY_SLIDING && temp.state!=3){
 							contact.SetEnabled(false);
 						}
 					}
 					if (temp.state == 3 && a == 0) {
-						if(b==11 || b==12){
+						if(b==Common.ENEMYFIXTURE || b==Common.ENEMYHEADFIXTURE){
 							//big or small enemy
 							Enemy temp2=(Enemy)contact.GetFixtureB().Body.UserData;
 							// A sliding tag 0 hero passes through enemies already behind it, with
@@ -381,9 +381,9 @@ namespace NinjaMission{
 							}
 						}
 					}
-					if(b==11 || b==12){//enemy
+					if(b==Common.ENEMYFIXTURE || b==Common.ENEMYHEADFIXTURE){//enemy
 						Enemy temp2=(Enemy)contact.GetFixtureB().Body.UserData;
-						if(temp2.state==8){//dying enemy
+						if(temp2.state==Common.ENEMY_DEAD_FALLING){//dying enemy
 							contact.SetEnabled(false);
 						}
 					}
@@ -394,7 +394,7 @@ namespace NinjaMission{
 					contact.SetEnabled(false);
 				}else if(a==7){
 					contact.SetEnabled(false);
-				}else if((a==3) || (a==5) || (a==4) || (a==6)){
+				}else if((a==3) || (a==5) || (a==Common.GROUNDFIXTURE) || (a==6)){
 					if(temp.holdingRope || a==3){
 						contact.SetEnabled(false);
 					}else if (a==6 && (GameController.gameInstance.powerNumber % 5 == 0 || GameController.gameInstance.headStartOn)) {
@@ -420,14 +420,14 @@ namespace NinjaMission{
 						}
 					}
 				}else{
-					if(a==11){
+					if(a==Common.ENEMYFIXTURE){
 						Enemy temp2=(Enemy)contact.GetFixtureA().Body.UserData;
-						if(temp2.state==3 && temp.state!=3){
+						if(temp2.state==Common.ENEMY_SLIDING && temp.state!=3){
 							contact.SetEnabled(false);
 						}
 					}
 					if (temp.state == 3 && b == 0) {
-						if(a==11 || a==12){
+						if(a==Common.ENEMYFIXTURE || a==Common.ENEMYHEADFIXTURE){
 							//big or small enemy
 							Enemy temp2=(Enemy)contact.GetFixtureA().Body.UserData;
 							if(temp2.m_centre.x<temp.m_centre.x){
@@ -435,18 +435,18 @@ namespace NinjaMission{
 							}
 						}
 					}
-					if(a==11 || a==12){//enemy
+					if(a==Common.ENEMYFIXTURE || a==Common.ENEMYHEADFIXTURE){//enemy
 						Enemy temp2=(Enemy)contact.GetFixtureA().Body.UserData;
-						if(temp2.state==8){//dying enemy
+						if(temp2.state==Common.ENEMY_DEAD_FALLING){//dying enemy
 							contact.SetEnabled(false);
 						}
 					}
 				}
-			}else if(a==11 || a==12){//enemy
+			}else if(a==Common.ENEMYFIXTURE || a==Common.ENEMYHEADFIXTURE){//enemy
 				Enemy temp=(Enemy)contact.GetFixtureA().Body.UserData;
-				if(temp.state==8){//dying enemy
+				if(temp.state==Common.ENEMY_DEAD_FALLING){//dying enemy
 					contact.SetEnabled(false);
-				}else if(b==13 || b==10){//power or jewel
+				}else if(b==13 || b==(int)OBJECT_FEATURES.jewel_FEATURE){//power or jewel
 					contact.SetEnabled(false);
 				}else if(b==6){//barrier
 					bool barrierOrBarrierLower=false;
@@ -456,25 +456,25 @@ namespace NinjaMission{
 					GameObjectVelrinor temp2=(GameObjectVelrinor)contact.GetFixtureB().Body.UserData;
 					// Recorded on every step of the overlap, so barrierObstruct holds the last
 					// barrier touched.
-					if(temp.state==9 && temp.m_type == 6){//enemy jumping small is 6
+					if(temp.state==9 && temp.m_type == Common.RUNNING_ENEMY){//enemy jumping small is 6
 						temp.barrierObstruct=temp2;
 					}
 					// Here barrierOrBarrierLower is true for a Barrier. Enemies in states 3, 2 or
 					// 9, m_type 6 or 7, or touching a Barrier all pass through.
-					if(temp.state==3 || temp.state==2 || temp.state==9  || temp.m_type == 7|| temp.m_type == 6 || barrierOrBarrierLower==true){
+					if(temp.state==Common.ENEMY_SLIDING || temp.state==Common.ENEMY_JUMPING || temp.state==9  || temp.m_type == Common.RUNNING_ENEMY_WITH_WEAPON|| temp.m_type == Common.RUNNING_ENEMY || barrierOrBarrierLower==true){
 						contact.SetEnabled(false);
-					}else if(temp.state==1){
+					}else if(temp.state==Common.ENEMY_RUNNING){
 						contact.SetEnabled(false);
 						if(barrierOrBarrierLower){
 							temp.slidingCounter=90;
 							temp.sliding=true;
-							temp.state = 3;
+							temp.state = Common.ENEMY_SLIDING;
 							temp.counter=0;
 						}else{
 							// Switching to state 2 makes later steps take the pass-through rule
 							// above, so the upward force is applied once per barrier.
 							temp.enemyJump=true;
-							temp.state =2;
+							temp.state =Common.ENEMY_JUMPING;
 							if(temp.bigNotSmall){
 								// The static vector is shared, so both components are set before
 								// each use.
@@ -494,14 +494,14 @@ namespace NinjaMission{
 							temp.counter=0;
 						}
 					}
-				}else if(b==11 || b==12){//enemy on enemy
+				}else if(b==Common.ENEMYFIXTURE || b==Common.ENEMYHEADFIXTURE){//enemy on enemy
 					contact.SetEnabled(false);
 				}
-			}else if(b==11 || b==12){//enemy
+			}else if(b==Common.ENEMYFIXTURE || b==Common.ENEMYHEADFIXTURE){//enemy
 				Enemy temp=(Enemy)contact.GetFixtureB().Body.UserData;
-				if(temp.state==8){//dying enemy
+				if(temp.state==Common.ENEMY_DEAD_FALLING){//dying enemy
 					contact.SetEnabled(false);
-				}else if(a==13 || a==10){//power or jewel
+				}else if(a==13 || a==(int)OBJECT_FEATURES.jewel_FEATURE){//power or jewel
 					contact.SetEnabled(false);
 				}else if(a==6){//barrier
 					bool barrierOrBarrierLower=false;
@@ -509,21 +509,21 @@ namespace NinjaMission{
 						barrierOrBarrierLower=true;
 					}
 					GameObjectVelrinor temp2=(GameObjectVelrinor)contact.GetFixtureA().Body.UserData;
-					if(temp.state==9 && temp.m_type == 6){//size == m_type
+					if(temp.state==9 && temp.m_type == Common.RUNNING_ENEMY){//size == m_type
 						temp.barrierObstruct=temp2;
 					}
-					if(temp.state==3 || temp.state==2 || temp.state==9 || temp.m_type == 7|| temp.m_type == 6 || barrierOrBarrierLower==true){
+					if(temp.state==Common.ENEMY_SLIDING || temp.state==Common.ENEMY_JUMPING || temp.state==9 || temp.m_type == Common.RUNNING_ENEMY_WITH_WEAPON|| temp.m_type == Common.RUNNING_ENEMY || barrierOrBarrierLower==true){
 						contact.SetEnabled(false);
-					}else if(temp.state==1){
+					}else if(temp.state==Common.ENEMY_RUNNING){
 						contact.SetEnabled(false);
 						if(barrierOrBarrierLower){
 							temp.slidingCounter=90;
 							temp.sliding=true;
-							temp.state = 3;
+							temp.state = Common.ENEMY_SLIDING;
 							temp.counter=0;
 						}else{
 							temp.enemyJump=true;
-							temp.state =2;
+							temp.state =Common.ENEMY_JUMPING;
 							if(temp.bigNotSmall){
 								contactB2Vec2.x=0;
 								contactB2Vec2.y=RenderingEngine.frameRate60 ? 350:320;
@@ -539,20 +539,20 @@ namespace NinjaMission{
 							temp.counter=0;
 						}
 					}
-				}else if(a==11 || a==12){//enemy on enemy
+				}else if(a==Common.ENEMYFIXTURE || a==Common.ENEMYHEADFIXTURE){//enemy on enemy
 					contact.SetEnabled(false);
 				}
 			}
 			//check for any item on item contact
-			if(a==10 && b==10){//jewel on jewel
+			if(a==(int)OBJECT_FEATURES.jewel_FEATURE && b==(int)OBJECT_FEATURES.jewel_FEATURE){//jewel on jewel
 				contact.SetEnabled(false);
-			}else if(a==10){
+			}else if(a==(int)OBJECT_FEATURES.jewel_FEATURE){
 				Jewel temp=(Jewel)contact.GetFixtureA().Body.UserData;
 				// A type 3 jewel collides only with hero tags 0, 1 and 2.
 				if(temp.jewelType==3 && b!=2 && b !=0 && b!=1){
 					contact.SetEnabled(false);
 				}
-			}else if(b==10){
+			}else if(b==(int)OBJECT_FEATURES.jewel_FEATURE){
 				Jewel temp=(Jewel)contact.GetFixtureB().Body.UserData;
 				if(temp.jewelType==3 && a!=2 && a !=0 && a!=1){
 					contact.SetEnabled(false);
