@@ -63,9 +63,9 @@ namespace NinjaMission
 
                 // The laser sheet is 128 wide with two 64-wide frames. Even counters use u 0 to
                 // 0.5, odd ones u 0.5 to 1.
-                int tup = counter % 2;
+                int beamFrame = counter % 2;
 
-                GameController.setTexCoords((tup * 64) / textureWidth, 0, ((tup + 1) * 64) / textureWidth, 0, (tup * 64) / textureWidth, 1, ((tup + 1) * 64) / textureWidth, 1);
+                GameController.setTexCoords((beamFrame * 64) / textureWidth, 0, ((beamFrame + 1) * 64) / textureWidth, 0, (beamFrame * 64) / textureWidth, 1, ((beamFrame + 1) * 64) / textureWidth, 1);
                 GameController.rotation.eulerAngles = new Vector3(0, 0, m_angle);
 
                 // Screen x is world x minus (hero x − hero width / 6 − hero initialX). With hero x
@@ -102,16 +102,16 @@ namespace NinjaMission
                 // The flare sheet is 256 × 128 with four 64-pixel columns and two rows, cycling
                 // through five frames. Frame 4 is column 0 of row 1, so v runs 0 to 0.5; frames 0
                 // to 3 use row 0, v 0.5 to 1, because rows are counted from the top.
-                int tupy = counter % 5;
-                int tuntupy = (int)(tupy % 4);
-                int quotupy = (int)(tupy / 4);
+                int flareFrame = counter % 5;
+                int flareColumn = flareFrame % 4;
+                int flareRow = flareFrame / 4;
 
                 float sprTexWidth = 64f;
                 float sprTexheight = 64f;
                 float texturesWidth = 256f;
                 float texturesheight = 128f;
 
-                GameController.setTexCoords((tuntupy * sprTexWidth) / texturesWidth, (texturesheight - ((quotupy + 1) * sprTexheight)) / texturesheight, ((tuntupy + 1) * sprTexWidth) / texturesWidth, (texturesheight - ((quotupy + 1) * sprTexheight)) / texturesheight, (tuntupy * sprTexWidth) / texturesWidth, (texturesheight - (quotupy * sprTexheight)) / texturesheight, ((tuntupy + 1) * sprTexWidth) / texturesWidth, (texturesheight - (quotupy * sprTexheight)) / texturesheight);
+                GameController.setTexCoords((flareColumn * sprTexWidth) / texturesWidth, (texturesheight - ((flareRow + 1) * sprTexheight)) / texturesheight, ((flareColumn + 1) * sprTexWidth) / texturesWidth, (texturesheight - ((flareRow + 1) * sprTexheight)) / texturesheight, (flareColumn * sprTexWidth) / texturesWidth, (texturesheight - (flareRow * sprTexheight)) / texturesheight, ((flareColumn + 1) * sprTexWidth) / texturesWidth, (texturesheight - (flareRow * sprTexheight)) / texturesheight);
 
 
                 GameController.rotation.eulerAngles = new Vector3(0, 0, m_angle);
@@ -172,10 +172,10 @@ namespace NinjaMission
                         // Each hit advances the counter, which jumps the animation frame and
                         // enlarges the flare in Render.
                         counter += 1;
-                        if (GameController.gameInstance.enemyListBack[i].m_type == 6)
+                        if (GameController.gameInstance.enemyListBack[i].m_type == Common.RUNNING_ENEMY)
                         {
                             //need to kill them
-                            if (GameController.gameInstance.enemyListBack[i].state == 8 || (Game.tutorialOn 
+                            if (GameController.gameInstance.enemyListBack[i].state == Common.ENEMY_DEAD_FALLING || (Game.tutorialOn 
                                 && GameController.gameInstance.rampSetNum != 9 
                                 && GameController.gameInstance.rampSetNum != 15 
                                 && GameController.gameInstance.rampSetNum != 18
@@ -188,10 +188,10 @@ namespace NinjaMission
                                 continue;
                             }
                         }
-                        else if (GameController.gameInstance.enemyListBack[i].m_type == 7)
+                        else if (GameController.gameInstance.enemyListBack[i].m_type == Common.RUNNING_ENEMY_WITH_WEAPON)
                         {
                             //need to kill them
-                            if (GameController.gameInstance.enemyListBack[i].state == 8 || (Game.tutorialOn 
+                            if (GameController.gameInstance.enemyListBack[i].state == Common.ENEMY_DEAD_FALLING || (Game.tutorialOn 
                                 && GameController.gameInstance.rampSetNum != 9 
                                 && GameController.gameInstance.rampSetNum != 15 
                                 && GameController.gameInstance.rampSetNum != 18
@@ -204,10 +204,10 @@ namespace NinjaMission
                                 continue;
                             }
                         }
-                        else if (GameController.gameInstance.enemyListBack[i].m_type == 8)
+                        else if (GameController.gameInstance.enemyListBack[i].m_type == Common.MOTORBIKE_ENEMY)
                         {
                             //need to kill them
-                            if (GameController.gameInstance.enemyListBack[i].state == 8 || (Game.tutorialOn 
+                            if (GameController.gameInstance.enemyListBack[i].state == Common.ENEMY_DEAD_FALLING || (Game.tutorialOn 
                                 && GameController.gameInstance.rampSetNum != 9 
                                 && GameController.gameInstance.rampSetNum != 15 
                                 && GameController.gameInstance.rampSetNum != 18
@@ -220,10 +220,10 @@ namespace NinjaMission
                                 continue;
                             }
                         }
-                        else if (GameController.gameInstance.enemyListBack[i].m_type == 9)
+                        else if (GameController.gameInstance.enemyListBack[i].m_type == Common.MOTORBIKE_SHOOTER_ENEMY)
                         {
                             //need to kill them
-                            if (GameController.gameInstance.enemyListBack[i].state == 8 || (Game.tutorialOn 
+                            if (GameController.gameInstance.enemyListBack[i].state == Common.ENEMY_DEAD_FALLING || (Game.tutorialOn 
                                 && GameController.gameInstance.rampSetNum != 9 
                                 && GameController.gameInstance.rampSetNum != 15 
                                 && GameController.gameInstance.rampSetNum != 18
@@ -246,15 +246,15 @@ namespace NinjaMission
                                             
                         // Only types 6 to 9 reach this with the checks above passed, so loot and
                         // points are given at most once per enemy.
-                        if (GameController.gameInstance.enemyListBack[i].m_type == 6 
-                            || GameController.gameInstance.enemyListBack[i].m_type == 7 
-                            || GameController.gameInstance.enemyListBack[i].m_type == 8
-                            || GameController.gameInstance.enemyListBack[i].m_type == 9)
+                        if (GameController.gameInstance.enemyListBack[i].m_type == Common.RUNNING_ENEMY 
+                            || GameController.gameInstance.enemyListBack[i].m_type == Common.RUNNING_ENEMY_WITH_WEAPON 
+                            || GameController.gameInstance.enemyListBack[i].m_type == Common.MOTORBIKE_ENEMY
+                            || GameController.gameInstance.enemyListBack[i].m_type == Common.MOTORBIKE_SHOOTER_ENEMY)
                         {
                             // State 8 with counter reset to 0 is what the checks above treat as
                             // already dead. It must be set before the next hit test, or the same
                             // enemy would pay out twice.
-                            GameController.gameInstance.enemyListBack[i].state = 8;
+                            GameController.gameInstance.enemyListBack[i].state = Common.ENEMY_DEAD_FALLING;
                             GameController.gameInstance.enemyListBack[i].counter = 0;
                             // An enemy at exactly the hero's x counts as right of the hero.
                             if (GameController.gameInstance.enemyListBack[i].m_centre.x >= GameController.gameInstance.hero.m_centre.x)
@@ -292,10 +292,10 @@ namespace NinjaMission
                     if (testAABBAABBEnemy(GameController.gameInstance.enemyListFront[i]))
                     {
                         counter += 1;
-                        if (GameController.gameInstance.enemyListFront[i].m_type == 6)
+                        if (GameController.gameInstance.enemyListFront[i].m_type == Common.RUNNING_ENEMY)
                         {
                             //need to kill them
-                            if (GameController.gameInstance.enemyListFront[i].state == 8 || (Game.tutorialOn 
+                            if (GameController.gameInstance.enemyListFront[i].state == Common.ENEMY_DEAD_FALLING || (Game.tutorialOn 
                                 && GameController.gameInstance.rampSetNum != 9 
                                 && GameController.gameInstance.rampSetNum != 15 
                                 && GameController.gameInstance.rampSetNum != 18
@@ -308,10 +308,10 @@ namespace NinjaMission
                                 continue;
                             }
                         }
-                        else if (GameController.gameInstance.enemyListFront[i].m_type == 7)
+                        else if (GameController.gameInstance.enemyListFront[i].m_type == Common.RUNNING_ENEMY_WITH_WEAPON)
                         {
                             //need to kill them
-                            if (GameController.gameInstance.enemyListFront[i].state == 8 || (Game.tutorialOn 
+                            if (GameController.gameInstance.enemyListFront[i].state == Common.ENEMY_DEAD_FALLING || (Game.tutorialOn 
                                 && GameController.gameInstance.rampSetNum != 9 
                                 && GameController.gameInstance.rampSetNum != 15 
                                 && GameController.gameInstance.rampSetNum != 18
@@ -324,10 +324,10 @@ namespace NinjaMission
                                 continue;
                             }
                         }
-                        else if (GameController.gameInstance.enemyListFront[i].m_type == 8)
+                        else if (GameController.gameInstance.enemyListFront[i].m_type == Common.MOTORBIKE_ENEMY)
                         {
                             //need to kill them
-                            if (GameController.gameInstance.enemyListFront[i].state == 8 || (Game.tutorialOn 
+                            if (GameController.gameInstance.enemyListFront[i].state == Common.ENEMY_DEAD_FALLING || (Game.tutorialOn 
                                 && GameController.gameInstance.rampSetNum != 9 
                                 && GameController.gameInstance.rampSetNum != 15 
                                 && GameController.gameInstance.rampSetNum != 18
@@ -340,10 +340,10 @@ namespace NinjaMission
                                 continue;
                             }
                         }
-                        else if (GameController.gameInstance.enemyListFront[i].m_type == 9)
+                        else if (GameController.gameInstance.enemyListFront[i].m_type == Common.MOTORBIKE_SHOOTER_ENEMY)
                         {
                             //need to kill them
-                            if (GameController.gameInstance.enemyListFront[i].state == 8 || (Game.tutorialOn 
+                            if (GameController.gameInstance.enemyListFront[i].state == Common.ENEMY_DEAD_FALLING || (Game.tutorialOn 
                                 && GameController.gameInstance.rampSetNum != 9 
                                 && GameController.gameInstance.rampSetNum != 15 
                                 && GameController.gameInstance.rampSetNum != 18
@@ -361,12 +361,12 @@ namespace NinjaMission
                             GameController.gameInstance.enemyListFront[i].destroyed = true;
                         }
                         
-                        if (GameController.gameInstance.enemyListFront[i].m_type == 6
-                            || GameController.gameInstance.enemyListFront[i].m_type == 7 
-                            || GameController.gameInstance.enemyListFront[i].m_type == 8
-                            || GameController.gameInstance.enemyListFront[i].m_type == 9)
+                        if (GameController.gameInstance.enemyListFront[i].m_type == Common.RUNNING_ENEMY
+                            || GameController.gameInstance.enemyListFront[i].m_type == Common.RUNNING_ENEMY_WITH_WEAPON 
+                            || GameController.gameInstance.enemyListFront[i].m_type == Common.MOTORBIKE_ENEMY
+                            || GameController.gameInstance.enemyListFront[i].m_type == Common.MOTORBIKE_SHOOTER_ENEMY)
                         {
-                            GameController.gameInstance.enemyListFront[i].state = 8;
+                            GameController.gameInstance.enemyListFront[i].state = Common.ENEMY_DEAD_FALLING;
                             GameController.gameInstance.enemyListFront[i].counter = 0;
                             if (GameController.gameInstance.enemyListFront[i].m_centre.x >= GameController.gameInstance.hero.m_centre.x)
                             {
@@ -501,10 +501,10 @@ namespace NinjaMission
                 // The counter advances before any type check, so it moves even when the contact
                 // returns early.
                 counter += 1;
-                if (gameObject.m_type == 6)
+                if (gameObject.m_type == Common.RUNNING_ENEMY)
                 {
                     //need to kill them
-                    if (((Enemy)gameObject).state == 8 || (Game.tutorialOn 
+                    if (((Enemy)gameObject).state == Common.ENEMY_DEAD_FALLING || (Game.tutorialOn 
                         && GameController.gameInstance.rampSetNum != 9 
                         && GameController.gameInstance.rampSetNum != 15 
                         && GameController.gameInstance.rampSetNum != 18
@@ -517,10 +517,10 @@ namespace NinjaMission
                         return;
                     }
                 }
-                else if (gameObject.m_type == 7)
+                else if (gameObject.m_type == Common.RUNNING_ENEMY_WITH_WEAPON)
                 {
                     //need to kill them
-                    if (((Enemy)gameObject).state == 8	|| (Game.tutorialOn 
+                    if (((Enemy)gameObject).state == Common.ENEMY_DEAD_FALLING	|| (Game.tutorialOn 
                         && GameController.gameInstance.rampSetNum != 9 
                         && GameController.gameInstance.rampSetNum != 15 
                         && GameController.gameInstance.rampSetNum != 18
@@ -533,10 +533,10 @@ namespace NinjaMission
                         return;
                     }
                 }
-                else if (gameObject.m_type == 8)
+                else if (gameObject.m_type == Common.MOTORBIKE_ENEMY)
                 {
                     //need to kill them
-                    if (((Enemy)gameObject).state == 8	|| (Game.tutorialOn 
+                    if (((Enemy)gameObject).state == Common.ENEMY_DEAD_FALLING	|| (Game.tutorialOn 
                         && GameController.gameInstance.rampSetNum != 9 
                         && GameController.gameInstance.rampSetNum != 15 
                         && GameController.gameInstance.rampSetNum != 18
@@ -549,10 +549,10 @@ namespace NinjaMission
                         return;
                     }
                 }
-                else if (gameObject.m_type == 9)
+                else if (gameObject.m_type == Common.MOTORBIKE_SHOOTER_ENEMY)
                 {
                     //need to kill them
-                    if (((Enemy)gameObject).state == 8 || (Game.tutorialOn 
+                    if (((Enemy)gameObject).state == Common.ENEMY_DEAD_FALLING || (Game.tutorialOn 
                         && GameController.gameInstance.rampSetNum != 9 
                         && GameController.gameInstance.rampSetNum != 15 
                         && GameController.gameInstance.rampSetNum != 18
@@ -573,12 +573,12 @@ namespace NinjaMission
                 }
 
                 //only need for enemies and wood wall breakable, ignore for the rest
-                if (gameObject.m_type == 6 
-                    || gameObject.m_type == 7 
-                    || gameObject.m_type == 8 
-                    || gameObject.m_type == 9)
+                if (gameObject.m_type == Common.RUNNING_ENEMY 
+                    || gameObject.m_type == Common.RUNNING_ENEMY_WITH_WEAPON 
+                    || gameObject.m_type == Common.MOTORBIKE_ENEMY 
+                    || gameObject.m_type == Common.MOTORBIKE_SHOOTER_ENEMY)
                 {
-                    ((Enemy)gameObject).state = 8;
+                    ((Enemy)gameObject).state = Common.ENEMY_DEAD_FALLING;
                     ((Enemy)gameObject).counter = 0;
                     if (((Enemy)gameObject).m_centre.x >= GameController.gameInstance.hero.m_centre.x)
                     {
@@ -637,7 +637,7 @@ namespace NinjaMission
     class Path : GameObjectVelrinor
         {
             Box2D.Common.b2Vec2 pathB2vec2 = new Box2D.Common.b2Vec2(0, 0);
-            Box2D.Common.b2Vec2 pathSizeB2vec2 = new Box2D.Common.b2Vec2(0, 0);
+            Box2D.Common.b2Vec2 pathEndB2vec2 = new Box2D.Common.b2Vec2(0, 0);
             private int texture_type;
             private int texture_num;
             private float c;//cos value
@@ -695,9 +695,9 @@ namespace NinjaMission
                 //bottom edge
                 pathB2vec2.x = centreX - halfWidth;
                 pathB2vec2.y = centreY - halfHeight;
-                pathSizeB2vec2.x = centreX + halfWidth;
-                pathSizeB2vec2.y = centreY - halfHeight;
-                edge.Set(pathB2vec2, pathSizeB2vec2);
+                pathEndB2vec2.x = centreX + halfWidth;
+                pathEndB2vec2.y = centreY - halfHeight;
+                edge.Set(pathB2vec2, pathEndB2vec2);
                 fixtureDef.shape = edge;
                 fixtureDef.density = 1f;
                 fixtureDef.friction = 0f;
@@ -709,9 +709,9 @@ namespace NinjaMission
                 //right edge
                 pathB2vec2.x = centreX + halfWidth;
                 pathB2vec2.y = centreY - halfHeight;
-                pathSizeB2vec2.x = centreX + halfWidth;
-                pathSizeB2vec2.y = centreY + halfHeight;
-                edge.Set(pathB2vec2, pathSizeB2vec2);
+                pathEndB2vec2.x = centreX + halfWidth;
+                pathEndB2vec2.y = centreY + halfHeight;
+                edge.Set(pathB2vec2, pathEndB2vec2);
                 fixtureDef.shape = edge;
                 fixtureDef.density = 1f;
                 fixtureDef.friction = 0f;
@@ -722,28 +722,28 @@ namespace NinjaMission
                 //top edge
                 pathB2vec2.x = centreX + halfWidth;
                 pathB2vec2.y = centreY + halfHeight;
-                pathSizeB2vec2.x = centreX - halfWidth;
-                pathSizeB2vec2.y = centreY + halfHeight;
-                edge.Set(pathB2vec2, pathSizeB2vec2);
+                pathEndB2vec2.x = centreX - halfWidth;
+                pathEndB2vec2.y = centreY + halfHeight;
+                edge.Set(pathB2vec2, pathEndB2vec2);
                 // Ghost vertices on the top edge are set to its own endpoints.
                 edge.HasVertex0 = true;
                 edge.HasVertex3 = true;
                 edge.Vertex0 = pathB2vec2;
-                edge.Vertex3 = pathSizeB2vec2;
+                edge.Vertex3 = pathEndB2vec2;
                 fixtureDef.shape = edge;
                 fixtureDef.density = 1f;
                 // Only the top face has friction, and only 0.01; the bottom and sides have none.
                 fixtureDef.friction = 0.01f;
                 fixtureDef.restitution = 0f;
-                fixtureDef.userData = 4;
+                fixtureDef.userData = Common.GROUNDFIXTURE;
                 m_body.CreateFixture(fixtureDef);
 
                 //left edge
                 pathB2vec2.x = centreX - halfWidth;
                 pathB2vec2.y = centreY + halfHeight;
-                pathSizeB2vec2.x = centreX - halfWidth;
-                pathSizeB2vec2.y = centreY - halfHeight;
-                edge.Set(pathB2vec2, pathSizeB2vec2);
+                pathEndB2vec2.x = centreX - halfWidth;
+                pathEndB2vec2.y = centreY - halfHeight;
+                edge.Set(pathB2vec2, pathEndB2vec2);
                 // The ghost flags must be cleared here because the same edge object carries them
                 // over from the top edge.
                 edge.HasVertex0 = false;
@@ -815,22 +815,22 @@ namespace NinjaMission
 
                 RenderingEngine.rdrEngine.setMaterialPass(texture_num);
 
-                int[] texType;
+                int[] texRect;
                 // Texture types 101 to 103 pick a rect; any other value falls back to the third
                 // rect.
                 switch (texture_type)
                 {
                     case 101:
-                        texType = GameController.layer1Path1Rect;
+                        texRect = GameController.layer1Path1Rect;
                         break;
                     case 102:
-                        texType = GameController.layer1Path2Rect;
+                        texRect = GameController.layer1Path2Rect;
                         break;
                     case 103:
-                        texType = GameController.layer1Path3Rect;
+                        texRect = GameController.layer1Path3Rect;
                         break;
                     default:
-                        texType = GameController.layer1Path3Rect;
+                        texRect = GameController.layer1Path3Rect;
                         break;
                 }
                 float textureWidth = (float)512;
@@ -838,14 +838,14 @@ namespace NinjaMission
 
                 // Each rect is {x, y, width, height} in pixels from the top of a 512 × 512 atlas,
                 // so v is flipped. {0, 128, 256, 64} gives u 0 to 0.5 and v 0.625 to 0.75.
-                GameController.setTexCoords((float)texType[0] / textureWidth
-                    , (float)(textureHeight - (texType[1] + texType[3])) / textureHeight
-                    , (float)(texType[0] + texType[2]) / textureWidth
-                    , (float)(textureHeight - (texType[1]  + texType[3])) / textureHeight
-                    , (float)texType[0] / textureWidth
-                    , (float)(textureHeight - texType[1]) / textureHeight
-                    , (float)(texType[0] + texType[2]) / textureWidth
-                    , (float)(textureHeight - texType[1])/ textureHeight);
+                GameController.setTexCoords((float)texRect[0] / textureWidth
+                    , (textureHeight - (texRect[1] + texRect[3])) / textureHeight
+                    , (float)(texRect[0] + texRect[2]) / textureWidth
+                    , (textureHeight - (texRect[1]  + texRect[3])) / textureHeight
+                    , (float)texRect[0] / textureWidth
+                    , (textureHeight - texRect[1]) / textureHeight
+                    , (float)(texRect[0] + texRect[2]) / textureWidth
+                    , (textureHeight - texRect[1])/ textureHeight);
 
                 GameController.setVerticess(-m_dimensions.x / 2
                     , -m_dimensions.y / 2

@@ -155,8 +155,8 @@ namespace NinjaMission
 			{
 				if (c<0.0f) c*=(-1.0f);
 				if (s<0.0f) s*=(-1.0f);
-				Single finalX = (Single) (m_centre.x - (m_dimensions.x*c+m_dimensions.y*s)/2.0f);
-				Single referenceX = (Single) (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.m_dimensions.x/6.0f - GameController.gameInstance.hero.initialX);
+				Single finalX = m_centre.x - (m_dimensions.x*c+m_dimensions.y*s)/2.0f;
+				Single referenceX = GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.m_dimensions.x/6.0f - GameController.gameInstance.hero.initialX;
 				Single diffX = finalX - referenceX;
 				if (diffX > 480.0f) return;	// This is done to avoid flipping caused by some out of display range coordinates used in GL.vertex3, only necessary here, not on menus, since
 											// textures there are always at the right position
@@ -165,8 +165,8 @@ namespace NinjaMission
 			{
 				if (c<0.0f) c*=(-1.0f);
 				if (s<0.0f) s*=(-1.0f);
-				Single finalX = (Single) (m_centre.x + (m_dimensions.x*c+m_dimensions.y*s)/2.0f);
-				Single referenceX = (Single) (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.m_dimensions.x/6.0f - GameController.gameInstance.hero.initialX);
+				Single finalX = m_centre.x + (m_dimensions.x*c+m_dimensions.y*s)/2.0f;
+				Single referenceX = GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.m_dimensions.x/6.0f - GameController.gameInstance.hero.initialX;
 				Single diffX = finalX - referenceX;
 				if (diffX < 0) return;	// This is done to avoid flipping caused by some out of display range coordinates used in GL.vertex3, only necessary here, not on menus, since
 										// textures there are always at the right position

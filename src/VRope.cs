@@ -30,8 +30,8 @@ namespace NinjaMission
 		/// </summary>
 		public VRope(ref b2RopeJoint aJoint, bool isBell) {
 			joint = aJoint;
-			b2Vec2 tempA = joint.GetAnchorA(), pointA1 = new b2Vec2(tempA.x * Common.PTM_RATIO, joint.GetAnchorA().y * Common.PTM_RATIO);
-			b2Vec2 tempB = joint.GetAnchorB(), pointB1 = new b2Vec2(tempB.x * Common.PTM_RATIO, joint.GetAnchorB().y * Common.PTM_RATIO);
+			b2Vec2 pointA1 = new b2Vec2(joint.GetAnchorA().x * Common.PTM_RATIO, joint.GetAnchorA().y * Common.PTM_RATIO);
+			b2Vec2 pointB1 = new b2Vec2(joint.GetAnchorB().x * Common.PTM_RATIO, joint.GetAnchorB().y * Common.PTM_RATIO);
 
 			ropeTypeBell = isBell;
 
@@ -49,8 +49,8 @@ namespace NinjaMission
 		}
 
 		public void reset() {
-			b2Vec2 tempA = joint.GetAnchorA(), pointA1 = new b2Vec2(tempA.x * Common.PTM_RATIO, joint.GetAnchorA().y * Common.PTM_RATIO);
-			b2Vec2 tempB = joint.GetAnchorB(), pointB1 = new b2Vec2(tempB.x * Common.PTM_RATIO, joint.GetAnchorB().y * Common.PTM_RATIO);
+			b2Vec2 pointA1 = new b2Vec2(joint.GetAnchorA().x * Common.PTM_RATIO, joint.GetAnchorA().y * Common.PTM_RATIO);
+			b2Vec2 pointB1 = new b2Vec2(joint.GetAnchorB().x * Common.PTM_RATIO, joint.GetAnchorB().y * Common.PTM_RATIO);
 			resetWithPoints(ref pointA1, ref pointB1);
 		}
 		public VRope cutRopeInStick(ref VStick stick, ref b2Body newBodyA, ref b2Body newBodyB) {
@@ -443,12 +443,12 @@ namespace NinjaMission
 			// row (v 0.5..1). It is drawn at scale 2 and mirrored in x for bullets moving back.
 			int num2 = (j - 1) % 4;
 			int num1 = (0);
-			float textureWidth = 64 * 1.0f;
-			float textureHeight = 64 * 1.0f;
+			float frameWidth = 64 * 1.0f;
+			float frameHeight = 64 * 1.0f;
 			const float spriteSheetWidth = 256;
 			const float spriteSheetHeight = 128;
 
-			GameController.setTexCoords((num2 * textureWidth) / spriteSheetWidth, ((spriteSheetHeight - (num1 + 1) * textureHeight) / spriteSheetHeight), ((num2 + 1) * textureWidth) / spriteSheetWidth, (spriteSheetHeight - (num1 + 1) * textureHeight) / spriteSheetHeight, (num2 * textureWidth) / spriteSheetWidth, (spriteSheetHeight - (num1) * textureHeight) / spriteSheetHeight, ((num2 + 1) * textureWidth) / spriteSheetWidth, (spriteSheetHeight - (num1) * textureHeight) / spriteSheetHeight);
+			GameController.setTexCoords((num2 * frameWidth) / spriteSheetWidth, ((spriteSheetHeight - (num1 + 1) * frameHeight) / spriteSheetHeight), ((num2 + 1) * frameWidth) / spriteSheetWidth, (spriteSheetHeight - (num1 + 1) * frameHeight) / spriteSheetHeight, (num2 * frameWidth) / spriteSheetWidth, (spriteSheetHeight - (num1) * frameHeight) / spriteSheetHeight, ((num2 + 1) * frameWidth) / spriteSheetWidth, (spriteSheetHeight - (num1) * frameHeight) / spriteSheetHeight);
 			GameController.rotation.eulerAngles = new UnityEngine.Vector3(0, 0, 0);
 			tempMatrix = Matrix4x4.TRS(new UnityEngine.Vector3(m_centre.x - (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.m_dimensions.x / 6f - GameController.gameInstance.hero.initialX), m_centre.y + GameController.gameInstance.yDisturbance, 0), GameController.rotation, new UnityEngine.Vector3((straightNotBack == true ? 2 : -2), 2, 1f));
 
@@ -485,11 +485,11 @@ namespace NinjaMission
 
 			counter++;
 			//If we are overlapping with an enemy ... kill enemy
-			if (gameObject.m_type == 6 || gameObject.m_type == 7 || gameObject.m_type == 8 || gameObject.m_type == 9) {
+			if (gameObject.m_type == Common.RUNNING_ENEMY || gameObject.m_type == Common.RUNNING_ENEMY_WITH_WEAPON || gameObject.m_type == Common.MOTORBIKE_ENEMY || gameObject.m_type == Common.MOTORBIKE_SHOOTER_ENEMY) {
 				// State 8 marks an enemy already hit. Returning here skips the final destroyed =
 				// true, so the bullet keeps flying through dying enemies and, in the tutorial,
 				// through enemies more than 360 px ahead.
-				if (((Enemy)gameObject).state == 8 || (Game.tutorialOn && gameObject.m_centre.x - GameController.gameInstance.hero.m_centre.x > 360)) {
+				if (((Enemy)gameObject).state == Common.ENEMY_DEAD_FALLING || (Game.tutorialOn && gameObject.m_centre.x - GameController.gameInstance.hero.m_centre.x > 360)) {
 					return;
 				} else {
 												GameController.gameInstance.coinCounter = 3;							
@@ -506,7 +506,7 @@ namespace NinjaMission
 						((Enemy)gameObject).bulletPos.x = m_centre.x - ((Enemy)gameObject).m_centre.x;
 						((Enemy)gameObject).bulletPos.y = m_centre.y - ((Enemy)gameObject).m_centre.y;
 
-						((Enemy)gameObject).state = 8;
+						((Enemy)gameObject).state = Common.ENEMY_DEAD_FALLING;
 						((Enemy)gameObject).counter = 0;
 						if (((Enemy)gameObject).m_centre.x >= GameController.gameInstance.hero.m_centre.x) {
 							((Enemy)gameObject).positionRightOfHeroAtTimeOfDeath = true;

@@ -196,19 +196,19 @@ namespace NinjaMission
                         1.0f
                         );
 
-                        float ll = 1.0f;
+                        float scale1 = 1.0f;
                         // The first two steps grow in from a third of full size: 0.33, then 0.66,
                         // then 1.0 from textInd 2 at 30 fps. At 60 fps the first five steps grow by
                         // half as much (0.165 to 0.825).
-                        if (textInd + 1 < 3*(!RenderingEngine.frameRate60 ? 1 : 2)) ll *= 0.33f * (textInd + 1) / (!RenderingEngine.frameRate60 ? 1 : 2);
+                        if (textInd + 1 < 3*(!RenderingEngine.frameRate60 ? 1 : 2)) scale1 *= 0.33f * (textInd + 1) / (!RenderingEngine.frameRate60 ? 1 : 2);
 
                         // The front layer keeps growing. At textInd 0 its scale is 0.33 * 2.75 ≈
                         // 0.91, and at textInd 4 it is 3.75 (30 fps).
-                        ll *= 2.5f + ((textInd + 1) / (4.0f*(!RenderingEngine.frameRate60 ? 1 : 2)));
+                        scale1 *= 2.5f + ((textInd + 1) / (4.0f*(!RenderingEngine.frameRate60 ? 1 : 2)));
 
                         GameController.setColor(1, 1, 1, 1);
                         GameController.rotation.eulerAngles = new Vector3(0, 0, m_angle);
-                        Matrix4x4 m = Matrix4x4.TRS(new Vector3(m_centre.x - (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.initialX) + 0.0625f * m_dimensions.x + 20, m_centre.y + 0.015625f * m_dimensions.y  + 10, 0), GameController.rotation, new Vector3(ll, ll, 1));
+                        Matrix4x4 m = Matrix4x4.TRS(new Vector3(m_centre.x - (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.initialX) + 0.0625f * m_dimensions.x + 20, m_centre.y + 0.015625f * m_dimensions.y  + 10, 0), GameController.rotation, new Vector3(scale1, scale1, 1));
 
                         GL.MultMatrix(m);
                         GL.Begin(GL.TRIANGLE_STRIP);
@@ -230,8 +230,8 @@ namespace NinjaMission
                         1.0f
                         );
 
-                        float l2 = 1.0f;
-                        if (textInd + 1 < 3*(!RenderingEngine.frameRate60 ? 1 : 2)) l2 *= 0.33f * (textInd + 1) / (!RenderingEngine.frameRate60 ? 1 : 2);
+                        float scale2 = 1.0f;
+                        if (textInd + 1 < 3*(!RenderingEngine.frameRate60 ? 1 : 2)) scale2 *= 0.33f * (textInd + 1) / (!RenderingEngine.frameRate60 ? 1 : 2);
 
                         // Alpha drops slowly over the first three steps (1.0, 0.9, 0.8 at 30 fps)
                         // and then fast. It is 0.6 at textInd 3 and 0.2 at textInd 4, the last
@@ -245,10 +245,10 @@ namespace NinjaMission
                             GameController.setColor(1, 1, 1, 1 - ((textInd + 1 - 3*(!RenderingEngine.frameRate60 ? 1 : 2)) / (2.5f*(!RenderingEngine.frameRate60 ? 1 : 2))));
                         }
 
-                        l2 *= 1.0f + ((textInd + 1) / (4.0f*(!RenderingEngine.frameRate60 ? 1 : 2)));
+                        scale2 *= 1.0f + ((textInd + 1) / (4.0f*(!RenderingEngine.frameRate60 ? 1 : 2)));
 
                         GameController.rotation.eulerAngles = new Vector3(0, 0, m_angle);
-                        Matrix4x4 m2 = Matrix4x4.TRS(new Vector3(m_centre.x - (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.initialX) + 0.0625f * m_dimensions.x + 20, m_centre.y + 0.015625f * m_dimensions.y + 10, 0), GameController.rotation, new Vector3(l2, l2, 1));
+                        Matrix4x4 m2 = Matrix4x4.TRS(new Vector3(m_centre.x - (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.initialX) + 0.0625f * m_dimensions.x + 20, m_centre.y + 0.015625f * m_dimensions.y + 10, 0), GameController.rotation, new Vector3(scale2, scale2, 1));
 
                         GL.MultMatrix(m2);
                         GL.Begin(GL.TRIANGLE_STRIP);
@@ -270,8 +270,8 @@ namespace NinjaMission
                         1.0f
                         );
 
-                        float lll = 1.0f;
-                        if (textInd + 1 < 3*(!RenderingEngine.frameRate60 ? 1 : 2)) lll *= 0.33f * (textInd + 1) / (!RenderingEngine.frameRate60 ? 1 : 2);
+                        float scale3 = 1.0f;
+                        if (textInd + 1 < 3*(!RenderingEngine.frameRate60 ? 1 : 2)) scale3 *= 0.33f * (textInd + 1) / (!RenderingEngine.frameRate60 ? 1 : 2);
 
                         if (textInd + 1 <= 3*(!RenderingEngine.frameRate60 ? 1 : 2))
                         {
@@ -283,10 +283,10 @@ namespace NinjaMission
                         }
                         // This layer shrinks instead of growing. The factor 2 - (textInd+1)/4 is
                         // 1.75 at textInd 0 (then times 0.33) and 0.75 at textInd 4.
-                        lll *= 2.0f - ((textInd + 1) / (4.0f*(!RenderingEngine.frameRate60 ? 1 : 2)));
+                        scale3 *= 2.0f - ((textInd + 1) / (4.0f*(!RenderingEngine.frameRate60 ? 1 : 2)));
 
                         GameController.rotation.eulerAngles = new Vector3(0, 0, m_angle);
-                        Matrix4x4 m3 = Matrix4x4.TRS(new Vector3(m_centre.x - (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.initialX) + 0.0625f * m_dimensions.x + 20, m_centre.y + 0.015625f * m_dimensions.y + 10, 0), GameController.rotation, new Vector3(lll, lll, 1));
+                        Matrix4x4 m3 = Matrix4x4.TRS(new Vector3(m_centre.x - (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.initialX) + 0.0625f * m_dimensions.x + 20, m_centre.y + 0.015625f * m_dimensions.y + 10, 0), GameController.rotation, new Vector3(scale3, scale3, 1));
 
                         GL.MultMatrix(m3);
                         GL.Begin(GL.TRIANGLE_STRIP);

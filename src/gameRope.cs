@@ -116,9 +116,8 @@ namespace NinjaMission
             ropeJointDef.localAnchorB.x += 0.3f;
 
             float lenghts2;
-            b2Vec2 sss = m_body.GetWorldPoint(ropeJointDef.localAnchorA) - m_body2.GetWorldPoint(ropeJointDef.localAnchorB);
 
-            lenghts2 = sss.Length;
+            lenghts2 = (m_body.GetWorldPoint(ropeJointDef.localAnchorA) - m_body2.GetWorldPoint(ropeJointDef.localAnchorB)).Length;
             // Both anchors share the 0.3 m x offset, so the measured distance is
             // ropeLenght/PTM_RATIO. Adding 10% slack gives a maximum length of 165 px.
             lenghts2 *= 1.1f;

@@ -41,7 +41,7 @@ namespace NinjaMission
             ropeLenght = rpLenght;
             m_angle = angle;
             straightNotBack = strDirection;
-            m_type = 4;
+            m_type = (int)EGmerabgx.EG_ROPE;
             SetPhysicalBody(world);
             destroyed = false;
 
@@ -108,10 +108,9 @@ namespace NinjaMission
             jd.localAnchorB.x += 0.3f;
             float maxLength;
             {
-                Box2D.Common.b2Vec2 temp = m_body.GetWorldPoint(jd.localAnchorA) - m_body2.GetWorldPoint(jd.localAnchorB);
                 // Allows 10% slack over the starting distance, e.g. 3 units gives a maxLength of
                 // 3.3.
-                maxLength = temp.Length * 1.1f;
+                maxLength = (m_body.GetWorldPoint(jd.localAnchorA) - m_body2.GetWorldPoint(jd.localAnchorB)).Length * 1.1f;
             }
             jd.maxLength = maxLength;
             ropeJoint = (Box2D.Dynamics.Joints.b2RopeJoint)world.CreateJoint(jd);
