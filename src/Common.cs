@@ -70,7 +70,7 @@ namespace NinjaMission {
 	/// <summary>
 	/// Material passes of the effect sprites.
 	/// </summary>
-	public enum EMinjah
+	public enum EPass
 	{
 		EP_GENERIC = 0,
 		EP_LAGGING = 4,
@@ -91,7 +91,7 @@ namespace NinjaMission {
 	/// <summary>
 	/// Game object types (m_type) of ropes.
 	/// </summary>
-	public enum EGmerabgx
+	public enum EGameObject
 	{
 		EG_ROPE = 4
 	}

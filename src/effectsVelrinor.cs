@@ -74,7 +74,7 @@ namespace NinjaMission
             {
                 case 0: //Jump
                     {
-                        RenderingEngine.rdrEngine.setMaterialPass((int)EMinjah.EP_GENERIC);
+                        RenderingEngine.rdrEngine.setMaterialPass((int)EPass.EP_GENERIC);
 
                         GameController.setVerticess(-m_dimensions.x / 2.0f, -m_dimensions.y / 2.0f, -0.5f, m_dimensions.x / 2.0f, -m_dimensions.y / 2.0f, -0.5f, -m_dimensions.x / 2.0f, m_dimensions.y / 2.0f, -0.5f, m_dimensions.x / 2.0f, m_dimensions.y / 2.0f, -0.5f);
 
@@ -125,7 +125,7 @@ namespace NinjaMission
                     break;
                 case 1:  //Hit
                     {
-                        RenderingEngine.rdrEngine.setMaterialPass((int)EMinjah.EP_LAGGING);
+                        RenderingEngine.rdrEngine.setMaterialPass((int)EPass.EP_LAGGING);
 
                         GameController.setVerticess(-m_dimensions.x / 2.0f, -m_dimensions.y / 2.0f, -0.5f, m_dimensions.x / 2.0f, -m_dimensions.y / 2.0f, -0.5f, -m_dimensions.x / 2.0f, m_dimensions.y / 2.0f, -0.5f, m_dimensions.x / 2.0f, m_dimensions.y / 2.0f, -0.5f);
 
@@ -177,7 +177,7 @@ namespace NinjaMission
                     break;
                 case 2: //Hit at higher velocities
                     {
-                        RenderingEngine.rdrEngine.setMaterialPass((int)EMinjah.EP_HIT_EFFECT);
+                        RenderingEngine.rdrEngine.setMaterialPass((int)EPass.EP_HIT_EFFECT);
 
                         // All three layers are fixed 30x30 quads taken from columns 2, 1 and 0 of
                         // a four-column strip. They share one centre and differ only in scale and
@@ -308,7 +308,7 @@ namespace NinjaMission
                     break;
                 case 3: //Hero dash
                     {
-                        RenderingEngine.rdrEngine.setMaterialPass((int)EMinjah.EP_TAKE_EM);
+                        RenderingEngine.rdrEngine.setMaterialPass((int)EPass.EP_TAKE_EM);
 
                         GameController.setVerticess(-m_dimensions.x / 2.0f, -m_dimensions.y / 2.0f, -0.5f, m_dimensions.x / 2.0f, -m_dimensions.y / 2.0f, -0.5f, -m_dimensions.x / 2.0f, m_dimensions.y / 2.0f, -0.5f, m_dimensions.x / 2.0f, m_dimensions.y / 2.0f, -0.5f);
 
@@ -365,7 +365,7 @@ namespace NinjaMission
                         // check are type 5's.
                         if (effectType == 4)
                         {
-                            RenderingEngine.rdrEngine.setMaterialPass((int)EMinjah.EP_TAKE_EM);
+                            RenderingEngine.rdrEngine.setMaterialPass((int)EPass.EP_TAKE_EM);
 
                             GameController.setVerticess(-10, -10, -0.5f, 10, -10, -0.5f, -10, 10, -0.5f, 10, 10, -0.5f);
 
@@ -413,7 +413,7 @@ namespace NinjaMission
                         }
 
                         // Types 4 and 5 both draw this flash; type 5 draws only this part.
-                        RenderingEngine.rdrEngine.setMaterialPass((int)EMinjah.EP_FLASH_EFFECT);
+                        RenderingEngine.rdrEngine.setMaterialPass((int)EPass.EP_FLASH_EFFECT);
 
                         GameController.setVerticess(-20, -20, -0.5f, 20, -20, -0.5f, -20, 20, -0.5f, 20, 20, -0.5f);
 

@@ -50,7 +50,7 @@ namespace NinjaMission
             this.m_angle = angle;
             this.straightNotBack = strDirection;
 
-            this.m_type = (int)EGmerabgx.EG_ROPE;
+            this.m_type = (int)EGameObject.EG_ROPE;
             // Must follow the ropeLenght assignment, since the bodies are placed from it; the bob
             // starts 150 px straight below the anchor.
             SetPhysicalBody(world);

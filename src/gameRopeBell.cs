@@ -41,7 +41,7 @@ namespace NinjaMission
             ropeLenght = rpLenght;
             m_angle = angle;
             straightNotBack = strDirection;
-            m_type = (int)EGmerabgx.EG_ROPE;
+            m_type = (int)EGameObject.EG_ROPE;
             SetPhysicalBody(world);
             destroyed = false;
 
