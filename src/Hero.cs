@@ -523,7 +523,7 @@ namespace NinjaMission
 				if(slideType == 0){
 					imgIdx = (int)(11 + (counter * 4) / (jumpFrames * frameSpeed * 1.0f));
 					if(slidingCounter >= 34 - i && m_angle < 25){
-						imgIdx = (int)(11);
+						imgIdx = 11;
 					}
 					else if(slidingCounter < 34 - i && m_angle < 70){
 						// The type 0 frame follows the tilt: m_angle 60 gives 12 + 30 × 3 / 90 =
@@ -835,7 +835,7 @@ namespace NinjaMission
 				// The pulse scale (magnetCounter % 40) / 160 + 0.25 runs from 0.25 up to about
 				// 0.49 and snaps back every 40 ticks; 20 gives 0.375. The glow sits 12 units out
 				// from the magnet point.
-				Matrix4x4 transformation1 = Matrix4x4.TRS (new Vector3(12, 0 , 0), Quaternion.identity, new Vector3((float)((magnetCounter % 40)/(160.0f) + 0.25f), (float)((magnetCounter % 40)/(160.0f)  + 0.25f), 1));
+				Matrix4x4 transformation1 = Matrix4x4.TRS (new Vector3(12, 0 , 0), Quaternion.identity, new Vector3((magnetCounter % 40)/(160.0f) + 0.25f, (magnetCounter % 40)/(160.0f)  + 0.25f, 1));
 				GL.MultMatrix (transformation * transformation1);
 				
 				//drawing
@@ -986,8 +986,8 @@ namespace NinjaMission
 				float ytl = (m_centre.y - 38);
 				
 				GameController.rotation.eulerAngles = new Vector3(0, 0, 0); 
-				Matrix4x4 transformation55055005 = Matrix4x4.TRS (new Vector3(xtl , ytl , 0), GameController.rotation, new Vector3(3, 4, 1));
-				GL.MultMatrix (transformation55055005);
+				Matrix4x4 dustTransformation = Matrix4x4.TRS (new Vector3(xtl , ytl , 0), GameController.rotation, new Vector3(3, 4, 1));
+				GL.MultMatrix (dustTransformation);
 				GL.Begin (GL.TRIANGLE_STRIP);
 				GL.Color(GameController.renderColorObject);
 				GameController.globalGLDraw ();
@@ -1066,7 +1066,7 @@ namespace NinjaMission
 				
 				// Below 40 remaining ticks each trail frame is held for 2 ticks. The scale x + 61
 				// makes the 15-unit quad 915..975 wide.
-				int x = (int)(theCounter1 / (GameController.gameInstance.powerRunFastCounter >= 40 ? 1 : 2) % 5);
+				int x = theCounter1 / (GameController.gameInstance.powerRunFastCounter >= 40 ? 1 : 2) % 5;
 				int x2 = x % 4;
 				int y = (x / 4);
 				float inttl = 64;
@@ -1319,8 +1319,8 @@ namespace NinjaMission
 				}
 				
 				m_body.m_linearVelocity = b2Vec2.Zero; 
-				m_centre.x = (float)m_body.Position.x * Common.PTM_RATIO;
-				m_centre.y = (float)m_body.Position.y * Common.PTM_RATIO;
+				m_centre.x = m_body.Position.x * Common.PTM_RATIO;
+				m_centre.y = m_body.Position.y * Common.PTM_RATIO;
 			}
 			else{			
 				// Five straight running steps without contact switch to the jump state. A gap
@@ -1370,8 +1370,8 @@ namespace NinjaMission
 				// only outside state 8, further down. While falling the scroll position stays
 				// frozen, and Render and kickRenderEffect add the gap between the two so the
 				// sprite follows the body.
-				m_centreDuringFalling = (float)m_body.Position.x * Common.PTM_RATIO;
-				m_centre.y = (float)m_body.Position.y * Common.PTM_RATIO;
+				m_centreDuringFalling = m_body.Position.x * Common.PTM_RATIO;
+				m_centre.y = m_body.Position.y * Common.PTM_RATIO;
 				
 				if(state == 8){
 					float abscos = (float)Math.Cos(Common.DEGTORAD * angleAtTimeOfDeath);
@@ -1441,7 +1441,7 @@ namespace NinjaMission
 						}
 					}
 					
-					m_centre.x = (float)m_body.Position.x * Common.PTM_RATIO;
+					m_centre.x = m_body.Position.x * Common.PTM_RATIO;
 					
 					// Under power the hero cannot drop into a gap. Below y 20 he is given an 850
 					// upward force and set to jumping.
@@ -1493,7 +1493,7 @@ namespace NinjaMission
 						prevValueCounter = 0;
 						if(m_centre.x < prevValue.x + 20 && state != 6 && state != 8 && state != 3){
 							m_centre.x = prevValue.x + 20;
-							GameController.setStaticb2Vec2((float)(m_centre.x) / Common.PTM_RATIO, (float)(m_centre.y) / Common.PTM_RATIO);					
+							GameController.setStaticb2Vec2(m_centre.x / Common.PTM_RATIO, m_centre.y / Common.PTM_RATIO);					
 							m_body.SetTransform(GameController.staticb2Vec2, Common.DEGTORAD * m_angle);
 						}
 						prevValue.x = m_centre.x;
@@ -1672,7 +1672,7 @@ namespace NinjaMission
 			holdingRope = true;
 			rope.holdingHero = true;
 			
-			startContact(8);
+			startContact((int)EHash.EH_rope_static);
 			// The radius kept for AdjustPositions is the vertical distance to the rope centre
 			// times cos(angle3Body), the sine of 1.57 minus it.
 			gmRope.hypotAtTimeOfContact = (float)( (gmRope.m_centre.y - m_centre.y) * Math.Sin(1.57f - gmRope.angle3Body));
@@ -2071,12 +2071,12 @@ namespace NinjaMission
 		/// at the contact point and scores.
 		/// </summary>
 		public void startContactEnemy(ref Enemy enemy, int enemyFixture, int heroFixture, b2Vec2 normal, b2Vec2 contactPoint){
-			if(enemy.state == 8 || state == 8){
+			if(enemy.state == Common.ENEMY_DEAD_FALLING || state == 8){
 				return;
 			}
 			
 			// Enemy fixture 11 of an enemy in state 3 only counts against a sliding hero.
-			if(enemy.state == 3 && state != 3 && enemyFixture == 11){
+			if(enemy.state == Common.ENEMY_SLIDING && state != 3 && enemyFixture == Common.ENEMYFIXTURE){
 				return;
 			}
 			
@@ -2115,13 +2115,13 @@ namespace NinjaMission
 				
 				// The enemy is thrown toward the side it is on.
 				if(enemy.m_centre.x >= m_centre.x){
-					enemy.state = 8;
+					enemy.state = Common.ENEMY_DEAD_FALLING;
 					enemy.counter = 0;
 					enemy.positionRightOfHeroAtTimeOfDeath = true;
 					enemy.enemyDropBag();
 				}
 				else{
-					enemy.state = 8;
+					enemy.state = Common.ENEMY_DEAD_FALLING;
 					enemy.counter = 0;
 					enemy.positionRightOfHeroAtTimeOfDeath = false;
 					enemy.enemyDropBag();
@@ -2132,8 +2132,8 @@ namespace NinjaMission
 					// A sliding hero kills the enemy unless it is a type 8 behind him with
 					// straightNotBack set. That enemy kills him, except through the standing
 					// fixture 0.
-					if(enemy.m_centre.x >= m_centre.x || enemy.m_type != 8 || !enemy.straightNotBack){ //ninja
-						enemy.state = 8;
+					if(enemy.m_centre.x >= m_centre.x || enemy.m_type != Common.MOTORBIKE_ENEMY || !enemy.straightNotBack){ //ninja
+						enemy.state = Common.ENEMY_DEAD_FALLING;
 						enemy.counter = 0;
 						enemy.positionRightOfHeroAtTimeOfDeath = true;
 						enemy.enemyDropBag();
@@ -2178,9 +2178,9 @@ namespace NinjaMission
 				else if(state == 2 || state == 6){
 					// In the air the hero wins unless the enemy is a type 8 behind him, more than
 					// 20 px higher, with straightNotBack set and itself jumping (state 2).
-					if(enemy.m_centre.x >= m_centre.x || enemy.m_centre.y <= m_centre.y + 20 || enemy.m_type != 8 || 
-					   !enemy.straightNotBack || enemy.state != 2){ //ninja
-						enemy.state = 8;
+					if(enemy.m_centre.x >= m_centre.x || enemy.m_centre.y <= m_centre.y + 20 || enemy.m_type != Common.MOTORBIKE_ENEMY || 
+					   !enemy.straightNotBack || enemy.state != Common.ENEMY_JUMPING){ //ninja
+						enemy.state = Common.ENEMY_DEAD_FALLING;
 						enemy.counter = 0;
 						enemy.positionRightOfHeroAtTimeOfDeath = true;
 						enemy.enemyDropBag();
@@ -2230,7 +2230,7 @@ namespace NinjaMission
 					// A running hero stomps an enemy whose centre is more than 15 px below his
 					// own. Any other touch kills the hero.
 					if(enemy.m_centre.y + 15 < m_centre.y){
-						enemy.state = 8;
+						enemy.state = Common.ENEMY_DEAD_FALLING;
 						enemy.counter = 0;
 						if(enemy.m_centre.x >= m_centre.x){
 							enemy.positionRightOfHeroAtTimeOfDeath = true;
