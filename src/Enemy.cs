@@ -20,7 +20,7 @@ namespace NinjaMission
         /// This is the state before first ground contact. It shares the state field with the
         /// Common.ENEMY_* values, so it must differ from them.
         /// </summary>
-        private const int ENEMY_NOT_LANDED = 9;
+        public const int ENEMY_NOT_LANDED = 9;
 
         public bool bigNotSmall, straightNotBack;
         public b2Body m_bodyHead;

@@ -122,14 +122,14 @@ namespace NinjaMission{
 				Enemy temp=(Enemy)contact.GetFixtureA().Body.UserData;
 				// Tag 4 contacts count for an enemy only in states 9 and 2. Other states ignore
 				// them.
-				if(temp.state==9 || temp.state==Common.ENEMY_JUMPING){
+				if(temp.state==Enemy.ENEMY_NOT_LANDED || temp.state==Common.ENEMY_JUMPING){
 					temp.startContact(Common.GROUNDFIXTURE);
 				}
 			}else if(
 				(b==Common.ENEMYFIXTURE || b==Common.ENEMYHEADFIXTURE) &&//big enemy small enemy
 				(a==Common.GROUNDFIXTURE)){//sensor
 				Enemy temp=(Enemy)contact.GetFixtureB().Body.UserData;
-				if(temp.state==9 || temp.state==Common.ENEMY_JUMPING){
+				if(temp.state==Enemy.ENEMY_NOT_LANDED || temp.state==Common.ENEMY_JUMPING){
 					temp.startContact(Common.GROUNDFIXTURE);
 				}
 			}else if(
@@ -456,12 +456,12 @@ namespace NinjaMission{
 					GameObjectVelrinor temp2=(GameObjectVelrinor)contact.GetFixtureB().Body.UserData;
 					// Recorded on every step of the overlap, so barrierObstruct holds the last
 					// barrier touched.
-					if(temp.state==9 && temp.m_type == Common.RUNNING_ENEMY){//enemy jumping small is 6
+					if(temp.state==Enemy.ENEMY_NOT_LANDED && temp.m_type == Common.RUNNING_ENEMY){//enemy jumping small is 6
 						temp.barrierObstruct=temp2;
 					}
 					// Here barrierOrBarrierLower is true for a Barrier. Enemies in states 3, 2 or
 					// 9, m_type 6 or 7, or touching a Barrier all pass through.
-					if(temp.state==Common.ENEMY_SLIDING || temp.state==Common.ENEMY_JUMPING || temp.state==9  || temp.m_type == Common.RUNNING_ENEMY_WITH_WEAPON|| temp.m_type == Common.RUNNING_ENEMY || barrierOrBarrierLower==true){
+					if(temp.state==Common.ENEMY_SLIDING || temp.state==Common.ENEMY_JUMPING || temp.state==Enemy.ENEMY_NOT_LANDED  || temp.m_type == Common.RUNNING_ENEMY_WITH_WEAPON|| temp.m_type == Common.RUNNING_ENEMY || barrierOrBarrierLower==true){
 						contact.SetEnabled(false);
 					}else if(temp.state==Common.ENEMY_RUNNING){
 						contact.SetEnabled(false);
@@ -509,10 +509,10 @@ namespace NinjaMission{
 						barrierOrBarrierLower=true;
 					}
 					GameObjectVelrinor temp2=(GameObjectVelrinor)contact.GetFixtureA().Body.UserData;
-					if(temp.state==9 && temp.m_type == Common.RUNNING_ENEMY){//size == m_type
+					if(temp.state==Enemy.ENEMY_NOT_LANDED && temp.m_type == Common.RUNNING_ENEMY){//size == m_type
 						temp.barrierObstruct=temp2;
 					}
-					if(temp.state==Common.ENEMY_SLIDING || temp.state==Common.ENEMY_JUMPING || temp.state==9 || temp.m_type == Common.RUNNING_ENEMY_WITH_WEAPON|| temp.m_type == Common.RUNNING_ENEMY || barrierOrBarrierLower==true){
+					if(temp.state==Common.ENEMY_SLIDING || temp.state==Common.ENEMY_JUMPING || temp.state==Enemy.ENEMY_NOT_LANDED || temp.m_type == Common.RUNNING_ENEMY_WITH_WEAPON|| temp.m_type == Common.RUNNING_ENEMY || barrierOrBarrierLower==true){
 						contact.SetEnabled(false);
 					}else if(temp.state==Common.ENEMY_RUNNING){
 						contact.SetEnabled(false);
