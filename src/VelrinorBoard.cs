@@ -41,8 +41,7 @@ public class VelrinorBoard : MonoBehaviour
 		try{
 			deviceId = gamePrefOldAndroid.getDeviceId ();
 			
-			System.Uri uriString = new System.Uri(baseUrl + "/api/parse");
-			StartCoroutine (InitStart (uriString.ToString()));
+			StartCoroutine (InitStart (new System.Uri(baseUrl + "/api/parse").ToString()));
 		
 		}catch(System.Exception){
 			deviceId = string.Empty;
@@ -119,8 +118,7 @@ public class VelrinorBoard : MonoBehaviour
 				maxPlayerIndex = -1;
 				minPlayerIndex = 0;
 
-				System.Uri uriString = new System.Uri(baseUrl + "/sendscoreapi/parse");
-				StartCoroutine (startSubmitScore (uriString.ToString()));
+				StartCoroutine (startSubmitScore (new System.Uri(baseUrl + "/sendscoreapi/parse").ToString()));
 
 			}catch(System.Exception){
 			}
@@ -295,8 +293,7 @@ public class VelrinorBoard : MonoBehaviour
 				maxPlayerIndex = -1;
 				minPlayerIndex = 0;
 				
-				System.Uri uriString = new System.Uri(baseUrl + "/fetchScoreAndRankApi/parse");
-				StartCoroutine (startFetchScore (uriString.ToString()));
+				StartCoroutine (startFetchScore (new System.Uri(baseUrl + "/fetchScoreAndRankApi/parse").ToString()));
 				
 			}catch(System.Exception){
 			}
@@ -399,8 +396,7 @@ public class VelrinorBoard : MonoBehaviour
 					if(maxrank < 5) maxrank = 5;
 				}
 
-				System.Uri uriString = new System.Uri(baseUrl + "/fetchscoreapi/parse");
-				StartCoroutine (startFetchNextScore (uriString.ToString()));
+				StartCoroutine (startFetchNextScore (new System.Uri(baseUrl + "/fetchscoreapi/parse").ToString()));
 				
 			}catch(System.Exception){
 			}
@@ -486,9 +482,8 @@ public class VelrinorBoard : MonoBehaviour
 				
 				EmailId = emailid;
 				PlayerName = name;
-				System.Uri uriString = new System.Uri(baseUrl + "/updateuserapi/parse");
 				
-				StartCoroutine (startUpdateName (uriString.ToString()));
+				StartCoroutine (startUpdateName (new System.Uri(baseUrl + "/updateuserapi/parse").ToString()));
 				
 			}catch(System.Exception){
 			}
