@@ -156,24 +156,21 @@ namespace NinjaMission {
 				if (s < 0.0f)
 					s *= -1;
 				
-				float outerBoxRightEdge = m_centre.x - (m_dimensions.x * c + m_dimensions.y * s) / 2;
-				float heroWidthFactor = (herolocal.m_centre.x - herolocal.m_dimensions.x / 6 - herolocal.initialX) * parallax;
-				float diff = outerBoxRightEdge - heroWidthFactor;
+				float outerBoxLeftEdge = m_centre.x - (m_dimensions.x * c + m_dimensions.y * s) / 2;
+				float scrollOffset = (herolocal.m_centre.x - herolocal.m_dimensions.x / 6 - herolocal.initialX) * parallax;
+				float diff = outerBoxLeftEdge - scrollOffset;
 				if (diff > 480f) {
 					return;
 				}
 			} else if (m_centre.x < (herolocal.m_centre.x) * parallax) {
-				float outerBoxWidth;
 				if (c < 0.0f)
 					c *= -1;
 				if (s < 0.0f)
 					s *= -1;
 
-				outerBoxWidth = (m_dimensions.x * c + m_dimensions.y * s) / 2;
-
-				float outerBoxLeftEdge = m_centre.x + outerBoxWidth;
-				float heroWidthFactor = (herolocal.m_centre.x - herolocal.m_dimensions.x / 6 - herolocal.initialX) * parallax;
-				float diff = outerBoxLeftEdge - heroWidthFactor;
+				float outerBoxRightEdge = m_centre.x + (m_dimensions.x * c + m_dimensions.y * s) / 2;
+				float scrollOffset = (herolocal.m_centre.x - herolocal.m_dimensions.x / 6 - herolocal.initialX) * parallax;
+				float diff = outerBoxRightEdge - scrollOffset;
 				if (diff < 0.0f) {
 					return;
 				}

@@ -63,8 +63,7 @@ namespace NinjaMission {
 				float _dimy = treesData.objectsDataTree[start + i * 6 + 4] / 2;
 				int _angle = (int)treesData.objectsDataTree[start + i * 6 + 5];
 				// The angle is negated to follow the flipped y axis.
-				GameObjectVelrinor temp = new BackgroundObject(ref world, new b2Vec2(_x + startPos.x, _y + startPos.y), new b2Vec2(_dimx,_dimy), -_angle, layer, _type, texturenum);
-				objList.Add(temp);
+				objList.Add(new BackgroundObject(ref world, new b2Vec2(_x + startPos.x, _y + startPos.y), new b2Vec2(_dimx,_dimy), -_angle, layer, _type, texturenum));
 			}
 			
 		}
