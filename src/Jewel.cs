@@ -307,8 +307,8 @@ namespace NinjaMission
 						
 						DateTime newDate = System.DateTime.Now;
 						// A pickup within 400 ms of the last one raises multiplierCoin, otherwise
-						// it resets to 0. The pitch is 0.7 + n/30, so n = 9 plays at 1.0; the
-						// shown code sets no upper bound.
+						// it resets to 0. The pitch is 0.7 + n/30, so n = 9 plays at 1.0; n has
+						// no upper bound.
 						if (newDate>GameController.counterLastCoin) Hero.multiplierCoin=0; else Hero.multiplierCoin++;
 						int soundIndex = AudioManager.instance.freeCoinSoundIndex();
 						// With no free source the pickup is silent but still scored.
