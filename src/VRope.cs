@@ -417,8 +417,8 @@ namespace NinjaMission
 			const int numImg = 2;
 			// The first pass picks one of two 64 px frames in a 128 px texture: u 0..0.5 or
 			// 0.5..1.
-			int num = (counter % numImg) * 1;
-			GameController.setTexCoords(((num) * 64) / textureIncr, 0.0f, ((num + 1) * 64) / textureIncr, 0.0f, ((num) * 64) / textureIncr, 1.0f, ((num + 1) * 64) / textureIncr, 1.0f);
+			int frame = (counter % numImg) * 1;
+			GameController.setTexCoords(((frame) * 64) / textureIncr, 0.0f, ((frame + 1) * 64) / textureIncr, 0.0f, ((frame) * 64) / textureIncr, 1.0f, ((frame + 1) * 64) / textureIncr, 1.0f);
 
 			GameController.rotation.eulerAngles = new UnityEngine.Vector3(0, 0, m_angle);
 			Matrix4x4 tempMatrix = Matrix4x4.TRS(new UnityEngine.Vector3(m_centre.x - (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.m_dimensions.x / 6f - GameController.gameInstance.hero.initialX), m_centre.y + GameController.gameInstance.yDisturbance, 0), GameController.rotation, new UnityEngine.Vector3(1f, 1f, 1f));
@@ -441,14 +441,14 @@ namespace NinjaMission
 			int j = counter + 1;
 			// The second pass cycles four 64 px frames across a 256×128 sheet, always in the top
 			// row (v 0.5..1). It is drawn at scale 2 and mirrored in x for bullets moving back.
-			int num2 = (j - 1) % 4;
-			int num1 = (0);
+			int column = (j - 1) % 4;
+			int row = (0);
 			float frameWidth = 64 * 1.0f;
 			float frameHeight = 64 * 1.0f;
 			const float spriteSheetWidth = 256;
 			const float spriteSheetHeight = 128;
 
-			GameController.setTexCoords((num2 * frameWidth) / spriteSheetWidth, ((spriteSheetHeight - (num1 + 1) * frameHeight) / spriteSheetHeight), ((num2 + 1) * frameWidth) / spriteSheetWidth, (spriteSheetHeight - (num1 + 1) * frameHeight) / spriteSheetHeight, (num2 * frameWidth) / spriteSheetWidth, (spriteSheetHeight - (num1) * frameHeight) / spriteSheetHeight, ((num2 + 1) * frameWidth) / spriteSheetWidth, (spriteSheetHeight - (num1) * frameHeight) / spriteSheetHeight);
+			GameController.setTexCoords((column * frameWidth) / spriteSheetWidth, ((spriteSheetHeight - (row + 1) * frameHeight) / spriteSheetHeight), ((column + 1) * frameWidth) / spriteSheetWidth, (spriteSheetHeight - (row + 1) * frameHeight) / spriteSheetHeight, (column * frameWidth) / spriteSheetWidth, (spriteSheetHeight - (row) * frameHeight) / spriteSheetHeight, ((column + 1) * frameWidth) / spriteSheetWidth, (spriteSheetHeight - (row) * frameHeight) / spriteSheetHeight);
 			GameController.rotation.eulerAngles = new UnityEngine.Vector3(0, 0, 0);
 			tempMatrix = Matrix4x4.TRS(new UnityEngine.Vector3(m_centre.x - (GameController.gameInstance.hero.m_centre.x - GameController.gameInstance.hero.m_dimensions.x / 6f - GameController.gameInstance.hero.initialX), m_centre.y + GameController.gameInstance.yDisturbance, 0), GameController.rotation, new UnityEngine.Vector3((straightNotBack == true ? 2 : -2), 2, 1f));
 
