@@ -4,7 +4,8 @@ namespace NinjaMission {
 	/// <summary>
 	/// The 36 coin formations. Shape s holds coinShapeArrayNumber[s] points; point i is
 	/// (coinShapeArray[s, 2i], coinShapeArray[s, 2i + 1]) in grid units, 9 px across and 12 px up
-	/// from y 201. Coins sit 3 units (27 px) apart and rows 2 units (24 px) apart.
+	/// from y 201. Coins sit 3 units (27 px) apart and rows 2 units (24 px) apart, the lowest row
+	/// at -9 (y 93, 69 px above the ground).
 	/// </summary>
 	public static class CoinData
 	{
@@ -13,8 +14,8 @@ namespace NinjaMission {
 
 		/// <summary>
 		/// Shape s is kind s % 6 with 4 + s / 6 coins: 0 a low line, 1 a raised line, 2 an arc,
-		/// 3 a wave, 4 two rows, 5 a rising stair. Rows 0 and 2 are reached on foot, row 4 from a
-		/// rope.
+		/// 3 a wave, 4 two rows, 5 a rising stair. Rows -9 and -7 are reached on foot, row -5 from
+		/// a rope.
 		/// </summary>
 		static CoinData()
 		{
@@ -44,7 +45,7 @@ namespace NinjaMission {
 						break;
 					}
 					coinShapeArray[s, 2 * i] = x;
-					coinShapeArray[s, 2 * i + 1] = y;
+					coinShapeArray[s, 2 * i + 1] = y - 9;
 				}
 			}
 		}

@@ -2203,7 +2203,9 @@ namespace NinjaMission
 
                     case 22:
                         createB2Vec2.x = hero.m_centre.x - hero.initialX - 20;
-                        createB2Vec2.y = 360;
+                        // 232 above the ground's top, so it has landed when the arrow to shoot
+                        // back shows.
+                        createB2Vec2.y = 256;
                         Enemy enemy6 = new Enemy(ref this.m_world, createB2Vec2,
                        true, 0, 2, hero.currentSpeed+1,
                             false);
@@ -3491,7 +3493,8 @@ namespace NinjaMission
             if (val >= 7)
                 val = 0;
             createB2Vec2.x = hero.m_centre.x + (float)1000;
-            createB2Vec2.y = (float)200;
+            // 72 above the ground's top, where a running hero's head reaches it.
+            createB2Vec2.y = (float)96;
             Power pw = new Power(ref gameInstance.m_world, createB2Vec2, true, 0, val);
             this.powerList.Add(pw);
             // The mark equals the spawn point (1000 ahead), so the next power needs the hero 6000

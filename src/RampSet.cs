@@ -25,7 +25,7 @@ namespace NinjaMission {
 		/// Height of the ground's top edge. A running hero's feet, and so his m_centre.y, are at
 		/// this height.
 		/// </summary>
-		const float GROUND = 128;
+		const float GROUND = 24;
 
 		/// <summary>
 		/// Material pass of the layer-1 sheet holding the paths, barriers and decorations.

@@ -38,32 +38,32 @@ namespace NinjaMission {
 
 		static treesData()
 		{
-			// Far layer: five hills or towers standing on the horizon at y 150, about 96 apart,
+			// Far layer: five hills or towers standing on the horizon at y 46, about 96 apart,
 			// with a thorn bush in front from set 2 on.
 			for (int s = 0; s < 5; s++) {
 				for (int i = 0; i < 5; i++) {
-					add(s, 301 + (s + 2 * i) % 3, 48 + 96 * i + (s * 37 + i * 23) % 30 - 15, 150);
+					add(s, 301 + (s + 2 * i) % 3, 48 + 96 * i + (s * 37 + i * 23) % 30 - 15, 46);
 				}
 				if (s >= 2) {
-					add(s, 302 + s, 100 + 80 * s, 140);
+					add(s, 302 + s, 100 + 80 * s, 36);
 				}
 			}
 			// Near layer: the variant v shifts which objects appear and where. Everything stands
-			// on the ground line at y 122, just under the top of the ground.
+			// on the ground line at y 18, just under the top of the ground.
 			for (int s = 5; s < 35; s++) {
 				int v = (s - 5) % 10;
 				for (int i = 0; i < 4; i++) {
-					add(s, hills[(v + i) % 5], 60 + 120 * i, 122);
+					add(s, hills[(v + i) % 5], 60 + 120 * i, 18);
 				}
 				for (int i = 0; i < 3; i++) {
-					add(s, trees[(v + 3 * i) % 7], 40 + 160 * i + (v * 29) % 80, 122);
+					add(s, trees[(v + 3 * i) % 7], 40 + 160 * i + (v * 29) % 80, 18);
 				}
 				for (int i = 0; i < 3; i++) {
-					add(s, bushes[(2 * v + i) % 7], 100 + 150 * i + (v * 17) % 50, 124);
+					add(s, bushes[(2 * v + i) % 7], 100 + 150 * i + (v * 17) % 50, 20);
 				}
 				if (v % 3 == 0) {
-					add(s, 216 + v % 2, 120, 124);
-					add(s, 217 - v % 2, 360, 124);
+					add(s, 216 + v % 2, 120, 20);
+					add(s, 217 - v % 2, 360, 20);
 				}
 			}
 		}

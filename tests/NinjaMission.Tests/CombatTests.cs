@@ -62,7 +62,7 @@ public class CombatTests
 	{
 		Scene s = Clear();
 		GameController g = GameController.gameInstance;
-		g.powerList.Add(new Power(ref g.m_world, new b2Vec2(g.hero.m_centre.x + 100, 200), true, 0, 4));
+		g.powerList.Add(new Power(ref g.m_world, new b2Vec2(g.hero.m_centre.x + 100, 96), true, 0, 4));
 		Until(s, () => g.powerNumber % 11 == 0, 60);
 		// A pack of four: the laser must go on past the ones already falling.
 		Enemy[] pack = Enumerable.Range(0, 4).Select(k => Place(250 + 15 * k, 0)).ToArray();
@@ -259,8 +259,8 @@ public class CombatTests
 		try {
 			foreach (int kids in new[] { 0, 1 }) {
 				Game.kidsModeEnabled = kids;
-				GameObjectVelrinor barrier = new BarrierLower(ref g.m_world, new b2Vec2(h.m_centre.x + 300, 128), new b2Vec2(12, 4), 111, 35);
-				bullet shot = new bullet(ref g.m_world, new b2Vec2(h.m_centre.x + 290, 142), true, 0, 0);
+				GameObjectVelrinor barrier = new BarrierLower(ref g.m_world, new b2Vec2(h.m_centre.x + 300, 24), new b2Vec2(12, 4), 111, 35);
+				bullet shot = new bullet(ref g.m_world, new b2Vec2(h.m_centre.x + 290, 38), true, 0, 0);
 				shot.startContact(ref barrier);
 				Assert.True(shot.destroyed);
 				Assert.Equal(kids == 1, barrier.destroyed);

@@ -42,14 +42,18 @@ public class MenuTests
 		Assert.True(s.Click("homeScreenStartButton"));
 		s.Frames(2);
 		s.Key("up");
-		s.Frames(30);
+		s.Frames(45);
 		return s;
 	}
 
 	/// <summary>A run with only the level in the hero's way: no enemies and no power-ups.</summary>
 	internal static Scene Clear()
 	{
-		Scene s = Run();
+		return Clear(Run());
+	}
+
+	internal static Scene Clear(Scene s)
+	{
 		GameController g = GameController.gameInstance;
 		foreach (Enemy e in g.enemyListFront.Concat(g.enemyListBack)) e.destroyed = true;
 		g.startingEnemyCreated = g.endingEnemyCreated = 1 << 28;
@@ -112,7 +116,7 @@ public class MenuTests
 		Scene s = Run();
 		GameController g = GameController.gameInstance;
 		// Paused with the magnet on, on the frame the run cycle wraps.
-		g.powerList.Add(new Power(ref g.m_world, new Box2D.Common.b2Vec2(g.hero.m_centre.x + 100, 200), true, 0, 3));
+		g.powerList.Add(new Power(ref g.m_world, new Box2D.Common.b2Vec2(g.hero.m_centre.x + 100, 96), true, 0, 3));
 		Until(s, () => g.powerNumber % 7 == 0 && g.hero.state == 1 && g.hero.counter == 47, 200);
 		Assert.True(s.Click("pauseButton"));
 		s.Frames(1);

@@ -28,7 +28,7 @@ public class ProgressTests : IDisposable
 	/// <summary>A power-up of spawn kind 0..6 dx ahead of the hero, at the height createPower uses.</summary>
 	static void PlacePower(GameController g, float dx, int kind)
 	{
-		g.powerList.Add(new Power(ref g.m_world, new b2Vec2(g.hero.m_centre.x + dx, 200), true, 0, kind));
+		g.powerList.Add(new Power(ref g.m_world, new b2Vec2(g.hero.m_centre.x + dx, 96), true, 0, kind));
 	}
 
 	/// <summary>Leaves only the given missions open, with the multiplier that implies.</summary>
